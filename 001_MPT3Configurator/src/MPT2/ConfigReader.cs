@@ -1,0 +1,152 @@
+namespace MPT3Configurator.MPT2 {
+    using System;
+    using System.IO;
+    using System.Text.RegularExpressions;
+    using CommonHartCmd.UniversalCommands;
+    using MPT2HartCmd2;
+    using MPT3HartCmd;
+
+    /// <summary>
+    /// Loads a file written by ConfigWriter into the device view, falling back to fixed defaults
+    /// for missing or unparsable numeric keys.
+    /// </summary>
+    class ConfigReader {
+        Views.IMpt3DeviceView view;
+        String content;
+        public ConfigReader(Views.IMpt3DeviceView view) {
+            this.view = view;
+        }
+        public void Read(string fileName) {
+            using (StreamReader reader = new StreamReader(fileName)) {
+                // The whole file is held in memory because each key is found by its own regex
+                // search over the full text.
+                content = reader.ReadToEnd();
+                reader.Close();
+            }
+            Read();
+        }
+
+        void Read() {
+            // Plain string settings get an empty string when the key is missing, with no default.
+            view.DeviceIdNumer = ReadParam("DeviceId");
+            view.PollingAddress = ReadParam("PoollingAddress");
+            view.ManufacturerIdCode = ReadParam("ManufacturerIdentificationCode");
+            view.ManufacturerDeviceTypeCode = ReadParam("ManufacturerDeviceTypeCode");
+            view.UniversalCommandRevision = ReadParam("UniversalCommandRevision");
+            view.TransmitterSpecificCmdRev = ReadParam("TransmitterSpecificCmdRevision");
+            view.SoftwareRevision = ReadParam("SoftwareRevision");
+            view.HardwareRevision = ReadParam("HardwareRevision");
+            view.DeviceFunctionFlags = ReadParam("DeviceFunctionFlags");
+            view.PrivateLabelDistributorCode = ReadParam("PrivateLabelDistributorCode");
+            view.FinalAssemblyNumber = ReadParam("FinalAssemblyNumber");
+            view.SensorSerialNumber = ReadParam("SensorSerialNumber");
+            view.NumberOfPreambles = ReadParam("Preambles");
+            view.InputRange = (InputRanges)ReadInteger("InputRange", 0);
+            view.SensorType = (UniversalCommands.SensorTypes)ReadInteger("SensorType", 0);
+            // Unlike most keys, SensorConnection defaults to 2 when absent.
+            view.SensorConnection = (SensorConnections)ReadInteger("SensorConnection", 2);
+            view.SensorMeasType = (UniversalCommands.MeasureTypeCodes)ReadInteger("SensorMeasType", 0);
+            view.TransferFunctionCode = (UniversalCommands.TransferFunctionCodes)ReadInteger("TransferFunctionCode", 0);
+            view.RJType = (RJTypes)ReadInteger("RJType", 0);
+            view.ExternalCJC = ReadFloat("ExternalRJValue", 0);
+            view.ExternalCJCUnit = (UniversalCommands.UnitsCodes)ReadInteger("ExternalRJUnit", (int)UniversalCommands.UnitsCodes.C);
+            view.PVUnitsCode = (UniversalCommands.UnitsCodes)ReadInteger("PVUnitCode", 36);
+            view.WireResComp0 = ReadFloat("WireResComp0", 0.0f);
+            view.WireResComp1 = ReadFloat("WireResComp1", 0.0f);
+            view.Bias0 = ReadFloat("Bias0", 0.0f);
+            view.Bias1 = ReadFloat("Bias1", 0.0f);
+            view.BiasUnit = (UniversalCommands.UnitsCodes)ReadInteger("BiasUnit", 36);
+            view.UpperSensorLimit = ReadFloat("UpperSensorLimit", 1100.0f);
+            view.LowerSensorLimit = ReadFloat("LowerSensorLimit", -100.0f);
+            view.SensorLimitUnitsCode = (UniversalCommands.UnitsCodes)ReadInteger("SensorLimitsUnitCode", 36);
+            view.UpperRangeValue = ReadFloat("UpperRangeValue", 0.0f);
+            view.LowerRangeValue = ReadFloat("LowerRangeValue", 0.0f);
+            view.RangeValuesUnit = (UniversalCommands.UnitsCodes)ReadInteger("RangeValuesUnit", 36);
+            view.Imode = (IMode)ReadInteger("IMode", 0);
+            view.AlarmMask = (SSModFlags)ReadInteger("AlarmMask", 8);
+            view.AlarmCurrentCustom = ReadParam("CustomAlarmCurrent");
+            view.DampingValue = ReadParam("DampingValue");
+            view.DeviceTag = ReadParam("Tag");
+            view.DeviceDescriptor = ReadParam("Descriptor");
+            view.DeviceMessage = ReadParam("Message");
+            DateTime dateTime;
+            // When the date is missing or unparsable the view keeps its previous date rather than
+            // being cleared.
+            if (DateTime.TryParse(ReadParam("Date"), out dateTime)) {
+                view.Date = (dateTime);
+            }
+            view.TblPolyI = ReadTable("TblPolyI");
+            view.IpwmA = ReadParam("IpwmA");
+            view.IpwmB = ReadParam("IpwmB");
+            view.IpwmL = ReadParam("IpwmL");
+            view.TempRef = ReadParam("Tref");
+            view.LowTempLimit = ReadParam("TempLowLimit");
+            view.HighTempLimit = ReadParam("TempHighLimit");
+            view.CpuTempPolyTable = ReadTable("CPUTempPoly");
+            view.FilterEnabledMask =(DigitalFiltersEnableMask)ReadInteger("FilterConfiguration", 0);
+            view.FilterThreshold = ReadParam("FilterThreshold");
+            view.LcdLocalControl = (LcdLocalControl)ReadInteger("LcdLocalControl", 0);
+            view.LcdMeterConfiguration = (LcdMeterConfiguration)ReadInteger("LcdMeterConfiguration", 1);
+            view.LcdMeterDisplayMode = (LcdMeterDisplayMode)ReadInteger("LcdMeterDisplayMode", 0);
+            view.LcdMeterDisplayVariable = (LcdMeterDisplayVariable)ReadInteger("LcdMeterDisplayVariable", 9);
+            view.LcdMeterDisplayDecimalPoint = (LcdMeterDisplayDecimalPoint)ReadInteger("LcdMeterDisplayDecimalPoint", 5);
+            view.TblPolySV1 = ReadTable("TblPolySV1");
+            view.TblPolySV2 = ReadTable("TblPolySV2");
+            view.UpperHeadSensorLimit = ReadParam("UppeMHeadSensorLimit");
+            view.LowerHeadSensorLimit = ReadParam("LowerHeadSensorLimit");
+        }
+
+        float[] ReadTable(string name) {
+            float[] tableValues;
+            // RemoveEmptyEntries drops the trailing ';' the writer appends and returns an empty
+            // array when the key is missing.
+            string[] tableStr = ReadParam(name).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            tableValues = new float[tableStr.Length];
+            for (int i = 0; i < tableValues.Length; ++i) {
+                // An entry that fails to parse stays 0 instead of being skipped, so the table
+                // length always equals the entry count.
+                float.TryParse(tableStr[i], out tableValues[i]);
+            }
+            return tableValues;
+        }
+
+        PackedAscii ReadPackedAscii(string name) {
+            return new PackedAscii(ReadParam(name).Replace("\r", ""));
+        }
+
+        float ReadFloat(string name, float defaultVal) {
+            float retVal;
+            string tag = ReadParam(name);
+            if (float.TryParse(tag, out retVal)) {
+                return retVal;
+            }
+            return defaultVal;
+        }
+
+        
+        int ReadInteger(string name, int defaultVal) {
+            int retVal;
+            string tag = ReadParam(name);
+            if (int.TryParse(tag, out retVal)) {
+                return retVal;
+            }
+            return defaultVal;
+        }
+
+        string ReadParam(string name) {
+            // The name goes into the pattern unescaped; all names used are letters and digits
+            // only, so they match literally.
+            string regExp = "^" + name + @"\=(?<value>.*)$";
+            // Multiline makes ^ and $ match at each line, so only a key at the start of a line
+            // counts, and the first one wins if a key appears twice.
+            Regex regEx = new Regex(regExp, RegexOptions.Multiline);
+            Match match = regEx.Match(content);
+            if (match.Success) {
+                // In Multiline mode $ matches before '\n' but not before '\r', so CRLF files leave
+                // a '\r' that this trimming strips, along with trailing spaces.
+                return match.Result("${value}").TrimEnd(new char[] { '\r', '\n', ' ' });
+            }
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using LightUIFramework.MVP;
+using LightUIFramework.Controls;
+
+namespace MPT3Configurator.Views
+{
+    /// <summary>
+    /// Device family; Unknown is used until a device is identified.
+    /// </summary>
+    public enum DeviceType
+    {
+        Unknown,
+        MPT2,
+        MPT3
+    }
+}
