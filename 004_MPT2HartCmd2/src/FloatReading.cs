@@ -2,14 +2,6 @@ using System;
 
 namespace MPT2HartCmd2
 {
-	public enum ds33Status
-	{
-		Ok = 0x00,
-		OutOfRange = 0x01,
-		Undefined = 0x02,
-		NotSupported = 0x04,
-	}
-
 	public struct FloatReading
 	{
 		public Single Value;
@@ -37,8 +29,7 @@ namespace MPT2HartCmd2
 
 			this.Value = BitConverter.ToSingle(b, 0);
 
-			// Status values are flags, so a byte such as 0x05 casts without error but matches no
-			// single named value.
+			// A status byte such as 0x05 casts without error but matches no named value.
 			this.Status = (ds33Status)(buffer[index]);
 		}
 

@@ -148,7 +148,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readAdditionalDeviceStatus.Buffer,
-                readAdditionalDeviceStatus.Length, receivData, ref receiveLenght))
+                readAdditionalDeviceStatus.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -206,7 +206,7 @@ namespace MPT2HartCmd2
             frame.Data[0] = (byte) undo;
             byte[] dataRxed = new byte[56];
             int lenght = 0;
-            if (port.SendFrame(frame.Buffer, frame.Length, dataRxed, ref lenght)) {
+            if (port.SendFrame(frame.Buffer, frame.Length, dataRxed, out lenght)) {
                 LongReplyFrame frameRecived;
                 if (!LongReplyFrame.TryParse(dataRxed, out frameRecived))
                     return false;
@@ -270,7 +270,7 @@ namespace MPT2HartCmd2
 
                    
             if (port.SendFrame(readAnalogOutputConfigurationBlock.Buffer,
-                readAnalogOutputConfigurationBlock.Length, receivData, ref receiveLenght))
+                readAnalogOutputConfigurationBlock.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -328,7 +328,7 @@ namespace MPT2HartCmd2
 
             byte[] dataRxed = new byte[56];
             int lenght = 0;
-            if (port.SendFrame(writeAnalogOutputConfigurationBlock.Buffer, writeAnalogOutputConfigurationBlock.Length, dataRxed, ref lenght))
+            if (port.SendFrame(writeAnalogOutputConfigurationBlock.Buffer, writeAnalogOutputConfigurationBlock.Length, dataRxed, out lenght))
             {
                 LongReplyFrame confCB;
                 if (!LongReplyFrame.TryParse(dataRxed, out confCB))
@@ -405,7 +405,7 @@ namespace MPT2HartCmd2
             byte[] receivData = new byte[64];
             int receiveLenght = 0;
 
-            if(port.SendFrame(readBiasesAndExternalReferenceJunction.Buffer,readBiasesAndExternalReferenceJunction.Length, receivData, ref receiveLenght))
+            if(port.SendFrame(readBiasesAndExternalReferenceJunction.Buffer,readBiasesAndExternalReferenceJunction.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -457,7 +457,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeBiasesAndExternalReferenceJunction.Buffer,
-                writeBiasesAndExternalReferenceJunction.Length, receivData, ref receiveLenght))
+                writeBiasesAndExternalReferenceJunction.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -524,7 +524,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readConfigurationCommands.Buffer,
-                readConfigurationCommands.Length, receivData, ref receiveLenght))
+                readConfigurationCommands.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -566,7 +566,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeConfigurationCommands.Buffer,
-                writeConfigurationCommands.Length, receivData, ref receiveLenght))
+                writeConfigurationCommands.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -642,7 +642,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readWriteBumpOutputUserTable.Buffer,
-                readWriteBumpOutputUserTable.Length, receivData, ref receiveLenght))
+                readWriteBumpOutputUserTable.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -730,7 +730,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readWriteBumpLinearizationUserTable.Buffer,
-                readWriteBumpLinearizationUserTable.Length, receivData, ref receiveLenght))
+                readWriteBumpLinearizationUserTable.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -801,7 +801,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readTemperatureTestLimits.Buffer,
-                readTemperatureTestLimits.Length, receivData, ref receiveLenght))
+                readTemperatureTestLimits.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -851,7 +851,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeTemperatureTestLimits.Buffer,
-                writeTemperatureTestLimits.Length, receivData, ref receiveLenght))
+                writeTemperatureTestLimits.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -892,7 +892,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readModuleProtectionLevel.Buffer,
-                readModuleProtectionLevel.Length, receivData, ref receiveLenght))
+                readModuleProtectionLevel.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -926,7 +926,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeModuleProtectionLevel.Buffer,
-                writeModuleProtectionLevel.Length, receivData, ref receiveLenght))
+                writeModuleProtectionLevel.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -965,7 +965,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeUniqueDeviceIDNumber.Buffer,
-                writeUniqueDeviceIDNumber.Length, receivData, ref receiveLenght))
+                writeUniqueDeviceIDNumber.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1064,7 +1064,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(ReadTemperatureTestStatus.Buffer,
-                ReadTemperatureTestStatus.Length, receivData, ref receiveLenght))
+                ReadTemperatureTestStatus.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1131,7 +1131,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(StartDACZeroTest.Buffer,
-                StartDACZeroTest.Length, receivData, ref receiveLenght))
+                StartDACZeroTest.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1160,7 +1160,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(StartDACSpanTest.Buffer,
-                StartDACSpanTest.Length, receivData, ref receiveLenght))
+                StartDACSpanTest.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1200,7 +1200,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeMeasurementCustomLinearizationLines.Buffer,
-                writeMeasurementCustomLinearizationLines.Length, receivData, ref receiveLenght))
+                writeMeasurementCustomLinearizationLines.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1248,7 +1248,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(setCustomPolyresistorTableToDefaults.Buffer,
-                setCustomPolyresistorTableToDefaults.Length, receivData, ref receiveLenght))
+                setCustomPolyresistorTableToDefaults.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1311,7 +1311,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(setSQRTSensorCalibrationTableToDefaults.Buffer,
-                setSQRTSensorCalibrationTableToDefaults.Length, receivData, ref receiveLenght))
+                setSQRTSensorCalibrationTableToDefaults.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1361,7 +1361,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeSQRTSensorCalibrationTable.Buffer,
-                writeSQRTSensorCalibrationTable.Length, receivData, ref receiveLenght))
+                writeSQRTSensorCalibrationTable.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1414,7 +1414,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeCPUTempCalibrationPolynomial.Buffer,
-                writeCPUTempCalibrationPolynomial.Length, receivData, ref receiveLenght))
+                writeCPUTempCalibrationPolynomial.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1452,7 +1452,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(setResistanceSensorArrayDefaultLinesToDefaultValues.Buffer,
-                setResistanceSensorArrayDefaultLinesToDefaultValues.Length, receivData, ref receiveLenght))
+                setResistanceSensorArrayDefaultLinesToDefaultValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1490,7 +1490,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(setPolyResistorDefaultValues.Buffer,
-                setPolyResistorDefaultValues.Length, receivData, ref receiveLenght))
+                setPolyResistorDefaultValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1544,7 +1544,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(transmitterFirmwareMasterRevision.Buffer,
-                transmitterFirmwareMasterRevision.Length, receivData, ref receiveLenght))
+                transmitterFirmwareMasterRevision.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1589,7 +1589,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(firmwareDCO.Buffer,
-                firmwareDCO.Length, receivData, ref receiveLenght))
+                firmwareDCO.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1628,7 +1628,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(exitFixOutputCurrentMode.Buffer,
-                exitFixOutputCurrentMode.Length, receivData, ref receiveLenght))
+                exitFixOutputCurrentMode.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1660,7 +1660,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readWriteProtect.Buffer,
-                readWriteProtect.Length, receivData, ref receiveLenght))
+                readWriteProtect.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1714,7 +1714,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readSecondaryDCValues.Buffer,
-                readSecondaryDCValues.Length, receivData, ref receiveLenght))
+                readSecondaryDCValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1758,7 +1758,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readCompensationDCValues.Buffer,
-                readCompensationDCValues.Length, receivData, ref receiveLenght))
+                readCompensationDCValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1797,7 +1797,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readSensorTempDCValues.Buffer,
-                readSensorTempDCValues.Length, receivData, ref receiveLenght))
+                readSensorTempDCValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1836,7 +1836,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readLinearizationDCValues.Buffer,
-                readLinearizationDCValues.Length, receivData, ref receiveLenght))
+                readLinearizationDCValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1883,7 +1883,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readSecondaryVariables.Buffer,
-                readSecondaryVariables.Length, receivData, ref receiveLenght))
+                readSecondaryVariables.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1933,7 +1933,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readMeasuredSensorAndCPUTempDCValues.Buffer,
-                readMeasuredSensorAndCPUTempDCValues.Length, receivData, ref receiveLenght))
+                readMeasuredSensorAndCPUTempDCValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1992,7 +1992,7 @@ namespace MPT2HartCmd2
             byte[] receivData = new byte[64];
             int receiveLenght = 0;
 
-            if (port.SendFrame(readInternalValues.Buffer, readInternalValues.Length, receivData, ref receiveLenght))
+            if (port.SendFrame(readInternalValues.Buffer, readInternalValues.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -2050,7 +2050,7 @@ namespace MPT2HartCmd2
             byte[] recivedData = new byte[64];
             int recLen = 0;
 
-            if (port.SendFrame(req.Buffer, req.Length, recivedData, ref recLen))
+            if (port.SendFrame(req.Buffer, req.Length, recivedData, out recLen))
             {
                 LongReplyFrame resp;
                 if (!LongReplyFrame.TryParse(recivedData, out resp))
@@ -2092,7 +2092,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readDigitalFilterThreshold.Buffer,
-                readDigitalFilterThreshold.Length, receivData, ref receiveLenght))
+                readDigitalFilterThreshold.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -2127,7 +2127,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeDigitalFilterThreshold.Buffer,
-                writeDigitalFilterThreshold.Length, receivData, ref receiveLenght))
+                writeDigitalFilterThreshold.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -2161,7 +2161,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(readDigitalFiltersEnableMask.Buffer,
-                readDigitalFiltersEnableMask.Length, receivData, ref receiveLenght))
+                readDigitalFiltersEnableMask.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -2201,7 +2201,7 @@ namespace MPT2HartCmd2
             int receiveLenght = 0;
 
             if (port.SendFrame(writeDigitalFiltersEnableMask.Buffer,
-                writeDigitalFiltersEnableMask.Length, receivData, ref receiveLenght))
+                writeDigitalFiltersEnableMask.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))

@@ -1,8 +1,4 @@
-using CommonHartCmd.HartTools;
-using CommonHartCmd.HartTools.PrHart;
-using CommonHartCmd.HartTools.ReturnCodes;
 using CommonHartCmd.UniversalCommands;
-using CommonHartCmd.PublicInterfaces;
 
 
 namespace MPT2HartCmd2

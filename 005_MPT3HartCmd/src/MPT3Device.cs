@@ -68,7 +68,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -107,7 +107,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -175,7 +175,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -218,7 +218,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -254,7 +254,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[64];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -290,7 +290,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[64];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -327,7 +327,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -355,7 +355,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -383,7 +383,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -411,7 +411,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -439,7 +439,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -478,7 +478,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -514,7 +514,7 @@ namespace MPT3HartCmd
 
             // The extra 2500 argument gives this exchange a longer allowance than the default
             // SendFrame call. Only the status of the reply is kept.
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen, 2500))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen, 2500))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -551,7 +551,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen, 2500))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen, 2500))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -615,7 +615,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[64];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -649,7 +649,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -701,7 +701,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[48];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
@@ -738,7 +738,7 @@ namespace MPT3HartCmd
             byte[] reply = new byte[64];
             int replyLen = 0;
 
-            if (port.SendFrame(frame.Buffer, frame.Length, reply, ref replyLen))
+            if (port.SendFrame(frame.Buffer, frame.Length, reply, out replyLen))
             {
                 LongReplyFrame replyFrame;
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;

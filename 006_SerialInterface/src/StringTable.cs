@@ -13,4 +13,10 @@ internal static partial class StringTable {
 	private static bool Initialized;
 	private static byte[] Buffer;
 	private static bool Loaded;
+	/// <summary>
+	/// The table's data is not shipped, so every key reads as no text.
+	/// </summary>
+	internal static string n (int key) {
+		return string.Empty;
+	}
 }

@@ -287,7 +287,7 @@ namespace CommonHartCmd.CommonPracticeCommands
                     // The unit code is cast straight to the enum with no range check.
                     if (rplFrame.Data.Length > 0)
                     {
-                        this.unitsCode = (UnitsCodes)rplFrame.Data[0];
+                        this.pvUnitsCode = (UnitsCodes)rplFrame.Data[0];
                     }
                     return true;
                 }

@@ -200,7 +200,7 @@ namespace CommonHartCmd.UniversalCommands
         {
             StringBuilder states = new StringBuilder();
             // Each set bit adds its own line, and the trailing line break is trimmed off the end.
-            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.DeviceMalfunction) != 0)
+            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.FieldDeviceMalfunction) != 0)
                 states.AppendLine("Device malfunction (Is set to 1 when the value the device is reporting to HART is unknown or unreliable)");
             if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.ConfigurationChanged) != 0)
                 states.AppendLine("Configuration change was made but not yet flagged as Configuration Changed");
@@ -208,11 +208,11 @@ namespace CommonHartCmd.UniversalCommands
                 states.AppendLine("Power up has occurred");
             if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.MoreStatusAvailable) != 0)
                 states.AppendLine("More status available");
-            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.LoopCurrentFixed) != 0)
+            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.PrimaryVariableAnalogOutputSaturated) != 0)
                 states.AppendLine("Analog channel saturated");
-            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.LoopCurrentSaturated) != 0)
+            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.PrimaryVariableAnalogOutputFixed) != 0)
                 states.AppendLine("Loop current fixed");
-            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.PVOutOfLimits) != 0)
+            if ((this.fieldDeviceStatus & FieldDeviceStatusFlags.PrimaryVariableOutOfLimits) != 0)
                 states.AppendLine("The primary variable or primary variable analog output is outside its operating limits");
             return states.ToString().TrimEnd('\r', '\n');
         }

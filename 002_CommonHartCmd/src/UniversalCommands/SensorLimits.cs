@@ -146,6 +146,9 @@ namespace CommonHartCmd.UniversalCommands
 
             private double lower;
             private double upper;
+
+            public double GetLower() { return lower; }
+            public double GetUpper() { return upper; }
         }
     }
 }

@@ -414,6 +414,8 @@ namespace SerialInterface {
 			// One character is 10 bits at 1200 baud, about 8.33 ms; 9.17 gives about 10% extra.
 			return 9.17 * characters;
 		}
+		[Flags]
+		private enum DcbFlags : uint { }
 		private struct DeviceControlBlock
 		{
 			internal int DcbLength;
