@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using SerialPort;
 using MPT3Configurator.Components;
 using MPT3Configurator.Views;
 using MPT3Configurator.Dialogs;
@@ -27,29 +26,17 @@ namespace MPT3Configurator
         /// </summary>
         private EnumItem[] RTDs =
 		{
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.linear_resistance),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TRTD),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt_alpha385),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt_alpha391),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt_user),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Ni_alpha618),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Ni_alpha617),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Ni_user),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu_alpha4274),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu_alpha426),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu_user),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.NS_650_alpha6720),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.NS_950),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.NS_650_1000hPa),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt_alpha3851),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu_GOST),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Fe_alpha5671),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu500_alpha4280),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt50_alpha3851),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu_alpha4280),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt_GOST),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Pt50_alpha391),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu50_alpha4280)
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.None),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.UserTable),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.PT100_3850),
+            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.PT100_391),
+            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Ni100),
+            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu100),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu100_426G),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.PT50_3850),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu100_428),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.PT50_391),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.Cu50_428)
 		};
 
 		/// <summary>
@@ -58,18 +45,17 @@ namespace MPT3Configurator
 		/// </summary>
 		private EnumItem[] TCs =
 		{
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.linear_voltage),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TRTD), 
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_B),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_E),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_J),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_K),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_N),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_R),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_S),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_T),
-			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_Type_L),
-            new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_custom)
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.None),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.UserTable), 
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_B),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_E),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_J),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_K),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_N),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_R),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_S),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_T),
+			new EnumItem(CommonHartCmd.UniversalCommands.SensorTypes.TC_L),
 		};
 
 		/// <summary>
@@ -77,10 +63,10 @@ namespace MPT3Configurator
 		/// </summary>
 		private EnumItem[] UnitsSet1 =
 		{
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.deg_K), 
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.deg_C),
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.deg_F),
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.deg_R)
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Kelvin), 
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Celsius),
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Fahrenheit),
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Rankine)
 		};
 
 		/// <summary>
@@ -88,8 +74,8 @@ namespace MPT3Configurator
 		/// </summary>
 		private EnumItem[] UnitsSet2 =
 		{
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.ohms),
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.kilo_ohms)
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Ohm),
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.kOhm)
 		};
 
 		/// <summary>
@@ -97,8 +83,8 @@ namespace MPT3Configurator
 		/// </summary>
 		private EnumItem[] UnitsSet3 =
 		{
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.millivolts),
-			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.volts)
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.mV),
+			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Volt)
 		};
 
         /// <summary>

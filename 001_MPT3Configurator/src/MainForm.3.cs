@@ -3,14 +3,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO.Ports;
 using CommonHartCmd.UniversalCommands;
-using MPT2HartCmd2.ErrorStrategies;
-using MPT3Configurator.Commands;
-using MPT3Configurator.Controllers;
-using MPT3Configurator.Models;
 using MPT3Configurator.Presenters;
 using MPT3Configurator.Properties;
 using MPT3Configurator.Views;
-using LightUIFramework.Application;
 using LightUIFramework.Commands;
 using LightUIFramework.MVP;
 using MPT2HartCmd2;
@@ -446,13 +441,13 @@ namespace MPT3Configurator
             get
             {
                 if (radioBtnResistance.Checked)
-                    return radioBtnRange1.Checked ? InputRanges.Resistance_100 : InputRanges.Resistance_400;
+                    return radioBtnRange1.Checked ? InputRanges._400_Ohm : InputRanges._2200_Ohm;
                 if (radioBtnVoltage.Checked)
-                    return radioBtnRange1.Checked ? InputRanges.Voltage_0_2 : InputRanges.Voltage_0_10;
+                    return radioBtnRange1.Checked ? InputRanges._100_mV : InputRanges._1_V;
                 if (radioBtnZero.Checked)
-                    return radioBtnRange1.Checked ? InputRanges.Custom_Option_1 : InputRanges.Custom_Option_2;
+                    return radioBtnRange1.Checked ? InputRanges._zero_100mV : InputRanges._zero_1V;
                 // When no input group is checked, the getter falls back to Voltage_0_2.
-                return InputRanges.Voltage_0_2;
+                return InputRanges._100_mV;
             }
             set
             {
@@ -461,9 +456,9 @@ namespace MPT3Configurator
                 // units, limits and values. Each later step reads controls that an earlier step
                 // has just filled.
                 DisableEvents();
-                radioBtnVoltage.Checked = value == InputRanges.Voltage_0_2 || value == InputRanges.Voltage_0_10;
-                radioBtnResistance.Checked = value == InputRanges.Resistance_100 || value == InputRanges.Resistance_400;
-                radioBtnZero.Checked = value == InputRanges.Custom_Option_1 || value == InputRanges.Custom_Option_2;
+                radioBtnVoltage.Checked = value == InputRanges._100_mV || value == InputRanges._1_V;
+                radioBtnResistance.Checked = value == InputRanges._400_Ohm || value == InputRanges._2200_Ohm;
+                radioBtnZero.Checked = value == InputRanges._zero_100mV || value == InputRanges._zero_1V;
 
                 SetRanges();
                 SetSensorTypes();
@@ -478,8 +473,8 @@ namespace MPT3Configurator
                 // The range button is set after the Set* calls, which rebuild the range controls
                 // for the selected input group. Range1 stands for the first option of each pair:
                 // 0-2 V, 100 and Custom 1.
-                radioBtnRange1.Checked = value == InputRanges.Voltage_0_2 || value == InputRanges.Resistance_100 || value == InputRanges.Custom_Option_1;
-                radioBtnRange2.Checked = value == InputRanges.Voltage_0_10 || value == InputRanges.Resistance_400 || value == InputRanges.Custom_Option_2;
+                radioBtnRange1.Checked = value == InputRanges._100_mV || value == InputRanges._400_Ohm || value == InputRanges._zero_100mV;
+                radioBtnRange2.Checked = value == InputRanges._1_V || value == InputRanges._2200_Ohm || value == InputRanges._zero_1V;
                 EnableEvents();
             }
         }
@@ -489,14 +484,14 @@ namespace MPT3Configurator
             get
             {
                 var type = comboBoxSensorType.SelectedItem as EnumItem;
-                return type != null ? (SensorTypes)type.Value : SensorTypes.Unknown;
+                return type != null ? (SensorTypes)type.Value : SensorTypes.None;
             }
             set
             {
                 DisableEvents();
                 // The lookup builds a new EnumItem and finds it by Items.IndexOf, so it depends on
                 // how EnumItem compares for equality. If the value is not in the list the index is
-                // -1, the selection is cleared and the getter then returns SensorTypes.Unknown.
+                // -1, the selection is cleared and the getter then returns SensorTypes.None.
                 var index = comboBoxSensorType.Items.IndexOf(new EnumItem(value));
                 comboBoxSensorType.SelectedIndex = index;
                 // Changing the sensor type refreshes the connection and everything after it, but
@@ -517,30 +512,30 @@ namespace MPT3Configurator
             get
             {
                 if (radioBtnSensCon1.Checked)
-                    return SensorConnections.C1;
+                    return SensorConnections._2_Wire;
                 if (radioBtnSensCon2.Checked)
-                    return SensorConnections.C2;
+                    return SensorConnections._3_Wire;
                 if (radioBtnSensCon3.Checked)
-                    return SensorConnections.C3;
+                    return SensorConnections._4_Wire;
                 if (radioBtnSensCon4.Checked)
-                    return SensorConnections.C4;
+                    return SensorConnections._2x2_Wire;
                 if (radioBtnSensCon5.Checked)
-                    return SensorConnections.C5;
+                    return SensorConnections._2x3_Wire;
                 if (radioBtnSensCon6.Checked)
-                    return SensorConnections.C5;
+                    return SensorConnections._2x3_Wire;
                 // When no connection button is checked, the result is C3.
-                return SensorConnections.C3;
+                return SensorConnections._4_Wire;
             }
             set
             {
                 // Events are off while the connection buttons are set, so only the chart,
                 // parameter and measure-type states are refreshed, once, at the end.
                 DisableEvents();
-                radioBtnSensCon1.Checked = value == SensorConnections.C1;
-                radioBtnSensCon2.Checked = value == SensorConnections.C2;
-                radioBtnSensCon3.Checked = value == SensorConnections.C3;
-                radioBtnSensCon4.Checked = value == SensorConnections.C4;
-                radioBtnSensCon5.Checked = value == SensorConnections.C5;
+                radioBtnSensCon1.Checked = value == SensorConnections._2_Wire;
+                radioBtnSensCon2.Checked = value == SensorConnections._3_Wire;
+                radioBtnSensCon3.Checked = value == SensorConnections._4_Wire;
+                radioBtnSensCon4.Checked = value == SensorConnections._2x2_Wire;
+                radioBtnSensCon5.Checked = value == SensorConnections._2x3_Wire;
 
                 SetConnectionChart();
                 SetParamEnabled();
@@ -556,18 +551,18 @@ namespace MPT3Configurator
             get
             {
                 if (radioBtnSensCon1.Checked)
-                    return RJTypes.Int2;
+                    return RJTypes.NoCJC;
                 if (radioBtnSensCon2.Checked)
-                    return RJTypes.Ext2;
+                    return RJTypes.WithCJC;
                 if (radioBtnSensCon3.Checked)
-                    return RJTypes.Const;
+                    return RJTypes.ExternalCJC;
                 if (radioBtnSensCon4.Checked)
-                    return RJTypes.Int2;
+                    return RJTypes.NoCJC;
                 if (radioBtnSensCon5.Checked)
-                    return RJTypes.Ext2;
+                    return RJTypes.WithCJC;
                 if (radioBtnSensCon6.Checked)
-                    return RJTypes.Const;
-                return RJTypes.Int2;
+                    return RJTypes.ExternalCJC;
+                return RJTypes.NoCJC;
             }
             set
             {
@@ -581,13 +576,13 @@ namespace MPT3Configurator
                     // The connection group, 1-3 or 4-6, is read before any button changes and is
                     // kept. Only the RJ type inside that group changes. For example, a current C4
                     // with value Ext2 checks radioBtnSensCon5.
-                    var con123 = SensorConnection == SensorConnections.C1 || SensorConnection == SensorConnections.C2 || SensorConnection == SensorConnections.C3;
-                    radioBtnSensCon1.Checked = value == RJTypes.Int2 && con123;
-                    radioBtnSensCon2.Checked = value == RJTypes.Ext2 && con123;
-                    radioBtnSensCon3.Checked = value == RJTypes.Const && con123;
-                    radioBtnSensCon4.Checked = value == RJTypes.Int2 && !con123;
-                    radioBtnSensCon5.Checked = value == RJTypes.Ext2 && !con123;
-                    radioBtnSensCon6.Checked = value == RJTypes.Const && !con123;
+                    var con123 = SensorConnection == SensorConnections._2_Wire || SensorConnection == SensorConnections._3_Wire || SensorConnection == SensorConnections._4_Wire;
+                    radioBtnSensCon1.Checked = value == RJTypes.NoCJC && con123;
+                    radioBtnSensCon2.Checked = value == RJTypes.WithCJC && con123;
+                    radioBtnSensCon3.Checked = value == RJTypes.ExternalCJC && con123;
+                    radioBtnSensCon4.Checked = value == RJTypes.NoCJC && !con123;
+                    radioBtnSensCon5.Checked = value == RJTypes.WithCJC && !con123;
+                    radioBtnSensCon6.Checked = value == RJTypes.ExternalCJC && !con123;
                     SetConnectionChart();
                     SetParamEnabled();
                     SetMeasureTypeEnabled();
@@ -601,36 +596,36 @@ namespace MPT3Configurator
             get
             {
                 if (radioBtnMeasureType1.Checked)
-                    return MeasureTypeCodes.CodeMeasure;
+                    return MeasureTypeCodes.SV1;
                 if (radioBtnMeasureType2.Checked)
-                    return MeasureTypeCodes.Reserved1;
+                    return MeasureTypeCodes.SV2;
                 if (radioBtnMeasureType3.Checked)
-                    return MeasureTypeCodes.File_Signal;
+                    return MeasureTypeCodes.SV1_minus_SV2;
                 if (radioBtnMeasureType4.Checked)
-                    return MeasureTypeCodes.Manual_File_Signal;
+                    return MeasureTypeCodes.SV2_minus_SV1;
                 if (radioBtnMeasureType5.Checked)
-                    return MeasureTypeCodes.Reserved2;
+                    return MeasureTypeCodes.Average;
                 if (radioBtnMeasureType6.Checked)
-                    return MeasureTypeCodes.Rapid_Sampling;
+                    return MeasureTypeCodes.AverageIfBothValid;
                 if (radioBtnMeasureType7.Checked)
-                    return MeasureTypeCodes.Manual_Simulation_Correction; //manual SIMU
+                    return MeasureTypeCodes.Min; //manual SIMU
                 if (radioBtnMeasureType8.Checked)
-                    return MeasureTypeCodes.File_Simulation_Correction; //file SIMU
+                    return MeasureTypeCodes.Max; //file SIMU
                 // When no measure type button is checked, the result is CodeMeasure.
-                return MeasureTypeCodes.CodeMeasure;
+                return MeasureTypeCodes.SV1;
             }
             set
             {
                 // Every button is assigned, so exactly one ends up checked for a known code and
                 // none for any other code. This setter does not call DisableEvents.
-                radioBtnMeasureType1.Checked = value == MeasureTypeCodes.CodeMeasure;
-                radioBtnMeasureType2.Checked = value == MeasureTypeCodes.Reserved1;
-                radioBtnMeasureType3.Checked = value == MeasureTypeCodes.File_Signal;
-                radioBtnMeasureType4.Checked = value == MeasureTypeCodes.Manual_File_Signal;
-                radioBtnMeasureType5.Checked = value == MeasureTypeCodes.Reserved2;
-                radioBtnMeasureType6.Checked = value == MeasureTypeCodes.Rapid_Sampling;
-                radioBtnMeasureType7.Checked = value == MeasureTypeCodes.Manual_Simulation_Correction; //manual SIMU
-                radioBtnMeasureType8.Checked = value == MeasureTypeCodes.File_Simulation_Correction; //file SIMU
+                radioBtnMeasureType1.Checked = value == MeasureTypeCodes.SV1;
+                radioBtnMeasureType2.Checked = value == MeasureTypeCodes.SV2;
+                radioBtnMeasureType3.Checked = value == MeasureTypeCodes.SV1_minus_SV2;
+                radioBtnMeasureType4.Checked = value == MeasureTypeCodes.SV2_minus_SV1;
+                radioBtnMeasureType5.Checked = value == MeasureTypeCodes.Average;
+                radioBtnMeasureType6.Checked = value == MeasureTypeCodes.AverageIfBothValid;
+                radioBtnMeasureType7.Checked = value == MeasureTypeCodes.Min; //manual SIMU
+                radioBtnMeasureType8.Checked = value == MeasureTypeCodes.Max; //file SIMU
             }
         }
 

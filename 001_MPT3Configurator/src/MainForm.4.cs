@@ -27,7 +27,7 @@ namespace MPT3Configurator
                 EnumItem selectedUnit = comboBoxPVUnitsCode.SelectedItem as EnumItem;
                 // With nothing selected in the units box, the getter falls back to millivolts, so
                 // callers always get a defined unit.
-                return (selectedUnit != null) ? (UnitsCodes)selectedUnit.Value : UnitsCodes.MILLIVOLTS;
+                return (selectedUnit != null) ? (UnitsCodes)selectedUnit.Value : UnitsCodes.mV;
             }
             set
             {
@@ -93,13 +93,13 @@ namespace MPT3Configurator
                 comboBoxSensorType.Items.AddRange(RTDs);
                 // A new sensor list always starts at "not used", so the range, connection and unit
                 // logic that follows sees no sensor chosen.
-                comboBoxSensorType.SelectedItem = new EnumItem(SensorTypes.NOTUSED);
+                comboBoxSensorType.SelectedItem = new EnumItem(SensorTypes.None);
             }
             else if (radioBtnVoltage.Checked || radioBtnZero.Checked)
             {
                 comboBoxSensorType.Items.Clear();
                 comboBoxSensorType.Items.AddRange(TCs);
-                comboBoxSensorType.SelectedItem = new EnumItem(SensorTypes.NOTUSED);
+                comboBoxSensorType.SelectedItem = new EnumItem(SensorTypes.None);
             }
         }
 
@@ -116,9 +116,8 @@ namespace MPT3Configurator
                     SensorTypes senseType = (SensorTypes)selectedSensorType.Value;
                     // These sensors need the 0 - 2000 Ohm range. Every other resistance sensor
                     // gets the 400 Ohm range. With no sensor selected, neither button is changed.
-                    if ((senseType == SensorTypes.PT_GOST3930OHM2000) ||
-                        (senseType == SensorTypes.PT_IEC6035045OHM2000) ||
-                        (senseType == SensorTypes.CU_GOST4260B2OHM2000))
+                    if ((senseType == SensorTypes.PT500_391) ||
+                        (senseType == SensorTypes.PT500_3850))
                         radioBtnRange2.Checked = true;
                     else
                         radioBtnRange1.Checked = true;
@@ -206,7 +205,7 @@ namespace MPT3Configurator
             {
                 comboBoxPVUnitsCode.Items.Clear();
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet1);
-                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.DEGREE_C);
+                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Celsius);
             }
             else if (comboBoxSensorType.SelectedIndex == 1)
             {
@@ -214,19 +213,19 @@ namespace MPT3Configurator
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet1);
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet2);
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet3);
-                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.DEGREE_C);
+                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Celsius);
             }
             else if (radioBtnResistance.Checked)
             {
                 comboBoxPVUnitsCode.Items.Clear();
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet2);
-                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.OHMS);
+                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Ohm);
             }
             else if (radioBtnVoltage.Checked || radioBtnZero.Checked)
             {
                 comboBoxPVUnitsCode.Items.Clear();
                 comboBoxPVUnitsCode.Items.AddRange(UnitsSet3);
-                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.MILLIVOLTS);
+                comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.mV);
             }
         }
 
@@ -250,34 +249,34 @@ namespace MPT3Configurator
                 // Cold-junction and fourth-variable values are always temperatures, so they follow
                 // the selected unit only when it is a temperature unit and otherwise stay in
                 // degrees C.
-                if (selectedUnit == UnitsCodes.DEGREE_C || selectedUnit == UnitsCodes.DEGREE_F ||
-                    selectedUnit == UnitsCodes.DEGREE_R || selectedUnit == UnitsCodes.KELVIN)
+                if (selectedUnit == UnitsCodes.Celsius || selectedUnit == UnitsCodes.Fahrenheit ||
+                    selectedUnit == UnitsCodes.Rankine || selectedUnit == UnitsCodes.Kelvin)
                 {
                     externCJCEditBox.ChangeUnit(selectedUnit);
                     fvWithUnitEditBox.ChangeUnit(selectedUnit);
                 }
                 else
                 {
-                    externCJCEditBox.ChangeUnit(UnitsCodes.DEGREE_C);
-                    fvWithUnitEditBox.ChangeUnit(UnitsCodes.DEGREE_C);
+                    externCJCEditBox.ChangeUnit(UnitsCodes.Celsius);
+                    fvWithUnitEditBox.ChangeUnit(UnitsCodes.Celsius);
                 }
             }
             else
             {
                 // With no unit selected, every value box is shown in percent.
-                upperSensorLimitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                lowerSensorLimitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                upperRangeValueEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                lowerRangeValueEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                minimumSpanEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                bias0EditBox.ChangeUnit(UnitsCodes.PERCENT);
-                bias1EditBox.ChangeUnit(UnitsCodes.PERCENT);
-                pvWithUnitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                _pvWithUnitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                svWithUnitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                tvWithUnitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                fvWithUnitEditBox.ChangeUnit(UnitsCodes.PERCENT);
-                externCJCEditBox.ChangeUnit(UnitsCodes.PERCENT);
+                upperSensorLimitEditBox.ChangeUnit(UnitsCodes.Percent);
+                lowerSensorLimitEditBox.ChangeUnit(UnitsCodes.Percent);
+                upperRangeValueEditBox.ChangeUnit(UnitsCodes.Percent);
+                lowerRangeValueEditBox.ChangeUnit(UnitsCodes.Percent);
+                minimumSpanEditBox.ChangeUnit(UnitsCodes.Percent);
+                bias0EditBox.ChangeUnit(UnitsCodes.Percent);
+                bias1EditBox.ChangeUnit(UnitsCodes.Percent);
+                pvWithUnitEditBox.ChangeUnit(UnitsCodes.Percent);
+                _pvWithUnitEditBox.ChangeUnit(UnitsCodes.Percent);
+                svWithUnitEditBox.ChangeUnit(UnitsCodes.Percent);
+                tvWithUnitEditBox.ChangeUnit(UnitsCodes.Percent);
+                fvWithUnitEditBox.ChangeUnit(UnitsCodes.Percent);
+                externCJCEditBox.ChangeUnit(UnitsCodes.Percent);
             }
         }
 
@@ -379,37 +378,37 @@ namespace MPT3Configurator
             // With no sensor, the limits are those of the raw input range, with a margin. For
             // example, the 10 mV range gives -10 to 110 mV, and the 400 Ohm range gives -1 to 450
             // Ohm.
-            if (senseType == SensorTypes.NOTUSED)
+            if (senseType == SensorTypes.None)
             {
                 switch (this.InputRange)
                 {
-                    case MPT2HartCmd2.InputRanges.RANGE_VOLTAGE_100MV:
+                    case MPT2HartCmd2.InputRanges._1_V:
                         upper.Value = 1100;
-                        upper.Unit = UnitsCodes.MILLIVOLTS;
+                        upper.Unit = UnitsCodes.mV;
                         lower.Value = -100;
-                        lower.Unit = UnitsCodes.MILLIVOLTS;
+                        lower.Unit = UnitsCodes.mV;
                         break;
-                    case MPT2HartCmd2.InputRanges.RANGE_VOLTAGE_10MV:
+                    case MPT2HartCmd2.InputRanges._100_mV:
                         upper.Value = 110;
-                        upper.Unit = UnitsCodes.MILLIVOLTS;
+                        upper.Unit = UnitsCodes.mV;
                         lower.Value = -10;
-                        lower.Unit = UnitsCodes.MILLIVOLTS;
+                        lower.Unit = UnitsCodes.mV;
                         break;
-                    case MPT2HartCmd2.InputRanges.RANGE_2_WIRE_2000:
+                    case MPT2HartCmd2.InputRanges._2200_Ohm:
                         upper.Value = 2050;
-                        upper.Unit = UnitsCodes.OHMS;
+                        upper.Unit = UnitsCodes.Ohm;
                         lower.Value = -1;
-                        lower.Unit = UnitsCodes.OHMS;
+                        lower.Unit = UnitsCodes.Ohm;
                         break;
-                    case MPT2HartCmd2.InputRanges.RANGE_2_WIRE_400:
+                    case MPT2HartCmd2.InputRanges._400_Ohm:
                         upper.Value = 450;
-                        upper.Unit = UnitsCodes.OHMS;
+                        upper.Unit = UnitsCodes.Ohm;
                         lower.Value = -1;
-                        lower.Unit = UnitsCodes.OHMS;
+                        lower.Unit = UnitsCodes.Ohm;
                         break;
                 }
             }
-            else if (senseType == SensorTypes.CUSTOM)
+            else if (senseType == SensorTypes.UserTable)
             {
                 lower.Value = this.LowerSensorLimit;
                 lower.Unit = PVUnitsCode;
@@ -420,9 +419,9 @@ namespace MPT3Configurator
             {
                 // Table limits are stored in degrees C and are converted to the PV unit below.
                 lower.Value = SensorLimits.LowerSensorLimit[senseType];
-                lower.Unit = UnitsCodes.DEGREE_C;
+                lower.Unit = UnitsCodes.Celsius;
                 upper.Value = SensorLimits.UpperSensorLimit[senseType];
-                upper.Unit = UnitsCodes.DEGREE_C;
+                upper.Unit = UnitsCodes.Celsius;
             }
             // If the input range matches no case, both values keep their defaults and are still
             // converted and written back.

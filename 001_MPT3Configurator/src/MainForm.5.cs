@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using CommonHartCmd.UniversalCommands;
-using LightUIFramework.Dialogs;
 using LightUIFramework.MVP;
 using MPT2HartCmd2;
+using ds33 = MPT2HartCmd2.FloatReading;
 using MPT3Configurator.Dialogs;
 using MPT3Configurator.Properties;
 using MPT3Configurator.Views;
@@ -21,20 +21,20 @@ namespace MPT3Configurator
 			get
 			{
 				if (radioBtnTransFunLinear.Checked) return TransferFunctionCodes.Linear;
-				else if (radioBtnTransFunSquare.Checked) return TransferFunctionCodes.SquareRoot;
-				else if (radioBtnTransFunSquare3.Checked) return TransferFunctionCodes.SquareRoot3;
-				else if (radioBtnTransFunSquare5.Checked) return TransferFunctionCodes.SquareRoot5;
-				else if (radioBtnTransFunSpecial.Checked) return TransferFunctionCodes.SpecialMode;
+				else if (radioBtnTransFunSquare.Checked) return TransferFunctionCodes.Square;
+				else if (radioBtnTransFunSquare3.Checked) return TransferFunctionCodes.Square3;
+				else if (radioBtnTransFunSquare5.Checked) return TransferFunctionCodes.Square5;
+				else if (radioBtnTransFunSpecial.Checked) return TransferFunctionCodes.Special;
 				else if (radioBtnTransFunQuadratic.Checked) return TransferFunctionCodes.Quadratic;
 				else return TransferFunctionCodes.Unknown;
 			}
 			set
 			{
 				radioBtnTransFunLinear.Checked = (value == TransferFunctionCodes.Linear);
-				radioBtnTransFunSquare.Checked = (value == TransferFunctionCodes.SquareRoot);
-				radioBtnTransFunSquare3.Checked = (value == TransferFunctionCodes.SquareRoot3);
-				radioBtnTransFunSquare5.Checked = (value == TransferFunctionCodes.SquareRoot5);
-				radioBtnTransFunSpecial.Checked = (value == TransferFunctionCodes.SpecialMode);
+				radioBtnTransFunSquare.Checked = (value == TransferFunctionCodes.Square);
+				radioBtnTransFunSquare3.Checked = (value == TransferFunctionCodes.Square3);
+				radioBtnTransFunSquare5.Checked = (value == TransferFunctionCodes.Square5);
+				radioBtnTransFunSpecial.Checked = (value == TransferFunctionCodes.Special);
 				radioBtnTransFunQuadratic.Checked = (value == TransferFunctionCodes.Quadratic);
 			}
 		}
@@ -78,22 +78,22 @@ namespace MPT3Configurator
 				// Low alarm current contributes no bit, so a result of zero (or only Namur) stands
 				// for the low alarm choice.
 				IMode result = 0;
-				if (checkBoxNamurMode.Checked) result |= IMode.Namur;
-				if (radioBtnAlarmCurrentHigh.Checked) result |= IMode.HighAlarm;
-				if (radioBtnAlarmCurrentCustom.Checked) result |= IMode.UserValue;
-				if (radioBtnAlarmCurrentLastVal.Checked) result |= IMode.LastValue;
+				if (checkBoxNamurMode.Checked) result |= IMode.NAMUR_MODE;
+				if (radioBtnAlarmCurrentHigh.Checked) result |= IMode.ALARM_CURRENT_HI;
+				if (radioBtnAlarmCurrentCustom.Checked) result |= IMode.ALARM_CURRENT_CUSTOM;
+				if (radioBtnAlarmCurrentLastVal.Checked) result |= IMode.ALARM_CURRENT_LAST_VALUE;
 				return result;
 			}
 			set
 			{
-				checkBoxNamurMode.Checked = ((value & IMode.Namur) == IMode.Namur);
-				radioBtnAlarmCurrentHigh.Checked = ((value & IMode.HighAlarm) == IMode.HighAlarm);
+				checkBoxNamurMode.Checked = ((value & IMode.NAMUR_MODE) == IMode.NAMUR_MODE);
+				radioBtnAlarmCurrentHigh.Checked = ((value & IMode.ALARM_CURRENT_HI) == IMode.ALARM_CURRENT_HI);
 				// Low alarm has no flag of its own. It is checked whenever the HighAlarm bit is
 				// clear, so a value with UserValue or LastValue but not HighAlarm also ticks Low
 				// before those buttons are set.
-				radioBtnAlarmCurrentLow.Checked = ((value & IMode.HighAlarm) == 0);
-				radioBtnAlarmCurrentCustom.Checked = ((value & IMode.UserValue) == IMode.UserValue);
-				radioBtnAlarmCurrentLastVal.Checked = ((value & IMode.LastValue) == IMode.LastValue);
+				radioBtnAlarmCurrentLow.Checked = ((value & IMode.ALARM_CURRENT_HI) == 0);
+				radioBtnAlarmCurrentCustom.Checked = ((value & IMode.ALARM_CURRENT_CUSTOM) == IMode.ALARM_CURRENT_CUSTOM);
+				radioBtnAlarmCurrentLastVal.Checked = ((value & IMode.ALARM_CURRENT_LAST_VALUE) == IMode.ALARM_CURRENT_LAST_VALUE);
 			}
 		}
 		public SSModFlags AlarmMask
@@ -101,34 +101,34 @@ namespace MPT3Configurator
 			get
 			{
 				SSModFlags result = 0;
-				if (checkBoxAlarmMask0.Checked) result |= SSModFlags.Alarm0;
-				if (checkBoxAlarmMask1.Checked) result |= SSModFlags.Alarm1;
-				if (checkBoxAlarmMask2.Checked) result |= SSModFlags.Alarm2;
-				if (checkBoxAlarmMask3.Checked) result |= SSModFlags.Alarm3;
-				if (checkBoxAlarmMask4.Checked) result |= SSModFlags.Alarm4;
-				if (checkBoxAlarmMask5.Checked) result |= SSModFlags.Alarm5;
-				if (checkBoxAlarmMask8.Checked) result |= SSModFlags.TelemetryError;
-				if (checkBoxAlarmMask9.Checked) result |= SSModFlags.ADCError;
-				if (checkBoxAlarmMask10.Checked) result |= SSModFlags.ConfigurationMemoryError;
-				if (checkBoxAlarmMask11.Checked) result |= SSModFlags.SensorTemperatureError;
-				if (checkBoxAlarmMask12.Checked) result |= SSModFlags.SensorError;
+				if (checkBoxAlarmMask0.Checked) result |= SSModFlags.RAM_TEST_ERROR;
+				if (checkBoxAlarmMask1.Checked) result |= SSModFlags.FLASH_CRC_ERROR;
+				if (checkBoxAlarmMask2.Checked) result |= SSModFlags.BADCRC_IN_SEGMENT_INFO;
+				if (checkBoxAlarmMask3.Checked) result |= SSModFlags.OSCILLATOR_FAULT;
+				if (checkBoxAlarmMask4.Checked) result |= SSModFlags.HT430_INIT_ERROR;
+				if (checkBoxAlarmMask5.Checked) result |= SSModFlags.ADC_INTERFACE_MASTER_ERROR;
+				if (checkBoxAlarmMask8.Checked) result |= SSModFlags.SENSOR_FAILURE;
+				if (checkBoxAlarmMask9.Checked) result |= SSModFlags.SENSOR_NOT_CONNECTED;
+				if (checkBoxAlarmMask10.Checked) result |= SSModFlags.PRIMARY_VARIABLE_NOT_VALID;
+				if (checkBoxAlarmMask11.Checked) result |= SSModFlags.PRIMARY_VARIABLE_OUT_OF_LIMITS;
+				if (checkBoxAlarmMask12.Checked) result |= SSModFlags.SECONDARY_VARIABLE_OUT_OF_LIMITS;
 				return result;
 			}
 			set
 			{
-				checkBoxAlarmMask0.Checked = ((value & SSModFlags.Alarm0) == SSModFlags.Alarm0);
-				checkBoxAlarmMask1.Checked = ((value & SSModFlags.Alarm1) == SSModFlags.Alarm1);
-				checkBoxAlarmMask2.Checked = ((value & SSModFlags.Alarm2) == SSModFlags.Alarm2);
-				checkBoxAlarmMask3.Checked = ((value & SSModFlags.Alarm3) == SSModFlags.Alarm3);
-				checkBoxAlarmMask4.Checked = ((value & SSModFlags.Alarm4) == SSModFlags.Alarm4);
+				checkBoxAlarmMask0.Checked = ((value & SSModFlags.RAM_TEST_ERROR) == SSModFlags.RAM_TEST_ERROR);
+				checkBoxAlarmMask1.Checked = ((value & SSModFlags.FLASH_CRC_ERROR) == SSModFlags.FLASH_CRC_ERROR);
+				checkBoxAlarmMask2.Checked = ((value & SSModFlags.BADCRC_IN_SEGMENT_INFO) == SSModFlags.BADCRC_IN_SEGMENT_INFO);
+				checkBoxAlarmMask3.Checked = ((value & SSModFlags.OSCILLATOR_FAULT) == SSModFlags.OSCILLATOR_FAULT);
+				checkBoxAlarmMask4.Checked = ((value & SSModFlags.HT430_INIT_ERROR) == SSModFlags.HT430_INIT_ERROR);
 				// Alarm5 is tested with != 0 rather than an equality test. These agree only while
 				// Alarm5 is a single bit.
-				checkBoxAlarmMask5.Checked = ((value & SSModFlags.Alarm5) != 0);
-				checkBoxAlarmMask8.Checked = ((value & SSModFlags.TelemetryError) == SSModFlags.TelemetryError);
-				checkBoxAlarmMask9.Checked = ((value & SSModFlags.ADCError) == SSModFlags.ADCError);
-				checkBoxAlarmMask10.Checked = ((value & SSModFlags.ConfigurationMemoryError) == SSModFlags.ConfigurationMemoryError);
-				checkBoxAlarmMask11.Checked = ((value & SSModFlags.SensorTemperatureError) == SSModFlags.SensorTemperatureError);
-				checkBoxAlarmMask12.Checked = ((value & SSModFlags.SensorError) == SSModFlags.SensorError);
+				checkBoxAlarmMask5.Checked = ((value & SSModFlags.ADC_INTERFACE_MASTER_ERROR) != 0);
+				checkBoxAlarmMask8.Checked = ((value & SSModFlags.SENSOR_FAILURE) == SSModFlags.SENSOR_FAILURE);
+				checkBoxAlarmMask9.Checked = ((value & SSModFlags.SENSOR_NOT_CONNECTED) == SSModFlags.SENSOR_NOT_CONNECTED);
+				checkBoxAlarmMask10.Checked = ((value & SSModFlags.PRIMARY_VARIABLE_NOT_VALID) == SSModFlags.PRIMARY_VARIABLE_NOT_VALID);
+				checkBoxAlarmMask11.Checked = ((value & SSModFlags.PRIMARY_VARIABLE_OUT_OF_LIMITS) == SSModFlags.PRIMARY_VARIABLE_OUT_OF_LIMITS);
+				checkBoxAlarmMask12.Checked = ((value & SSModFlags.SECONDARY_VARIABLE_OUT_OF_LIMITS) == SSModFlags.SECONDARY_VARIABLE_OUT_OF_LIMITS);
 			}
 		}
 		public string AlarmCurrentCustom
@@ -202,21 +202,21 @@ namespace MPT3Configurator
 		{
 			set
 			{
-				checkBoxCompStatus0.Checked = ((value & CompensationStatusFlags.NoCompensation) != 0);
-				checkBoxCompStatus1.Checked = ((value & CompensationStatusFlags.CompensationReversal) != 0);
-				checkBoxCompStatus2.Checked = ((value & CompensationStatusFlags.CompensationExceeded) != 0);
-				checkBoxCompStatus3.Checked = ((value & CompensationStatusFlags.CompensationRange) != 0);
-				checkBoxCompStatus6.Checked = ((value & CompensationStatusFlags.ADC_Adjustmentneeded) != 0);
-				checkBoxCompStatus7.Checked = ((value & CompensationStatusFlags.TestInProgress) != 0);
+				checkBoxCompStatus0.Checked = ((value & CompensationStatusFlags.InProgress) != 0);
+				checkBoxCompStatus1.Checked = ((value & CompensationStatusFlags.Overflow) != 0);
+				checkBoxCompStatus2.Checked = ((value & CompensationStatusFlags.BadVRef) != 0);
+				checkBoxCompStatus3.Checked = ((value & CompensationStatusFlags.MeasError) != 0);
+				checkBoxCompStatus6.Checked = ((value & CompensationStatusFlags.BadTableCrc) != 0);
+				checkBoxCompStatus7.Checked = ((value & CompensationStatusFlags.EmptyTable) != 0);
 			}
 		}
 		public CompensationTestStatusFlags CompensationTestStatus
 		{
 			set
 			{
-				checkBoxCompTestStatus7.Checked = ((value & CompensationTestStatusFlags.NoTest) != 0);
-				checkBoxCompTestStatus1.Checked = ((value & CompensationTestStatusFlags.Timeout) != 0);
-				checkBoxCompTestStatus0.Checked = ((value & CompensationTestStatusFlags.ResultsUnavailable) != 0);
+				checkBoxCompTestStatus7.Checked = ((value & CompensationTestStatusFlags.InProgress) != 0);
+				checkBoxCompTestStatus1.Checked = ((value & CompensationTestStatusFlags.PVMinError) != 0);
+				checkBoxCompTestStatus0.Checked = ((value & CompensationTestStatusFlags.PVMaxError) != 0);
 			}
 		}
 		public string CompTestPVMin
@@ -834,7 +834,7 @@ namespace MPT3Configurator
 				{
 					return (LcdMeterConfiguration)lcdMeterInformationConfigComboBox.SelectedIndex;
 				}
-				return LcdMeterConfiguration.DisplayOneVariable;
+				return LcdMeterConfiguration.IntegralLCD;
 			}
 			set
 			{
@@ -849,7 +849,7 @@ namespace MPT3Configurator
 		{
 			get
 			{
-				return LcdMeterDisplayMode.Auto;
+				return LcdMeterDisplayMode.Normal;
 			}
 			set
 			{
@@ -863,26 +863,26 @@ namespace MPT3Configurator
 				// Masks the selector bits shifted two places left; only an exact match with one of
 				// the four selector values changes the second combo, otherwise it keeps its
 				// previous selection.
-				LcdMeterDisplayVariable tmp = value & (LcdMeterDisplayVariable)((int)LcdMeterDisplayVariable.VariableMask << 2);
-				if (tmp == LcdMeterDisplayVariable.PrimaryVariableSelected)
+				LcdMeterDisplayVariable tmp = value & (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit);
+				if (tmp == 0)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 0;
 				}
-				else if (tmp == LcdMeterDisplayVariable.SecondaryVariableSelected)
+				else if (tmp == LcdMeterDisplayVariable.UserRerange)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 1;
 				}
-				else if (tmp == LcdMeterDisplayVariable.SummaryModeSelected)
+				else if (tmp == LcdMeterDisplayVariable.DisplayUnit)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 2;
 				}
-				else if (tmp == LcdMeterDisplayVariable.StandardModeSelected)
+				else if (tmp == (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit))
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 3;
 				}
 				// The percent flag is independent of the selector bits and drives the first combo,
 				// so both combos are set from one value.
-				if ((value & LcdMeterDisplayVariable.PercentSelected) == LcdMeterDisplayVariable.PercentSelected)
+				if ((value & LcdMeterDisplayVariable.Current) == LcdMeterDisplayVariable.Current)
 				{
 					lcd1DisplayVariableComboBox.SelectedIndex = 1;
 				}
@@ -896,11 +896,11 @@ namespace MPT3Configurator
 				LcdMeterDisplayVariable result = 0;
 				// Index 0 assigns rather than ORs; result is still zero here, so the effect is the
 				// same as the other branches. Any index outside 0..3 contributes no selector bits.
-				if (lcd2DisplayVariableComboBox.SelectedIndex == 0) result = LcdMeterDisplayVariable.PrimaryVariableSelected;
-				else if (lcd2DisplayVariableComboBox.SelectedIndex == 1) result |= LcdMeterDisplayVariable.SecondaryVariableSelected;
-				else if (lcd2DisplayVariableComboBox.SelectedIndex == 2) result |= LcdMeterDisplayVariable.SummaryModeSelected;
-				else if (lcd2DisplayVariableComboBox.SelectedIndex == 3) result |= LcdMeterDisplayVariable.StandardModeSelected;
-				if (lcd1DisplayVariableComboBox.SelectedIndex == 1) result |= LcdMeterDisplayVariable.PercentSelected;
+				if (lcd2DisplayVariableComboBox.SelectedIndex == 0) result = 0;
+				else if (lcd2DisplayVariableComboBox.SelectedIndex == 1) result |= LcdMeterDisplayVariable.UserRerange;
+				else if (lcd2DisplayVariableComboBox.SelectedIndex == 2) result |= LcdMeterDisplayVariable.DisplayUnit;
+				else if (lcd2DisplayVariableComboBox.SelectedIndex == 3) result |= LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit;
+				if (lcd1DisplayVariableComboBox.SelectedIndex == 1) result |= LcdMeterDisplayVariable.Current;
 				return result;
 			}
 		}
@@ -911,15 +911,15 @@ namespace MPT3Configurator
 			{
 				switch (lcdMeterDisplayDecimalPointComboBox.SelectedIndex)
 				{
-					case 0: return LcdMeterDisplayDecimalPoint.DisplaysOneDecimalPoint;
-					case 1: return LcdMeterDisplayDecimalPoint.DisplaysTwoDecimalPoints;
-					case 2: return LcdMeterDisplayDecimalPoint.DisplaysThreeDecimalPoints;
-					case 3: return LcdMeterDisplayDecimalPoint.DisplaysFourDecimalPoints;
-					case 4: return LcdMeterDisplayDecimalPoint.DisplaysFiveDecimalPoints;
-					case 5: return LcdMeterDisplayDecimalPoint.DisplaysSixDecimalPoints;
+					case 0: return LcdMeterDisplayDecimalPoint.dotXXXXX;
+					case 1: return LcdMeterDisplayDecimalPoint.XdotXXXX;
+					case 2: return LcdMeterDisplayDecimalPoint.XXdotXXX;
+					case 3: return LcdMeterDisplayDecimalPoint.XXXdotXX;
+					case 4: return LcdMeterDisplayDecimalPoint.XXXXdotX;
+					case 5: return LcdMeterDisplayDecimalPoint.XXXXXdot;
 					// Any index outside 0..5, including -1 for no selection, reads back as five
 					// decimal points, so an unselected combo does not round-trip.
-					default: return LcdMeterDisplayDecimalPoint.DisplaysFiveDecimalPoints;
+					default: return LcdMeterDisplayDecimalPoint.XXXXdotX;
 				}
 			}
 			set

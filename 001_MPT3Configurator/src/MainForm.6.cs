@@ -4,17 +4,12 @@ using System.Text;
 using System.Windows.Forms;
 
 using MPT2HartCmd2;
-using MPT2Command = MPT2HartCmd2.HartCommand;
 using MPT3HartCmd;
-using MPT3Command = MPT3HartCmd.HartCommand;
 
 using LightUIFramework;
-using LightUIFramework.Structures;
 
 using MPT3Configurator.MPT2;
-using MPT3Configurator.MPT3;
 using MPT3Configurator.Services;
-using MPT3Configurator.Severe;
 using MPT3Configurator.Views;
 using MPT3Configurator.Presenters;
 using MPT3Configurator.Dialogs;
@@ -347,11 +342,11 @@ namespace MPT3Configurator
                 DigitalFiltersEnableMask mask = 0;
                 if (this.burnoutFilterEnabledCheckBox.Checked)
                 {
-                    mask |= DigitalFiltersEnableMask.BurnoutFilterEnableMask;
+                    mask |= DigitalFiltersEnableMask.BurnOutFilterEnabled;
                 }
                 if (this.thresholdFilterEnabledCheckBox.Checked)
                 {
-                    mask |= DigitalFiltersEnableMask.ThresholdFilterEnableMask;
+                    mask |= DigitalFiltersEnableMask.ThresholdFilterEnabled;
                 }
                 return mask;
             }
@@ -359,9 +354,9 @@ namespace MPT3Configurator
             {
                 Boolean val;
                 // Each flag is tested on its own, so bits outside these two masks are ignored.
-                val = ((byte)value & (byte)DigitalFiltersEnableMask.BurnoutFilterEnableMask) == 0 ? false : true;
+                val = ((byte)value & (byte)DigitalFiltersEnableMask.BurnOutFilterEnabled) == 0 ? false : true;
                 this.burnoutFilterEnabledCheckBox.Checked = val;
-                val = ((byte)value & (byte)DigitalFiltersEnableMask.ThresholdFilterEnableMask) == 0 ? false : true;
+                val = ((byte)value & (byte)DigitalFiltersEnableMask.ThresholdFilterEnabled) == 0 ? false : true;
                 this.thresholdFilterEnabledCheckBox.Checked = val;
             }
         }

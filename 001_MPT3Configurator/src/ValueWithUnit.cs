@@ -12,7 +12,7 @@ namespace MPT3Configurator
         public ValueWithUnit()
         {
             value = 0.0;
-            unit = UnitsCodes.DegC;
+            unit = UnitsCodes.Celsius;
         }
         public ValueWithUnit(double value, UnitsCodes unit)
         {
@@ -92,17 +92,17 @@ namespace MPT3Configurator
         {
             switch (unit)
             {
-                case UnitsCodes.DegF:
+                case UnitsCodes.Fahrenheit:
                     return ConvertToFahrenheit(value);
-                case UnitsCodes.DegK:
+                case UnitsCodes.Kelvin:
                     return ConvertToKelvin(value);
-                case UnitsCodes.DegR:
+                case UnitsCodes.Rankine:
                     return ConvertToRankine(value);
-                case UnitsCodes.DegC:
+                case UnitsCodes.Celsius:
                 case UnitsCodes.mV:
                 case UnitsCodes.Ohm:
                     return value;
-                case UnitsCodes.V:
+                case UnitsCodes.Volt:
                 case UnitsCodes.kOhm:
                     return value / 1000.0;
                 default:
@@ -115,17 +115,17 @@ namespace MPT3Configurator
         {
             switch (unit)
             {
-                case UnitsCodes.DegF:
+                case UnitsCodes.Fahrenheit:
                     return ConvertFromFahrenheit(value);
-                case UnitsCodes.DegK:
+                case UnitsCodes.Kelvin:
                     return ConvertFromKelvin(value);
-                case UnitsCodes.DegR:
+                case UnitsCodes.Rankine:
                     return ConvertFromRankine(value);
-                case UnitsCodes.DegC:
+                case UnitsCodes.Celsius:
                 case UnitsCodes.mV:
                 case UnitsCodes.Ohm:
                     return value;
-                case UnitsCodes.V:
+                case UnitsCodes.Volt:
                 case UnitsCodes.kOhm:
                     return value * 1000.0;
                 default:

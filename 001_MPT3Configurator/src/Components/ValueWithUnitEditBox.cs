@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CommonHartCmd;
 using CommonHartCmd.UniversalCommands;
 using MPT2HartCmd2;
-using CommonHartCmd.CommonHartDevice;
 
 namespace MPT3Configurator.Components
 {

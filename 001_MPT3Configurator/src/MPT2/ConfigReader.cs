@@ -3,6 +3,7 @@ namespace MPT3Configurator.MPT2 {
     using System.IO;
     using System.Text.RegularExpressions;
     using CommonHartCmd.UniversalCommands;
+    using UniversalCommands = CommonHartCmd.UniversalCommands;
     using MPT2HartCmd2;
     using MPT3HartCmd;
 
@@ -49,7 +50,7 @@ namespace MPT3Configurator.MPT2 {
             view.TransferFunctionCode = (UniversalCommands.TransferFunctionCodes)ReadInteger("TransferFunctionCode", 0);
             view.RJType = (RJTypes)ReadInteger("RJType", 0);
             view.ExternalCJC = ReadFloat("ExternalRJValue", 0);
-            view.ExternalCJCUnit = (UniversalCommands.UnitsCodes)ReadInteger("ExternalRJUnit", (int)UniversalCommands.UnitsCodes.C);
+            view.ExternalCJCUnit = (UniversalCommands.UnitsCodes)ReadInteger("ExternalRJUnit", (int)UniversalCommands.UnitsCodes.Celsius);
             view.PVUnitsCode = (UniversalCommands.UnitsCodes)ReadInteger("PVUnitCode", 36);
             view.WireResComp0 = ReadFloat("WireResComp0", 0.0f);
             view.WireResComp1 = ReadFloat("WireResComp1", 0.0f);

@@ -9,11 +9,9 @@ using LightUIFramework.Commands;
 using LightUIFramework.Services;
 using LightUIFramework.MVP;
 
-using CommunicationPortAccess;
 using MPT3Configurator.Progress;
 using MPT3Configurator.Services;
 using MPT3HartCmd;
-using MPT3Configurator.Configurations;
 using MPT3Configurator.Views;
 
 using C = CommonHartCmd;
@@ -541,11 +539,11 @@ namespace MPT3Configurator.Presenters {
 
             view.SSMod = (ushort)device.SSMod;
             view.GenFlags = (ushort)device.GenFlags;
-            view.PrimaryVariableOK = device.PVds33Status == ds33Status.OK;
-            view.SecondVariableOK = device.SV1ds33Status == ds33Status.OK;
-            view.ThirdVariableOK = device.SV2ds33Status == ds33Status.OK;
-            view.CurrentOK = device.Ids33Status == ds33Status.OK;
-            view.PercentOfRangeOK = device.PVds33Status == ds33Status.OK;
+            view.PrimaryVariableOK = device.PVds33Status == ds33Status.Ok;
+            view.SecondVariableOK = device.SV1ds33Status == ds33Status.Ok;
+            view.ThirdVariableOK = device.SV2ds33Status == ds33Status.Ok;
+            view.CurrentOK = device.Ids33Status == ds33Status.Ok;
+            view.PercentOfRangeOK = device.PVds33Status == ds33Status.Ok;
 
             view.PVds33Status = device.PVds33Status.ToString();
             view.SV1ds33Status = device.SV1ds33Status.ToString();
@@ -671,14 +669,14 @@ namespace MPT3Configurator.Presenters {
             // Only the four temperature units are passed on. Any other PV unit makes the limits be
             // sent in degC.
             switch(code) {
-                case UnitsCodes.degC:
-                case UnitsCodes.degF:
-                case UnitsCodes.degR:
+                case UnitsCodes.Celsius:
+                case UnitsCodes.Fahrenheit:
+                case UnitsCodes.Rankine:
                 case UnitsCodes.Kelvin:
                 args.Unit = code;
                 break;
                 default :
-                args.Unit = UnitsCodes.degC;
+                args.Unit = UnitsCodes.Celsius;
                 break;
             }
             args.LowTempLimit = String2Float(view.LowTempLimit);
@@ -840,7 +838,7 @@ namespace MPT3Configurator.Presenters {
             MPT2Device device = HartMasterService.Device;
             view.Chan0_Nk = device.Chan0_Nk;
             view.Chan1_Nk = device.Chan1_Nk;
-            view.CJ_Rez = device.CJ_Rez;
+            view.CJ_Rez = device.CjRez;
             view.CJ_Temp = device.CJ_Temp;
         }
         private void SetView250() {
@@ -867,9 +865,9 @@ namespace MPT3Configurator.Presenters {
         private void SetView254() {
             MPT2Device device = HartMasterService.Device;
             view.PV = device.PV;
-            view.PVPR = device.PVPR;
+            view.PVPR = device.PvPr;
             view.PVI = device.PVI;
-            view.PVI_Cal = device.PVI_Cal;
+            view.PVI_Cal = device.PviCal;
         }
         private void SetView255() {
             MPT2Device device = HartMasterService.Device;
@@ -877,7 +875,7 @@ namespace MPT3Configurator.Presenters {
             view.AIN2 = device.AIN2;
             view.AIN1_Comp = device.AIN1_Comp;
             view.AIN2_Comp = device.AIN2_Comp;
-            view.TemperatureADC = device.TempADC_255.ToString();
+            view.TemperatureADC = device.TempAdc255.ToString();
 		}
 
         public bool SerialPortOpen { get { return HartMasterService.PortIsOpen; } }
@@ -924,7 +922,7 @@ namespace MPT3Configurator.Presenters {
 						if(progressWindow.IsAborting)
 							break;
 						try {
-                            if(device.Command0(HartMasterService.SerialPort, (byte)i)) {
+                            if(device.Command0((C.IHartModemDriver)HartMasterService.SerialPort, (byte)i)) {
 								// The found object is added to the list as it is. A fresh device
 								// object is created before scanning the next address, so list
 								// entries are never shared. SelectedDevice always points to the
@@ -1339,7 +1337,7 @@ namespace MPT3Configurator.Presenters {
                     // When the device status holds a communication error, the iterator is not
                     // advanced. The same command is sent again until the status is clear or the
                     // user aborts.
-                    if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.NoErrorsDetected) {
+                    if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.None) {
                         sendingErrorsCounter++;
                     } else {
                         if(HartMasterService.Device.Status.IsWarning)
@@ -1372,9 +1370,9 @@ namespace MPT3Configurator.Presenters {
         private void CommandsCompleted(object sender, RunWorkerCompletedEventArgs e) {
             CommandInvokerParams param = (CommandInvokerParams)e.Result;
             bool result = param.Result;
-            if(!result && HartMasterService.Device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.NoErrorsDetected && HartMasterService.Device.Status.NoError)
+            if(!result && HartMasterService.Device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.None && HartMasterService.Device.Status.NoError)
                 view.DisplayMessage("No response", "Error"); //Error
-            if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.NoErrorsDetected) {
+            if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.None) {
                 view.DisplayMessage(HartMasterService.Device.Status.CommunicationsError.ToString(), "Communication error");
             }
             view.CommandStatus = HartMasterService.Device.Status;
@@ -1392,10 +1390,10 @@ namespace MPT3Configurator.Presenters {
                 SetView3();
                 SetView48();
             } else {
-                if(HartMasterService.Device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.NoErrorsDetected && HartMasterService.Device.Status.NoError)
+                if(HartMasterService.Device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.None && HartMasterService.Device.Status.NoError)
                     view.DisplayMessage("No response", "Error"); //Error
             }
-            if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.NoErrorsDetected) {
+            if(HartMasterService.Device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.None) {
                 view.DisplayMessage(HartMasterService.Device.Status.CommunicationsError.ToString(), "Communication error");
             }
             view.CommandStatus = HartMasterService.Device.Status;
@@ -1415,17 +1413,17 @@ namespace MPT3Configurator.Presenters {
             if(result) {
                 view.PrimaryVariable = device.PrimaryVariable;
                 view.PVUnit = device.PVUnitsCode;
-                view.PrimaryVariableOK = device.PVds33Status == ds33Status.OK;
+                view.PrimaryVariableOK = device.PVds33Status == ds33Status.Ok;
                 view.PercentOfRange = device.PercentOfRange.ToString("0.00");
-                view.PercentOfRangeOK = device.PVds33Status == ds33Status.OK;
+                view.PercentOfRangeOK = device.PVds33Status == ds33Status.Ok;
                 view.Current = device.Current.ToString("0.00");
-                view.CurrentOK = device.Ids33Status == ds33Status.OK;
+                view.CurrentOK = device.Ids33Status == ds33Status.Ok;
                 view.SVUnit = device.SVUnitsCode;
                 view.SecondVariable = device.SecondVariable;
-                view.SecondVariableOK = device.SV1ds33Status == ds33Status.OK;
+                view.SecondVariableOK = device.SV1ds33Status == ds33Status.Ok;
                 view.TVUnit = device.TVUnitsCode;
                 view.ThirdVariable = device.ThirdVariable;
-                view.ThirdVariableOK = device.SV2ds33Status == ds33Status.OK;
+                view.ThirdVariableOK = device.SV2ds33Status == ds33Status.Ok;
                 view.FVUnit = device.FVUnitsCode;
                 view.FourthVariable = device.FourthVariable;
                 view.SSMod = (ushort)(device.SSMod);
@@ -1448,10 +1446,10 @@ namespace MPT3Configurator.Presenters {
                 view.SendingErrorsCounter = sendingErrorsCounter;
                 SavePVToFile();
             } else {
-                if(device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.NoErrorsDetected && device.Status.NoError)
+                if(device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.None && device.Status.NoError)
                     view.DisplayMessage("No response", "Error"); //Error
             }
-            if(device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.NoErrorsDetected) {
+            if(device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.None) {
                 view.DisplayMessage(device.Status.CommunicationsError.ToString(), "Communication error");
             }
             view.CommandStatus = device.Status;
@@ -1468,10 +1466,10 @@ namespace MPT3Configurator.Presenters {
                 view.AIN2_Comp = device.AIN2_Comp;
                 SaveCompensationResultsToFile();
             } else {
-                if(device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.NoErrorsDetected && device.Status.NoError)
+                if(device.Status.CommunicationsError == CommunicationsErrorSummaryFlags.None && device.Status.NoError)
                     view.DisplayMessage("No response", "Error"); //Error
             }
-            if(device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.NoErrorsDetected) {
+            if(device.Status.CommunicationsError != CommunicationsErrorSummaryFlags.None) {
                 view.DisplayMessage(device.Status.CommunicationsError.ToString(), "Communication error");
             }
             view.CommandStatus = device.Status;
@@ -1801,8 +1799,8 @@ namespace MPT3Configurator.Presenters {
             if(fixedCurrent != 0)
                 if(MessageBox.Show("Loop should be removed from automatic control!", "WARNING", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != DialogResult.OK)
                     return;
-            HartMasterService.HartCommand40Args args = hartCommandManager.Commands[40].CommandArgs as HartMasterService.HartCommand40Args;
-            args.Current = String2Float(view.FixedCurrent);
+            HartMasterService.HartCommand40Args args1 = hartCommandManager.Commands[40].CommandArgs as HartMasterService.HartCommand40Args;
+            args1.Current = String2Float(view.FixedCurrent);
             DoCommands(40);
         }
         [CommandHandler("Command42 - Reset")]
@@ -1849,7 +1847,7 @@ namespace MPT3Configurator.Presenters {
         [CommandHandler("Command138 - Undo")]
         public void Command138(object sender, EventArgs args) {
             HartMasterService.HartCommand138Args command = hartCommandManager.Commands[138].CommandArgs as HartMasterService.HartCommand138Args;
-            command.Undo = view.ReturnToFactoryType;
+            command.Undo = (MPT2Device.UndoType)view.ReturnToFactoryType;
             DoCommands(138);
         }
         [CommandHandler("Command139 - Read Imode")]
@@ -2002,7 +2000,7 @@ namespace MPT3Configurator.Presenters {
                 }
 
                 UserTableInfo ut = device.OutTableInfo;
-                if(ut.Status != UserTableInfoStatusFlags.NoFlags)
+                if(ut.Status != UserTableInfoStatusFlags.OK)
                     view.DisplayMessage(device.OutTableInfo.Status.ToString(), "User Table Status");
             }
         }
@@ -2024,7 +2022,7 @@ namespace MPT3Configurator.Presenters {
             // device is currently LinearProgrammable.
             bool changeTransferFun = true;
             if(hartCommandManager.Commands[15].Readed || hartCommandManager.Commands[47].Readed)
-                changeTransferFun = device.TransferFunctionCode == TransferFunctionCodes.LinearProgrammable;
+                changeTransferFun = device.TransferFunctionCode == TransferFunctionCodes.Special;
 
             if(changeTransferFun) {
                 HartMasterService.HartCommand47Args args1 = new HartMasterService.HartCommand47Args();
@@ -2096,19 +2094,19 @@ namespace MPT3Configurator.Presenters {
             string inTableUnit;
             // Both 128 mV input ranges label the table input in ohms, and every other range in mV.
             // The output label follows the PV unit, with degC as the fallback.
-            if(view.InputRange == InputRangeType.InputRange128mV || view.InputRange == InputRangeType.InputRange128mVHighImp)
+            if(view.InputRange == InputRanges._400_Ohm || view.InputRange == InputRanges._2200_Ohm)
                 inTableUnit = "Ω";
             else
                 inTableUnit = "mV";
 
             string inTableOutUnit;
-            if(view.PVUnitsCode == UnitsCodes.mV || view.PVUnitsCode == UnitsCodes.V)
+            if(view.PVUnitsCode == UnitsCodes.mV || view.PVUnitsCode == UnitsCodes.Volt)
                 inTableOutUnit = "mV";
             else
                 if(view.PVUnitsCode == UnitsCodes.Ohm || view.PVUnitsCode == UnitsCodes.kOhm)
                 inTableOutUnit = "Ω";
             else
-                inTableOutUnit = CommonHartCmd.Enum.GetDescription(UnitsCodes.degC);
+                inTableOutUnit = CommonHartCmd.Enum.GetDescription(UnitsCodes.Celsius);
 
             view.TableEditor = new UserSensorTableEditor(inTableUnit, inTableOutUnit);
 
@@ -2167,7 +2165,7 @@ namespace MPT3Configurator.Presenters {
                 }
 
                 UserTableInfo ut = device.LinTableInfo;
-                if(ut.Status != UserTableInfoStatusFlags.NoFlags)
+                if(ut.Status != UserTableInfoStatusFlags.OK)
                     view.DisplayMessage(device.LinTableInfo.Status.ToString(), "User Table Status");
             }
         }
@@ -2187,14 +2185,14 @@ namespace MPT3Configurator.Presenters {
             // When neither 145 nor 146 has been read, the sensor type is unknown, so the switch is
             // always made.
             if(hartCommandManager.Commands[145].Readed || hartCommandManager.Commands[146].Readed)
-                changeSensorType = device.SensorType == SensorTypes.Millivolt;
+                changeSensorType = device.SensorType == SensorTypes.UserTable;
 
             if(changeSensorType) {
                 HartMasterService.HartCommand146Args args1 = new HartMasterService.HartCommand146Args();
                 args1.InputRange = view.InputRange;
                 args1.SensorConnection = view.SensorConnection;
                 args1.RJType = view.RJType;
-                args1.SensorType = SensorTypes.RTD;
+                args1.SensorType = SensorTypes.None;
                 args1.MeasureType = view.SensorMeasType;
                 HartCommand cmd1 = new HartCommand(146, new CommandInvoker(HartMasterService.Command146));
                 cmd1.CommandArgs = args1;
@@ -2311,11 +2309,11 @@ namespace MPT3Configurator.Presenters {
         [CommandHandler("Compensation start")]
         public void CompensationStart(object sender, EventArgs args) {
             if(MessageBox.Show("Are you sure?", "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                HartMasterService.HartCommand201Args args = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
+                HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
                 // double.Parse throws on invalid text before any command is sent. Subcommand 0 on
                 // 201 is followed by a status read with subcommand 2 on 2012 in the same run.
-                args.Delta = double.Parse(view.CompensationGrowth);
-                args.SubCmd = 0x00;
+                args1.Delta = double.Parse(view.CompensationGrowth);
+                args1.SubCmd = 0x00;
                 HartMasterService.HartCommand201Args args2 = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
                 args2.SubCmd = 0x02;
                 if(DoCommands(201, 2012))
@@ -2325,18 +2323,18 @@ namespace MPT3Configurator.Presenters {
         [CommandHandler("Compensation stop")]
         public void CompensationStop(object sender, EventArgs args) {
             if(MessageBox.Show("Are you sure?", "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                HartMasterService.HartCommand201Args args = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
-                args.Delta = 0;
-                args.SubCmd = 0x01;
+                HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
+                args1.Delta = 0;
+                args1.SubCmd = 0x01;
                 if(DoCommands(201))
                     SetView201();
             }
         }
         [CommandHandler("Compensation status")]
         public void CompensationStatus(object sender, EventArgs args) {
-            HartMasterService.HartCommand201Args args = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
-            args.Delta = 0;
-            args.SubCmd = 0x02;
+            HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
+            args1.Delta = 0;
+            args1.SubCmd = 0x02;
             if(DoCommands(2012))
                 SetView201();
         }
@@ -2344,18 +2342,18 @@ namespace MPT3Configurator.Presenters {
         [CommandHandler("Compensation Test Start")]
         public void CompensationTestStart(object sender, EventArgs args) {
             if(MessageBox.Show("Are you sure?", "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                HartMasterService.HartCommand201Args args = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
-                args.Delta = 0;
-                args.SubCmd = 0x10;
+                HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
+                args1.Delta = 0;
+                args1.SubCmd = 0x10;
                 DoCommands(201);
             }
         }
 
         [CommandHandler("Compensation Test Status")]
         public void CompensationTestStatus(object sender, EventArgs args) {
-            HartMasterService.HartCommand201Args args = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
-            args.Delta = 0;
-            args.SubCmd = 0x12;
+            HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
+            args1.Delta = 0;
+            args1.SubCmd = 0x12;
             if(DoCommands(2012))
                 SetView201();
         }
@@ -2569,9 +2567,9 @@ namespace MPT3Configurator.Presenters {
             if(dlg.ShowDialog() == DialogResult.OK) {
                 if(dlg.OldSecurityCode != string.Empty && dlg.NewSecurityCode != string.Empty) {
                     try {
-                        HartMasterService.HartCommand246Args args = (hartCommandManager.Commands[246].CommandArgs as HartMasterService.HartCommand246Args);
-                        args.OldCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.OldSecurityCode);
-                        args.NewCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.NewSecurityCode);
+                        HartMasterService.HartCommand246Args args1 = (hartCommandManager.Commands[246].CommandArgs as HartMasterService.HartCommand246Args);
+                        args1.OldCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.OldSecurityCode);
+                        args1.NewCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.NewSecurityCode);
                         DoCommands(246);
                     } catch(Exception exc) {
                         view.ShowException(exc.Message, exc.Source);
@@ -2668,11 +2666,11 @@ namespace MPT3Configurator.Presenters {
                 MPT2Device device = HartMasterService.Device;
                 sw.Write(System.DateTime.Now);
                 if(view.CompensationBlockReadEnabled) {
-                    sw.Write(" {0}", device.TempADC_255);
+                    sw.Write(" {0}", device.TempAdc255);
                     sw.Write(" {0} {1} {2} {3}", device.AIN1, device.AIN2, device.AIN1_Comp, device.AIN2_Comp);
                 }
                 if(view.InputBlockReadEnabled)
-                    sw.Write(" {0} {1} {2} {3}", device.Chan0_Nk, device.Chan1_Nk, device.CJ_Rez, device.CJ_Temp);
+                    sw.Write(" {0} {1} {2} {3}", device.Chan0_Nk, device.Chan1_Nk, device.CjRez, device.CJ_Temp);
                 if(view.CalibrationBlockReadEnabled)
                     sw.Write(" {0} {1}", device.Chan0, device.Chan1);
                 if(view.CJCBlockReadEnabled)
@@ -2682,7 +2680,7 @@ namespace MPT3Configurator.Presenters {
                 if(view.ArithmeticsBlockReadEnabled)
                     sw.Write(" {0} {1} {2}", device.PrimaryValue_NoDamp, device.SecondaryValue1, device.SecondaryValue2);
                 if(view.OutputBlockReadEnabled)
-                    sw.WriteLine(" {0} {1} {2} {3}", device.PV, device.PVPR, device.PVI, device.PVI_Cal);
+                    sw.WriteLine(" {0} {1} {2} {3}", device.PV, device.PvPr, device.PVI, device.PviCal);
             }
         }
         [CommandHandler("Command204")]
@@ -2729,19 +2727,19 @@ namespace MPT3Configurator.Presenters {
             byte[] value = BitConverter.GetBytes(value1);
             MPT2Device device = HartMasterService.Device;
 
-            HartMasterService.HartCommand200Args args = new HartMasterService.HartCommand200Args();
+            HartMasterService.HartCommand200Args args1 = new HartMasterService.HartCommand200Args();
 
-            args.SubCmd = 1;    //RAM command
-            args.Address = 408;
-            args.Data = value;
-            args.Nob = 2;
-            args.ReplyData = new byte[16];
+            args1.SubCmd = 1;    //RAM command
+            args1.Address = 408;
+            args1.Data = value;
+            args1.Nob = 2;
+            args1.ReplyData = new byte[16];
 
             HartCommand command = new HartCommand(200, new CommandInvoker(HartMasterService.Command200));
             command.Description = "Write PWM";
-            command.CommandArgs = args;
-            if(DoCommands(command) && args.ReplyNob == 2) {
-                value1 = BitConverter.ToUInt16(args.ReplyData, 0);
+            command.CommandArgs = args1;
+            if(DoCommands(command) && args1.ReplyNob == 2) {
+                value1 = BitConverter.ToUInt16(args1.ReplyData, 0);
                 view.TBCCR3Value = value1.ToString();
             }
         }
@@ -2975,8 +2973,8 @@ namespace MPT3Configurator.Presenters {
             CommandsManager.Commands["Command44 - Write PV Units"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0);
             // Trimming the DAC zero needs fixed current mode with the cached current at exactly
             // 4.0 mA. Trimming the gain needs exactly 20.0 mA.
-            CommandsManager.Commands["Command45 - Trim DAC Zero"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0) && (byte)(device.Status.FieldDeviceStatus & FieldDeviceStatusFlags.FixedCurrentMode) == (byte)FieldDeviceStatusFlags.FixedCurrentMode && device.Current == 4.0f;
-            CommandsManager.Commands["Command46 - Trim DAC Gain"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0) && (byte)(device.Status.FieldDeviceStatus & FieldDeviceStatusFlags.FixedCurrentMode) == (byte)FieldDeviceStatusFlags.FixedCurrentMode && device.Current == 20.0f;
+            CommandsManager.Commands["Command45 - Trim DAC Zero"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0) && (byte)(device.Status.FieldDeviceStatus & FieldDeviceStatusFlags.PrimaryVariableAnalogOutputFixed) == (byte)FieldDeviceStatusFlags.PrimaryVariableAnalogOutputFixed && device.Current == 4.0f;
+            CommandsManager.Commands["Command46 - Trim DAC Gain"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0) && (byte)(device.Status.FieldDeviceStatus & FieldDeviceStatusFlags.PrimaryVariableAnalogOutputFixed) == (byte)FieldDeviceStatusFlags.PrimaryVariableAnalogOutputFixed && device.Current == 20.0f;
             CommandsManager.Commands["Command47 - Write Transfer Fun"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0);
             CommandsManager.Commands["Command48 - Read additional status"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0);
             CommandsManager.Commands["Command49 - Write PV sensor serial"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0);
@@ -3033,8 +3031,8 @@ namespace MPT3Configurator.Presenters {
             CommandsManager.Commands["Compensation Test Start"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0) && Registered_Full;
             CommandsManager.Commands["Compensation Test Status"].Enabled = HartMasterService.PortIsOpen && (device.ManufacturerIdentificationCode != 0);
 
-            CommandsManager.Commands["Edit Output Table"].Enabled = view.TransferFunctionCode == TransferFunctionCodes.LinearProgrammable;
-            CommandsManager.Commands["Edit Sensor Linearyzation Table"].Visible = view.SensorType == SensorTypes.Millivolt;
+            CommandsManager.Commands["Edit Output Table"].Enabled = view.TransferFunctionCode == TransferFunctionCodes.Special;
+            CommandsManager.Commands["Edit Sensor Linearyzation Table"].Visible = view.SensorType == SensorTypes.UserTable;
 
             CommandsManager.Commands["Command198 - Write Mod Przetw"].Visible = Registration.TheInstance.Registered;
             CommandsManager.Commands["Command204"].Visible = Registration.TheInstance.Registered;

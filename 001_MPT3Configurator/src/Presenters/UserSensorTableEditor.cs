@@ -1,7 +1,6 @@
 namespace MPT3Configurator.Presenters
 {
     using LightUIFramework.Commands;
-    using LightUIFramework.Interfaces;
     using System.ComponentModel;
     using System.Windows.Forms;
 

@@ -1,5 +1,4 @@
 namespace MPT3Configurator.Services {
-    using LightUIFramework.Interfaces;
     using System.Collections.Generic;
 
     /// <summary>

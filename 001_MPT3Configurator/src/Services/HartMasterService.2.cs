@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using LightUIFramework.Structures;
 
 using SerialInterface;
 
@@ -10,11 +9,8 @@ using MPT3Configurator.MPT2 ;
 using MPT3Configurator.Properties;
 
 using MPT3HartCmd;
-using MPT3Command = MPT3HartCmd.HartCommand;
 using MPT2HartCmd2;
-using MPT2Command = MPT2HartCmd2.HartCommand;
 
-using LightUIFramework.Log;
 
 namespace MPT3Configurator.Services
 {

@@ -102,7 +102,7 @@ namespace MPT3Configurator.Services
             // ReplyNob is returned through ref and ReplyData is filled by the device call, so the
             // caller must supply a ReplyData array large enough for the reply.
             return device.Command200(serialPort, packed.SubCmd, packed.Nob, packed.Address, packed.Data,
-                packed.ReplyData, ref packed.ReplyNob);
+                packed.ReplyData, out packed.ReplyNob);
         }
 
         public bool Command201(HartCommandArgs args)

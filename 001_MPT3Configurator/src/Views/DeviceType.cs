@@ -1,5 +1,4 @@
 using LightUIFramework.MVP;
-using LightUIFramework.Controls;
 
 namespace MPT3Configurator.Views
 {

@@ -5,6 +5,7 @@ using MPT3Configurator.Progress;
 using MPT3HartCmd;
 using CommonHartCmd.UniversalCommands;
 using MPT2HartCmd2;
+using ds33 = MPT2HartCmd2.FloatReading;
 
 namespace MPT3Configurator.Views
 {

@@ -38,6 +38,7 @@ namespace CommonHartCmd.UniversalCommands
         [Description("K")]Kelvin = 35,
         [Description("mV")]mV = 36,
         [Description("Ω")]Ohm = 37,
+        [Description("%")]Percent = 57,
         [Description("V")]Volt = 58,
         /// <summary>
         /// The values do not follow declaration order. kOhm is 163 and is listed before 145.
