@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using LightUIFramework.Commands;
-using LightUIFramework.Controllers;
-using LightUIFramework.Events;
-using LightUIFramework.PresentationModels;
 using LightUIFramework.Services;
 using LightUIFramework.Startup;
 using MPT3Configurator.Services;
