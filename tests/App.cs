@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MPT3Configurator;
+using MPT3Configurator.Presenters;
+using MPT3Configurator.Services;
+
+/// <summary>
+/// The program as it starts: MPT3AppLuncher registers its services and commands and runs
+/// MainForm on a UI thread of its own. Tests act on the form through Ui(); message boxes are
+/// recorded in Messages and answered with Answer, other dialogs go to OnDialog.
+/// </summary>
+public sealed class App
+{
+    static App instance;
+    public static App Instance { get { lock (typeof(App)) return instance ?? (instance = new App()); } }
+
+    public MainForm Form;
+    public MainFormPresenter Presenter;
+    public HartMasterService Service;
+    public readonly List<string> Messages = new List<string>();
+    public DialogResult Answer = DialogResult.OK;
+    public Func<Form, bool> OnDialog;
+
+    App()
+    {
+        ManualResetEvent ready = new ManualResetEvent(false);
+        Thread ui = new Thread(() =>
+        {
+            // A port saved by an earlier run would be opened at start; the tests start with none.
+            object settings = Type.GetType("MPT3Configurator.Properties.Settings, MPT3Configurator").GetProperty("Default").GetValue(null);
+            settings.GetType().GetProperty("CommunicationPort").SetValue(settings, "");
+            MPT3AppLuncher launcher = new MPT3AppLuncher();
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Application.Idle -= idle;
+                Form = Application.OpenForms.OfType<MainForm>().First();
+                Presenter = Field<MainFormPresenter>(Form, "presenter");
+                Service = (HartMasterService)Presenter.HartMasterService;
+                System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 50 };
+                watch.Tick += delegate { Watch(); };
+                watch.Start();
+                ready.Set();
+            };
+            Application.Idle += idle;
+            launcher.Run();
+        });
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.IsBackground = true;
+        ui.Start();
+        ready.WaitOne();
+    }
+
+    void Watch()
+    {
+        foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+        {
+            if (!f.Visible || f.Modal == false && f.GetType().Name != "MessageBoxForm")
+                continue;
+            if (f.GetType().Name == "MessageBoxForm")
+            {
+                lock (Messages) Messages.Add(f.Text + ": " + Field<string>(f, "msgbox_text"));
+                f.DialogResult = Answer;
+            }
+            else if (OnDialog != null && OnDialog(f))
+                continue;
+        }
+    }
+
+    public static T Field<T>(object o, string name)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) return (T)f.GetValue(o);
+        }
+        throw new MissingFieldException(o.GetType().Name, name);
+    }
+
+    /// <summary>A control or component of MainForm, by its field name.</summary>
+    public T Get<T>(string name) { return Field<T>(Form, name); }
+
+    public void Ui(Action action) { Form.Invoke(action); }
+    public T Ui<T>(Func<T> func) { return (T)Form.Invoke(func); }
+
+    /// <summary>Clicks a menu item, tool strip item or button as a user would, and waits for its job.</summary>
+    public void Click(string name)
+    {
+        Ui(() =>
+        {
+            object item = Field<object>(Form, name);
+            if (item is ToolStripItem) ((ToolStripItem)item).PerformClick();
+            else ((Button)item).PerformClick();
+        });
+    }
+
+    public List<string> TakeMessages()
+    {
+        lock (Messages) { List<string> m = new List<string>(Messages); Messages.Clear(); return m; }
+    }
+}
