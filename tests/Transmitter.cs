@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -12,6 +13,8 @@ public sealed class Transmitter : IDisposable
     static int next;
     readonly Process socat;
     public readonly string Port;
+    /// <summary>The stand-in's log: one line a request, "<address> cmd <n> [<data>] -> rc ...".</summary>
+    public readonly List<string> Log = new List<string>();
 
     public Transmitter(string options = "--type MPT3")
     {
@@ -22,7 +25,7 @@ public sealed class Transmitter : IDisposable
             UseShellExecute = false,
             RedirectStandardError = true
         });
-        socat.ErrorDataReceived += delegate { };
+        socat.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (Log) Log.Add(e.Data); };
         socat.BeginErrorReadLine();
         for (int i = 0; i < 100 && !File.Exists(Port); i++)
             Thread.Sleep(50);

@@ -31,6 +31,7 @@ namespace HartDevice
         public byte Poll;
         public byte Status;                 // field device status: 0x40 configuration changed, 0x08 output fixed
         float fixedMa;
+        int synced;                         // 241: head-synced banks, one bit each; 239 verifies them
         byte[] code = new byte[4];
         readonly Dictionary<int, byte[]> blocks;
         readonly byte[][] tables = { new byte[480], new byte[480] };   // 148 output and 149 linearisation: 60 x/y points
@@ -64,7 +65,6 @@ namespace HartDevice
                 [214] = B(0),
                 [218] = B(0f, 1f, 0f, 0f, 0f),
                 [219] = B(0f, 1f, 0f, 0f, 0f),
-                [239] = B(1, 0),
                 [243] = B("       ", 0f, 1f),
                 [244] = B(0, 1, 0, 1, 0, 1, "Jan 01 2024 ", name + "   "),
                 [245] = B(0, 0, 0),
@@ -104,6 +104,8 @@ namespace HartDevice
                 case 148: case 149: return Table(cmd - 148, q);
                 case 200: return Memory(q);
                 case 201: return q[5] >= 0x10 ? B(q[5], 0, 0, PV, PV) : B(q[5], 0, 0, Adc, 0, 25);
+                case 239: return (synced >> q[5] & 1) != 0 ? B(1, 0) : B(0, 3);
+                case 241: synced |= 1 << q[5]; break;
                 case 246: if (q.Take(4).SequenceEqual(code)) code = q.Skip(4).Take(4).ToArray(); else rc = 16; break;
                 case 249: return B(0, R(SV1), R(SV2), R(109.73f), R(SV2));
                 case 250: case 251: case 252: return B(0, R(SV1), R(SV2));

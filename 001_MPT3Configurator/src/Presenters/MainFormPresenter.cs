@@ -46,6 +46,9 @@ namespace MPT3Configurator.Presenters {
         }
 
 		protected override void OnInitialize(object sender, EventArgs e) {
+            hartCommandManager.Register(new HartCommand(0, new CommandInvoker(HartMasterService.Command0)));
+            hartCommandManager.Commands[0].Description = "Read unique identifier";
+
             hartCommandManager.Register(new HartCommand(1, new CommandInvoker(HartMasterService.Command1)));
             hartCommandManager.Commands[1].Description = "Read primary variable";
 
@@ -1773,6 +1776,11 @@ namespace MPT3Configurator.Presenters {
             ReadView19();
             DoCommands(19);
         }
+        [CommandHandler("Command34")]
+        public void Command34(object sender, EventArgs args) {
+            ReadView34();
+            DoCommands(34);
+        }
         [CommandHandler("Command35")]
         public void Command35(object sender, EventArgs args) {
             ReadView35();
@@ -1892,10 +1900,10 @@ namespace MPT3Configurator.Presenters {
                 List<int> commands = new List<int>();
                 ReadView154();
                 commands.Add(154);
-                // Head sensor limits are written in ModPrzetwornika 1. When the device is in
-                // another mode, 1981 is inserted first and 198 restores the cached mode
+                // Head sensor limits are written in ModPrzetwornika 1. With a registration (where
+                // 1981 exists), when the device is in another mode, 1981 is inserted first and 198 restores the cached mode
                 // afterwards. Command 14 is read again at the end so the new limits show.
-                if(HartMasterService.Device.ModPrzetwornika != 1) {
+                if((Registered_Full || Registered_Level_1) && HartMasterService.Device.ModPrzetwornika != 1) {
                     (hartCommandManager.Commands[1981].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = 1;
                     commands.Insert(0, 1981);
 
@@ -2295,6 +2303,11 @@ namespace MPT3Configurator.Presenters {
             if(DoCommands(150) && hartCommandManager.Commands[150].Readed)
                 SetView150();
         }
+        [CommandHandler("Command151 - Read Mod Przetw")]
+        public void Command151(object sender, EventArgs args) {
+            if(DoCommands(151) && hartCommandManager.Commands[151].Readed)
+                SetView151();
+        }
         [CommandHandler("Command198 - Write Mod Przetw")]
         public void Command198(object sender, EventArgs args) {
             ReadView198();
@@ -2584,10 +2597,14 @@ namespace MPT3Configurator.Presenters {
         public void Command247(object sender, EventArgs args) {
             EnterSecurityCodeDlg dlg = new EnterSecurityCodeDlg();
             if(dlg.ShowDialog() == DialogResult.OK) {
-                HartMasterService.HartCommand247Args args1 = (hartCommandManager.Commands[247].CommandArgs as HartMasterService.HartCommand247Args);
-                args1.SecurityCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.CustomerSecurityCode);
-                args1.WriteProtectCode = (byte)(view.WriteProtectCode);
-                DoCommands(247);
+                try {
+                    HartMasterService.HartCommand247Args args1 = (hartCommandManager.Commands[247].CommandArgs as HartMasterService.HartCommand247Args);
+                    args1.SecurityCode = new MPT2HartCmd2.CustomerSecurityCode(dlg.CustomerSecurityCode);
+                    args1.WriteProtectCode = (byte)(view.WriteProtectCode);
+                    DoCommands(247);
+                } catch(Exception exc) {
+                    view.ShowException(exc.Message, exc.Source);
+                }
             }
         }
         [CommandHandler("Command249")]
