@@ -36,6 +36,7 @@ public class CommandAndDeviceActionTests
                 app.Answer = DialogResult.OK;
                 app.OnDialog = null;
                 app.Ui(() => app.Presenter.ClosePort(app.Form, EventArgs.Empty));
+                app.Ui(() => app.Get<TabControl>("tabControl1").SelectedIndex = 0);
                 app.TakeMessages();
             }
         }
