@@ -227,9 +227,36 @@ public class ConfigurationJobsTests
                     Assert.Equal(LcdMeterDisplayDecimalPoint.XXXdotXX, view.LcdMeterDisplayDecimalPoint);
                     Assert.Equal(new[] { "kPa    ", "1.500", "2.000" }, new[] { view.User_unit, view.Rearrange_shift, view.Rearrange_ampl });
                     Assert.Equal(0, view.ActiveConfigBank);
+                    // An MPT3 has no digital filters: the group is off and they are not read.
+                    Assert.False(app.Get<GroupBox>("filtersGroupBox").Enabled);
+                    Assert.Equal("9", view.FilterThreshold);
                 });
             }
             finally { Done(); }
+        }
+    }
+
+    [Fact]
+    public void WithTheClearFlagOptionAWriteEndsWithTheConfigurationChangedFlagCleared()
+    {
+        using (Transmitter transmitter = new Transmitter("--type MPT3"))
+        {
+            try
+            {
+                Connect(transmitter);
+                app.Ui(() =>
+                {
+                    app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = true;
+                    view.DeviceTag = "FLAG";
+                });
+                app.Click("toolStripBtnWriteConfig");
+                Assert.Equal("0x00", app.Ui(() => app.Get<ToolStripStatusLabel>("toolStripStatusLabelFieldDeviceStatus").Text));
+            }
+            finally
+            {
+                app.Ui(() => app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = false);
+                Done();
+            }
         }
     }
 
