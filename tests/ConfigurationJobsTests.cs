@@ -184,9 +184,9 @@ public class ConfigurationJobsTests
                     view.DeviceTag = "NEWTAG";
                     view.PollingAddress = "one";
                 });
-                // byte.Parse is the check; nothing catches it, so it leaves the handler.
-                Exception thrown = Record.Exception(() => app.Click("toolStripBtnWriteConfig"));
-                Assert.IsType<FormatException>(thrown.GetBaseException());
+                app.TakeMessages();
+                app.Click("toolStripBtnWriteConfig");
+                Assert.Single(app.TakeMessages());
                 app.Click("toolStripBtnReadConfig");
                 app.Ui(() => Assert.Equal("MPT2", view.DeviceTag));
             }

@@ -454,7 +454,8 @@ namespace MPT3Configurator.Presenters {
         private void ReadView6() {
             HartMasterService.HartCommand6Args args = hartCommandManager.Commands[6].CommandArgs as HartMasterService.HartCommand6Args;
             // byte.Parse throws on text that is not a number from 0 to 255. WriteConfiguration
-            // calls this first, so bad text stops the whole write before anything is sent.
+            // calls this first and shows the error, so bad text stops the whole write before
+            // anything is sent.
             args.PoolingAddress = byte.Parse(view.PollingAddress);
         }
         private void SetView12() {
@@ -1584,7 +1585,12 @@ namespace MPT3Configurator.Presenters {
             List<int> commands = new List<int>();
             // Every argument object is filled from the view before any Diff check, because Diff
             // compares these filled arguments with the cached device.
-            ReadView6();
+            try {
+                ReadView6();
+            } catch(Exception exc) {
+                view.ShowException(exc.Message, exc.Source);
+                return;
+            }
             ReadView17();
             ReadView18();
             ReadView19();
