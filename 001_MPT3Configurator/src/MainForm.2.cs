@@ -104,6 +104,7 @@ namespace MPT3Configurator
 		public MainForm()
 		{
 			InitializeComponent();
+			GetSerialPortList();
 
             presenter = new Presenters.MainFormPresenter(this);
 

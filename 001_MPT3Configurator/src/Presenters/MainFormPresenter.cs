@@ -982,9 +982,10 @@ namespace MPT3Configurator.Presenters {
 			}
 		}
 
+        [CommandHandler("OpenCom")]
         public void OpenPort(object sender, EventArgs args) {
             try {
-                OpenPortEventArgs openPortArgs = args as OpenPortEventArgs;
+                OpenPortEventArgs openPortArgs = args as OpenPortEventArgs ?? new OpenPortEventArgs(((ToolStripItem)sender).Text, MPT3Configurator.Properties.Settings.Default.SoftwareFlowControl);
                 if(openPortArgs != null) {
                     // An open port is closed before the new one is opened. If the new port fails
                     // to open, the old one stays closed.
