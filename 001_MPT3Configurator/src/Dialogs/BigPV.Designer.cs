@@ -41,7 +41,7 @@ namespace MPT3Configurator.Dialogs
             this.labelPVValue.Location = new System.Drawing.Point(69, 9);
             this.labelPVValue.Margin = new System.Windows.Forms.Padding(10, 0, 10, 0);
             this.labelPVValue.Name = "labelPVValue";
-            this.labelPVValue.Size = new System.Drawing.Size(344, 73);
+            this.labelPVValue.Size = new System.Drawing.Size(344, 90);
             this.labelPVValue.TabIndex = 1;
             this.labelPVValue.Text = "-,---";
             this.labelPVValue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -73,7 +73,7 @@ namespace MPT3Configurator.Dialogs
             this.labelCurrentValue.Location = new System.Drawing.Point(133, 103);
             this.labelCurrentValue.Margin = new System.Windows.Forms.Padding(10, 0, 10, 0);
             this.labelCurrentValue.Name = "labelCurrentValue";
-            this.labelCurrentValue.Size = new System.Drawing.Size(280, 73);
+            this.labelCurrentValue.Size = new System.Drawing.Size(280, 90);
             this.labelCurrentValue.TabIndex = 4;
             this.labelCurrentValue.Text = "-,--";
             this.labelCurrentValue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
