@@ -52,7 +52,11 @@ public class PortAndLiveJobsTests
             finally
             {
                 app.OnDialog = null;
-                app.Ui(() => app.Form.HideSingleSerialPortExceptions = app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = app.Form.SetCurrentConfigAsDefaultAfterWrite = false);
+                app.Ui(() =>
+                {
+                    app.Form.SerialPortSoftwareFlowControl = true;
+                    app.Form.HideSingleSerialPortExceptions = app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = app.Form.SetCurrentConfigAsDefaultAfterWrite = false;
+                });
                 Close();
             }
         }
