@@ -34,7 +34,15 @@ namespace MPT3Configurator
             {
                 // Process.Start hands the configured path to the shell, so the setting may hold a
                 // web address or a file path.
-                Process.Start(Properties.Settings.Default.DownloadPath);
+                try
+                {
+                    Process.Start(Properties.Settings.Default.DownloadPath);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // As for the web site link (MainForm.5.cs): xdg-open where Mono cannot.
+                    Process.Start("xdg-open", Properties.Settings.Default.DownloadPath);
+                }
             }
 		}
 		

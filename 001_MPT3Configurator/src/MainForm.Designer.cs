@@ -1273,7 +1273,7 @@ namespace MPT3Configurator
             // timer1
             this.timer1.Interval = 1000; this.timer1.Tick += new EventHandler(this.timer1_Tick);
             // helpProvider1
-            this.helpProvider1.HelpNamespace = "MPT3Configurator.chm";
+            this.helpProvider1.HelpNamespace = "MPT3Configurator.html";
             // MainForm
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;

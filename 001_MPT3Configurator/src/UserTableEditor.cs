@@ -1594,9 +1594,8 @@ namespace MPT3Configurator
         {
             for (int i = 0; i < Table.Count; i++)
             {
-                // The export format is Point.ToString(); re-importing it works only if that text
-                // matches the import pattern above.
-                sw.WriteLine(Table[i].ToString());
+                // One "X;Y" line a point, the format ImportPoints reads back.
+                sw.WriteLine("{0};{1}", Table[i].X, Table[i].Y);
             }
         }
         private void openToolStripButton_Click(object sender, EventArgs e)

@@ -35,7 +35,7 @@ namespace HartDevice
         readonly Dictionary<int, byte[]> blocks;
         readonly byte[][] tables = { new byte[480], new byte[480] };   // 148 output and 149 linearisation: 60 x/y points
         readonly int[] records = { 2, 2 };
-        readonly byte[][] memory = new byte[4][];                      // 200: RAM, EEPROM, Flash
+        readonly byte[][] memory = new byte[2][];                      // 200: RAM and Flash (one address space), EEPROM
 
         public Device(byte type, byte mfr, int id, byte poll)
         {
@@ -67,7 +67,7 @@ namespace HartDevice
                 [239] = B(1, 0),
                 [243] = B("       ", 0f, 1f),
                 [244] = B(0, 1, 0, 1, 0, 1, "Jan 01 2024 ", name + "   "),
-                [245] = B(0, 0, 0),
+                [245] = B(0xFF, 0xFE, 0x8D),    // DCO error -2, configuration 8D
             };
             foreach (byte[] t in tables)
                 B(1f, 1f).CopyTo(t, 8);
@@ -129,11 +129,12 @@ namespace HartDevice
             return B(sub, q[1], point ? tables[k].Skip(i * 8).Take(8).ToArray() : new byte[8], n >= 2 ? 0 : n == 1 ? 1 : 2, n, 60, 2, 0);
         }
 
-        // 200: key, [5] subCmd (bit 0 write, bits 7-6 memory), [6] nob, [7-8] address, then the bytes to write.
+        // 200: key, [5] subCmd (bit 0 write, bit 6 EEPROM, bit 7 Flash write), [6] nob, [7-8] address, then the bytes to write.
+        // Flash sits in the RAM address space, so it is read back with the RAM read (subCmd 0).
         byte[] Memory(byte[] q)
         {
             int sub = q[5], nob = Math.Min((int)q[6], 25), addr = q[7] << 8 | q[8];
-            byte[] m = memory[sub >> 6] ?? (memory[sub >> 6] = new byte[65536]);
+            byte[] m = memory[sub >> 6 & 1] ?? (memory[sub >> 6 & 1] = new byte[65536]);
             if ((sub & 1) != 0) { Status |= 0x40; for (int i = 0; i < nob && 9 + i < q.Length; i++) m[(addr + i) & 0xFFFF] = q[9 + i]; }
             return Enumerable.Range(0, nob).Select(i => m[(addr + i) & 0xFFFF]).ToArray();
         }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using MPT3Configurator.Updates;
 
@@ -11,10 +10,6 @@ namespace MPT3Configurator.Dialogs
     /// </summary>
     public partial class CheckForUpdates : Form
     {
-        // The release list sits next to the exe (copied from stubs/updates, a stand-in for the
-        // maker's update server).
-        private const string ReleaseListFile = "releases.xml";
-
         public CheckForUpdates()
         {
             InitializeComponent();
@@ -22,7 +17,9 @@ namespace MPT3Configurator.Dialogs
 
         private void CheckForUpdates_Load(object sender, EventArgs e)
         {
-            Updater updater = new Updater(Path.Combine(Application.StartupPath, ReleaseListFile));
+            // The release list's location is a setting, a path or URL; a relative one is taken from
+            // the exe's folder, where the build puts the stand-in list (stubs/updates).
+            Updater updater = new Updater(new Uri(new Uri(Application.StartupPath + "/"), Properties.Settings.Default.ReleaseListPath).AbsoluteUri);
             updater.OnCheckingComplete = new OnCheckingUpdateComplete(CheckingComplete);
             updater.Check();
         }

@@ -81,5 +81,14 @@ namespace MPT3Configurator.Properties {
                 return ((string)(this["DownloadPath"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("releases.xml")]
+        public string ReleaseListPath {
+            get {
+                return ((string)(this["ReleaseListPath"]));
+            }
+        }
     }
 }
