@@ -188,7 +188,9 @@ public class TableServiceAndHelpJobsTests
             {
                 ed.Points = Table(3, 30, 1, 10, 2, 20);
                 ed.Table.Count = 3;
-                F<TextBox>(F<TableDataPair>(ed, "tableDataPair2"), "xTextBox").Focus();
+                TableDataPair row = F<TableDataPair>(ed, "tableDataPair2");
+                Assert.True(F<TextBox>(row, "yTextBox").Right <= row.ClientSize.Width, "the Y box lies inside its row");
+                F<TextBox>(row, "xTextBox").Focus();
                 F<ToolStripButton>(ed, "toolStripButtonInsert").PerformClick();
                 Assert.Equal("3;30 0;0 1;10 2;20", Rows(ed));
                 F<ToolStripButton>(ed, "toolStripButtonRemove").PerformClick();

@@ -52,7 +52,7 @@ namespace MPT3Configurator
             // TableDataPair
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.yTextBox);
             this.Controls.Add(this.xTextBox);
             this.Controls.Add(this.indexLabel);
