@@ -1164,14 +1164,15 @@ namespace MPT3Configurator
 
 		private void pictureBox2_Click(object sender, EventArgs e)
 		{
+			string site = "http://www.brasatra.pl";
 			try
 			{
-				Process.Start("http://www.brasatra.pl");
+				Process.Start(site);
 			}
 			catch (System.ComponentModel.Win32Exception)
 			{
-				// Mono 6.8 cannot hand a URL to the desktop on Linux (mono/mono#19836); xdg-open can.
-				Process.Start("xdg-open", "http://www.brasatra.pl");
+				// Mono on Linux cannot hand a URL to the desktop itself; xdg-open can.
+				Process.Start("xdg-open", site);
 			}
 		}
 
