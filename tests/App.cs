@@ -98,6 +98,41 @@ public sealed class App
         });
     }
 
+    /// <summary>Opens the transmitter's port through the presenter's OpenPort path and searches for it.</summary>
+    public void Connect(Transmitter transmitter)
+    {
+        Ui(() => Presenter.OpenPort(Form, new OpenPortEventArgs(transmitter.Port, true)));
+        Click("toolStripBtnSearch");
+        TakeMessages();
+    }
+
+    /// <summary>Closes the port and leaves the window as a test found it: first tab, no dialog handler.</summary>
+    public void Disconnect()
+    {
+        OnDialog = null;
+        Answer = DialogResult.OK;
+        Ui(() => Presenter.ClosePort(Form, EventArgs.Empty));
+        Ui(() => Get<TabControl>("tabControl1").SelectedIndex = 0);
+        TakeMessages();
+    }
+
+    /// <summary>Runs a private presenter method: what a licence check or a confirmation box guards.</summary>
+    public void Guarded(string method, params object[] args)
+    {
+        MethodInfo m = typeof(MainFormPresenter).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
+        Ui(() => m.Invoke(Presenter, args));
+    }
+
+    /// <summary>The text a control or tool strip item of MainForm shows.</summary>
+    public string Text(string name)
+    {
+        return Ui(() =>
+        {
+            object o = Get<object>(name);
+            return o is ToolStripItem ? ((ToolStripItem)o).Text : ((Control)o).Text;
+        });
+    }
+
     public List<string> TakeMessages()
     {
         lock (Messages) { List<string> m = new List<string>(Messages); Messages.Clear(); return m; }

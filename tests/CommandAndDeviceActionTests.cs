@@ -25,19 +25,13 @@ public class CommandAndDeviceActionTests
         {
             try
             {
-                app.Ui(() => app.Presenter.OpenPort(app.Form, new OpenPortEventArgs(t.Port, true)));
-                app.Click("toolStripBtnSearch");
+                app.Connect(t);
                 Sent(t);
-                app.TakeMessages();
                 job(t);
             }
             finally
             {
-                app.Answer = DialogResult.OK;
-                app.OnDialog = null;
-                app.Ui(() => app.Presenter.ClosePort(app.Form, EventArgs.Empty));
-                app.Ui(() => app.Get<TabControl>("tabControl1").SelectedIndex = 0);
-                app.TakeMessages();
+                app.Disconnect();
             }
         }
     }
@@ -76,13 +70,6 @@ public class CommandAndDeviceActionTests
             app.Get<TabControl>("tabControl1").SelectedTab = (TabPage)c;
         });
         app.Click(button);
-    }
-
-    /// <summary>Runs a presenter member that a licence check guards.</summary>
-    static void Guarded(string method, params object[] args)
-    {
-        MethodInfo m = typeof(MainFormPresenter).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
-        app.Ui(() => m.Invoke(app.Presenter, args));
     }
 
     /// <summary>Answers the next dialog of type T by filling its text boxes and pressing OK.</summary>
@@ -261,13 +248,13 @@ public class CommandAndDeviceActionTests
             Assert.Empty(Sent(t));
             Assert.Empty(app.TakeMessages());
 
-            Guarded("DoCommands", new[] { 210 });
+            app.Guarded("DoCommands", new[] { 210 });
             // A PV unit that is not a temperature sends the limits in degC (32).
             app.Ui(() => app.Form.PVUnitsCode = CommonHartCmd.UniversalCommands.UnitsCodes.mV);
             Set("textBoxLowTempLimit", "-30");
             Set("textBoxHighTempLimit", "70");
-            Guarded("ReadView207");
-            Guarded("DoCommands", new[] { 207 });
+            app.Guarded("ReadView207");
+            app.Guarded("DoCommands", new[] { 207 });
             Assert.Equal(new[] { "210 [00 00 00 00 00]", "207 [00 00 00 00 00 20 " + Hex(-30f) + " " + Hex(70f) + "]" }, Sent(t));
             Set("textBoxLowTempLimit", "?");
             app.Click("command150ToolStripMenuItem");
@@ -275,8 +262,8 @@ public class CommandAndDeviceActionTests
 
             Set("textBoxTempCPU1", "0.5");
             Set("textBoxTempCPU0", "-2");
-            Guarded("ReadView206");
-            Guarded("DoCommands", new[] { 206 });
+            app.Guarded("ReadView206");
+            app.Guarded("DoCommands", new[] { 206 });
             Set("textBoxTempCPU1", "?");
             app.Click("command211ToolStripMenuItem");
             Assert.Equal("0.5", Shown("textBoxTempCPU1"));

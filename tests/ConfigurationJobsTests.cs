@@ -18,20 +18,6 @@ public class ConfigurationJobsTests
     static App app { get { return App.Instance; } }
     static IMpt3DeviceView view { get { return App.Instance.Form; } }
 
-    /// <summary>Opens the stand-in's port through the presenter's OpenPort path and clicks Search.</summary>
-    static void Connect(Transmitter transmitter)
-    {
-        app.Ui(() => app.Presenter.OpenPort(app.Form, new OpenPortEventArgs(transmitter.Port, true)));
-        app.Click("toolStripBtnSearch");
-    }
-
-    static void Done()
-    {
-        app.OnDialog = null;
-        app.Click("closeToolStripMenuItem");
-        app.TakeMessages();
-    }
-
     /// <summary>Fills the fields with values unlike any the stand-in holds, so a read that fills
     /// nothing shows.</summary>
     static void Scramble()
@@ -70,7 +56,7 @@ public class ConfigurationJobsTests
             try
             {
                 Scramble();
-                Connect(transmitter);
+                app.Connect(transmitter);
                 app.Click("toolStripBtnReadConfig");
                 Assert.Empty(app.TakeMessages());
                 app.Ui(() =>
@@ -96,7 +82,7 @@ public class ConfigurationJobsTests
                     Assert.Equal(0, view.ActiveConfigBank);
                 });
             }
-            finally { Done(); }
+            finally { app.Disconnect(); }
         }
     }
 
@@ -107,7 +93,7 @@ public class ConfigurationJobsTests
         {
             try
             {
-                Connect(transmitter);
+                app.Connect(transmitter);
                 app.Click("toolStripBtnReadConfig");
                 app.Ui(() =>
                 {
@@ -166,7 +152,7 @@ public class ConfigurationJobsTests
                 app.Click("toolStripBtnWriteConfig");
                 Assert.Equal(sent, app.Ui(() => app.Get<TextBox>("textBoxSendedFramesCounter").Text));
             }
-            finally { Done(); }
+            finally { app.Disconnect(); }
         }
     }
 
@@ -177,7 +163,7 @@ public class ConfigurationJobsTests
         {
             try
             {
-                Connect(transmitter);
+                app.Connect(transmitter);
                 app.Click("toolStripBtnReadConfig");
                 app.Ui(() =>
                 {
@@ -190,7 +176,7 @@ public class ConfigurationJobsTests
                 app.Click("toolStripBtnReadConfig");
                 app.Ui(() => Assert.Equal("MPT2", view.DeviceTag));
             }
-            finally { Done(); }
+            finally { app.Disconnect(); }
         }
     }
 
@@ -201,7 +187,7 @@ public class ConfigurationJobsTests
         {
             try
             {
-                Connect(transmitter);
+                app.Connect(transmitter);
                 app.Click("toolStripBtnReadConfig");
                 app.Ui(() =>
                 {
@@ -232,7 +218,7 @@ public class ConfigurationJobsTests
                     Assert.Equal("9", view.FilterThreshold);
                 });
             }
-            finally { Done(); }
+            finally { app.Disconnect(); }
         }
     }
 
@@ -243,7 +229,7 @@ public class ConfigurationJobsTests
         {
             try
             {
-                Connect(transmitter);
+                app.Connect(transmitter);
                 app.Ui(() =>
                 {
                     app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = true;
@@ -255,7 +241,7 @@ public class ConfigurationJobsTests
             finally
             {
                 app.Ui(() => app.Form.AlwaysClearConfigurationChangedFlagAfterWrite = false);
-                Done();
+                app.Disconnect();
             }
         }
     }

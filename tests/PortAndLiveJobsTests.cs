@@ -38,7 +38,7 @@ public class PortAndLiveJobsTests
             {
                 app.Click("optionsToolStripMenuItem");
                 Assert.True(app.Service.PortIsOpen);
-                Assert.Equal(transmitter.Port, Text("toolStripStatusLabelSerialPort"));
+                Assert.Equal(transmitter.Port, app.Text("toolStripStatusLabelSerialPort"));
                 Search("4101");
 
                 app.OnDialog = f => Options(f, d =>
@@ -104,10 +104,10 @@ public class PortAndLiveJobsTests
                 item = app.Ui(() => menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == port));
                 app.Ui(() => item.PerformClick());
                 Assert.True(app.Service.PortIsOpen);
-                Assert.Equal(port, Text("toolStripStatusLabelSerialPort"));
+                Assert.Equal(port, app.Text("toolStripStatusLabelSerialPort"));
                 Assert.True(app.Ui(() => item.Checked && !item.Enabled));
                 Search("4102");
-                Assert.Equal("122", Text("textBoxMfrDeviceType"));
+                Assert.Equal("122", app.Text("textBoxMfrDeviceType"));
             }
             finally
             {
@@ -136,7 +136,7 @@ public class PortAndLiveJobsTests
                 Search("4103");
                 app.Click("closeToolStripMenuItem");
                 Assert.False(app.Service.PortIsOpen);
-                Assert.Equal("", Text("toolStripStatusLabelSerialPort"));
+                Assert.Equal("", app.Text("toolStripStatusLabelSerialPort"));
                 Assert.Equal("", app.Form.SerialPort);
                 Assert.False(app.Ui(() => app.Get<ToolStripMenuItem>("closeToolStripMenuItem").Enabled || app.Get<ToolStripMenuItem>("searchToolStripMenuItem").Enabled || app.Get<Button>("btnRefreshPV").Enabled));
             }
@@ -158,9 +158,9 @@ public class PortAndLiveJobsTests
             try
             {
                 Search(id);
-                Assert.Equal(deviceType, Text("textBoxMfrDeviceType"));
-                Assert.Equal("0", Text("textBoxPollingAddress"));
-                Assert.Equal(id, Text("toolStripDropDownButton1"));
+                Assert.Equal(deviceType, app.Text("textBoxMfrDeviceType"));
+                Assert.Equal("0", app.Text("textBoxPollingAddress"));
+                Assert.Equal(id, app.Text("toolStripDropDownButton1"));
                 Assert.False(app.Ui(() => app.Get<ToolStripMenuItem>("deviceListToolStripMenuItem").Available));
                 Assert.True(app.Ui(() => app.Get<ToolStripMenuItem>("readConfigurationToolStripMenuItem").Enabled));
             }
@@ -200,16 +200,16 @@ public class PortAndLiveJobsTests
             try
             {
                 app.Click("searchToolStripMenuItem");
-                WaitFor(() => Text("textBoxDeviceID") == "4111", 60);
+                WaitFor(() => app.Text("textBoxDeviceID") == "4111", 60);
                 ToolStripMenuItem list = app.Get<ToolStripMenuItem>("deviceListToolStripMenuItem");
                 ToolStripDropDownButton button = app.Get<ToolStripDropDownButton>("toolStripDropDownButton1");
                 Assert.Equal(new[] { "4111", "4112", "4113" }, app.Ui(() => list.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
 
                 app.Ui(() => list.DropDownItems[2].PerformClick());
-                Assert.Equal(new[] { "4113", "3", "4113" }, new[] { Text("textBoxDeviceID"), Text("textBoxPollingAddress"), Text("toolStripDropDownButton1") });
+                Assert.Equal(new[] { "4113", "3", "4113" }, new[] { app.Text("textBoxDeviceID"), app.Text("textBoxPollingAddress"), app.Text("toolStripDropDownButton1") });
 
                 app.Ui(() => button.DropDownItems[1].PerformClick());
-                Assert.Equal(new[] { "4112", "2" }, new[] { Text("textBoxDeviceID"), Text("textBoxPollingAddress") });
+                Assert.Equal(new[] { "4112", "2" }, new[] { app.Text("textBoxDeviceID"), app.Text("textBoxPollingAddress") });
                 Assert.True(app.Ui(() => ((ToolStripMenuItem)list.DropDownItems[1]).Checked && !((ToolStripMenuItem)list.DropDownItems[2]).Checked));
             }
             finally
@@ -230,8 +230,8 @@ public class PortAndLiveJobsTests
                 Search("4106");
                 app.Ui(() => { app.Form.PrimaryVariable = 0f; app.Form.Current = ""; });
                 app.Click("btnRefreshPV");
-                WaitFor(() => Text("textBoxCurrent") == "7.20");
-                Assert.Equal(new[] { "20.000", "20.00" }, new[] { Value("pvWithUnitEditBox"), Text("textBoxPOR") });
+                WaitFor(() => app.Text("textBoxCurrent") == "7.20");
+                Assert.Equal(new[] { "20.000", "20.00" }, new[] { Value("pvWithUnitEditBox"), app.Text("textBoxPOR") });
 
                 CheckBox auto = app.Get<CheckBox>("checkBoxRefreshPV");
                 int sent = Sent();
@@ -303,7 +303,7 @@ public class PortAndLiveJobsTests
                     tabs.SelectedTab = app.Get<TabPage>("tabPage2");
                 });
                 app.Click("btnCommand3");
-                Assert.Equal(new[] { "20.000", "25.000", "7.20" }, new[] { Value("svWithUnitEditBox"), Value("tvWithUnitEditBox"), Text("textBoxCurrent2") });
+                Assert.Equal(new[] { "20.000", "25.000", "7.20" }, new[] { Value("svWithUnitEditBox"), Value("tvWithUnitEditBox"), app.Text("textBoxCurrent2") });
             }
             finally
             {
@@ -410,7 +410,7 @@ public class PortAndLiveJobsTests
     static void Search(string id)
     {
         app.Click("searchToolStripMenuItem");
-        WaitFor(() => Text("textBoxDeviceID") == id);
+        WaitFor(() => app.Text("textBoxDeviceID") == id);
     }
 
     static void StopAutoRefresh()
@@ -426,16 +426,7 @@ public class PortAndLiveJobsTests
             Thread.Sleep(1000);
     }
 
-    static int Sent() { return int.Parse(Text("textBoxSendedFramesCounter")); }
-
-    static string Text(string name)
-    {
-        return app.Ui(() =>
-        {
-            object o = app.Get<object>(name);
-            return o is ToolStripItem ? ((ToolStripItem)o).Text : ((Control)o).Text;
-        });
-    }
+    static int Sent() { return int.Parse(app.Text("textBoxSendedFramesCounter")); }
 
     static string Value(string name) { return app.Ui(() => app.Get<ValueWithUnitEditBox>(name).ValueTextBox.Text); }
 

@@ -30,17 +30,12 @@ public class TableServiceAndHelpJobsTests
         public Connected(string options = "--type MPT3")
         {
             device = new Transmitter(options);
-            app.Ui(() => app.Presenter.OpenPort(app.Form, new OpenPortEventArgs(device.Port, true)));
-            app.Click("searchToolStripMenuItem");
-            app.Ui(() => { });
-            app.TakeMessages();
+            app.Connect(device);
             app.Answer = DialogResult.Yes;
         }
         public void Dispose()
         {
-            app.OnDialog = null;
-            app.Answer = DialogResult.OK;
-            app.Ui(() => app.Presenter.ClosePort(app.Form, EventArgs.Empty));
+            app.Disconnect();
             device.Dispose();
         }
     }
@@ -60,25 +55,18 @@ public class TableServiceAndHelpJobsTests
     }
 
     static T F<T>(object o, string name) { return App.Field<T>(o, name); }
-    static string Text(string name) { return app.Ui(() => app.Get<Control>(name).Text); }
     static void Set(params string[] nameAndText)
     {
         app.Ui(() => { for (int i = 0; i < nameAndText.Length; i += 2) app.Get<Control>(nameAndText[i]).Text = nameAndText[i + 1]; });
     }
     static void Handler(Action<object, EventArgs> handler) { app.Ui(() => handler(app.Form, EventArgs.Empty)); }
-    /// <summary>A private presenter method: what a licence check guards.</summary>
-    static void Guarded(string method, params object[] args)
-    {
-        MethodInfo m = app.Presenter.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
-        app.Ui(() => m.Invoke(app.Presenter, args));
-    }
     static HartCommandArgs Sent(int no)
     {
         object manager = F<object>(app.Presenter, "hartCommandManager");
         var entries = (IEnumerable<HartCommand>)manager.GetType().GetProperty("Commands").GetValue(manager);
         return entries.First(c => c.No == no).CommandArgs;
     }
-    static int Frames { get { return int.Parse(Text("textBoxSendedFramesCounter")); } }
+    static int Frames { get { return int.Parse(app.Text("textBoxSendedFramesCounter")); } }
     static string Rows(UserTableEditor ed) { return string.Join(" ", ed.Points.Select(p => p.X + ";" + p.Y)); }
     static Point[] Table(params float[] xy) { return Enumerable.Range(0, xy.Length / 2).Select(i => new Point(xy[2 * i], xy[2 * i + 1])).ToArray(); }
     static void Wait(Func<bool> done) { for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(100); }
@@ -302,8 +290,8 @@ public class TableServiceAndHelpJobsTests
             Handler(app.Presenter.Command216);
             Set("sv1a1TextBox", "", "sv2a4TextBox", "");
             Handler(app.Presenter.Command218);
-            Assert.Equal("1.5", Text("sv1a1TextBox"));
-            Assert.Equal("-0.25", Text("sv2a4TextBox"));
+            Assert.Equal("1.5", app.Text("sv1a1TextBox"));
+            Assert.Equal("-0.25", app.Text("sv2a4TextBox"));
         }
     }
 
@@ -321,15 +309,15 @@ public class TableServiceAndHelpJobsTests
             app.Answer = DialogResult.Yes;
             Handler(app.Presenter.CompensationStart);
             Assert.Equal(frames + 2, Frames);
-            Assert.Equal("25", Text("textBoxADCTemp"));
-            Assert.Equal("25", Text("textBoxCPUTemp"));
+            Assert.Equal("25", app.Text("textBoxADCTemp"));
+            Assert.Equal("25", app.Text("textBoxCPUTemp"));
             Handler(app.Presenter.CompensationStop);
             Handler(app.Presenter.CompensationStatus);
             Handler(app.Presenter.CompensationTestStart);
             Handler(app.Presenter.CompensationTestStatus);
             Assert.Equal(frames + 6, Frames);
-            Assert.Equal("20", Text("textBoxCompTestPVMin"));
-            Assert.Equal("20", Text("textBoxCompTestPVMax"));
+            Assert.Equal("20", app.Text("textBoxCompTestPVMin"));
+            Assert.Equal("20", app.Text("textBoxCompTestPVMax"));
             Assert.Equal(new[] { "Confirm: Are you sure?" }, app.TakeMessages().Distinct());
         }
     }
@@ -344,13 +332,13 @@ public class TableServiceAndHelpJobsTests
             int frames = Frames;
             Handler(app.Presenter.OutputCompensationAndCalibration);
             Assert.Equal(frames, Frames);
-            Guarded("ReadView204");
-            Guarded("ReadView205");
-            Guarded("DoCommands", new[] { 204, 205 });
+            app.Guarded("ReadView204");
+            app.Guarded("ReadView205");
+            app.Guarded("DoCommands", new[] { 204, 205 });
             Set("textBoxIa1", "", "textBoxTempRef", "");
             Handler(app.Presenter.ReadOutputCompensationAndCalibrationCoef);
-            Assert.Equal("2.5", Text("textBoxIa1"));
-            Assert.Equal("30", Text("textBoxTempRef"));
+            Assert.Equal("2.5", app.Text("textBoxIa1"));
+            Assert.Equal("30", app.Text("textBoxTempRef"));
             Assert.Empty(app.TakeMessages());
         }
     }
@@ -365,12 +353,12 @@ public class TableServiceAndHelpJobsTests
             int frames = Frames;
             Handler(app.Presenter.Command206);
             Assert.Equal(frames, Frames);
-            Guarded("ReadView206");
-            Guarded("DoCommands", new[] { 206 });
+            app.Guarded("ReadView206");
+            app.Guarded("DoCommands", new[] { 206 });
             Set("textBoxTempCPU1", "", "textBoxTempCPU0", "");
             Handler(app.Presenter.Command211);
-            Assert.Equal("1.25", Text("textBoxTempCPU1"));
-            Assert.Equal("-3", Text("textBoxTempCPU0"));
+            Assert.Equal("1.25", app.Text("textBoxTempCPU1"));
+            Assert.Equal("-3", app.Text("textBoxTempCPU0"));
         }
     }
 
@@ -389,9 +377,9 @@ public class TableServiceAndHelpJobsTests
         {
             Set("textBoxTBCCR3", "1234");
             Handler(app.Presenter.Command200);
-            Assert.Equal("1234", Text("textBoxTBCCR3"));
+            Assert.Equal("1234", app.Text("textBoxTBCCR3"));
             Memory("198", "2", "radioButtonRAM");
-            Assert.Equal("D2 04", Text("textBoxMemory").Trim());
+            Assert.Equal("D2 04", app.Text("textBoxMemory").Trim());
         }
     }
 
@@ -402,8 +390,8 @@ public class TableServiceAndHelpJobsTests
         using (new Connected())
         {
             Handler(app.Presenter.DCOSetup);
-            Assert.Equal("8D", Text("textBoxDCOConfig"));
-            Assert.Equal("-2", Text("textBoxDCOError"));
+            Assert.Equal("8D", app.Text("textBoxDCOConfig"));
+            Assert.Equal("-2", app.Text("textBoxDCOError"));
         }
     }
 
@@ -418,8 +406,8 @@ public class TableServiceAndHelpJobsTests
             Assert.Equal(frames + 1, Frames);
             Handler(app.Presenter.ResetStatisticsCounters);
             Assert.Equal(0, Frames);
-            Assert.Equal("0", Text("textBoxReceiveingErrorsCounter"));
-            Assert.Equal("0", Text("textBoxSendingErrorsCounter"));
+            Assert.Equal("0", app.Text("textBoxReceiveingErrorsCounter"));
+            Assert.Equal("0", app.Text("textBoxSendingErrorsCounter"));
         }
     }
 
@@ -429,9 +417,9 @@ public class TableServiceAndHelpJobsTests
     {
         using (new Connected())
         {
-            Guarded("DoCommands", new[] { 244 });
-            Guarded("SetView244");
-            Assert.Contains("CPU Rev: 1\r\nCompile date: Jan 01 2024 \r\nTag: MPT3", Text("textBoxRevisionsInfo"));
+            app.Guarded("DoCommands", new[] { 244 });
+            app.Guarded("SetView244");
+            Assert.Contains("CPU Rev: 1\r\nCompile date: Jan 01 2024 \r\nTag: MPT3", app.Text("textBoxRevisionsInfo"));
         }
     }
 
@@ -457,7 +445,7 @@ public class TableServiceAndHelpJobsTests
                 app.Ui(() => app.Get<CheckBox>("checkBoxRefreshCmd255").Checked = true);
                 Handler(app.Presenter.Command249);
                 Assert.Equal(frames + 7, Frames);
-                Assert.Equal("25", Text("textBoxADCTemp2"));
+                Assert.Equal("25", app.Text("textBoxADCTemp2"));
                 Assert.Equal("109.73", app.Ui(() => F<TextBox>(app.Get<Control>("ds33ValueEditBoxCJRez"), "valueTextBox").Text));
                 Wait(() => File.ReadAllLines(log).Length >= 3);
             }
@@ -484,11 +472,11 @@ public class TableServiceAndHelpJobsTests
             string bytes = string.Join(" ", Enumerable.Range(1, 20).Select(i => i.ToString("X2")));
             Memory("1F0", "20", "radioButtonRAM", bytes);
             Memory("1F0", "20", "radioButtonRAM");
-            Assert.Equal(bytes, Text("textBoxMemory").Trim());
+            Assert.Equal(bytes, app.Text("textBoxMemory").Trim());
             // Flash is written with its own command and read back through the RAM address space.
             Memory("8000", "4", "radioButtonFlash", "AA BB CC DD");
             Memory("8000", "4", "radioButtonRAM");
-            Assert.Equal("AA BB CC DD", Text("textBoxMemory").Trim());
+            Assert.Equal("AA BB CC DD", app.Text("textBoxMemory").Trim());
             int frames = Frames;
             Memory("1F0", "5", "radioButtonRAM", "01 02 03 04");
             Assert.Equal(frames, Frames);
