@@ -1908,8 +1908,8 @@ namespace MPT3Configurator.Presenters {
                 ReadView154();
                 commands.Add(154);
                 // Head sensor limits are written in ModPrzetwornika 1. With a registration (where
-                // 1981 exists), when the device is in another mode, 1981 is inserted first and 198 restores the cached mode
-                // afterwards. Command 14 is read again at the end so the new limits show.
+                // 1981 exists), when the device is in another mode, 1981 is inserted first and
+                // 198 restores the cached mode afterwards. Command 14 is read again at the end so the new limits show.
                 if((Registered_Full || Registered_Level_1) && HartMasterService.Device.ModPrzetwornika != 1) {
                     (hartCommandManager.Commands[1981].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = 1;
                     commands.Insert(0, 1981);
