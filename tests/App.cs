@@ -10,8 +10,9 @@ using MPT3Configurator.Services;
 
 /// <summary>
 /// The program as it starts: MPT3AppLuncher registers its services and commands and runs
-/// MainForm on a UI thread of its own. Tests act on the form through Ui(); message boxes are
-/// recorded in Messages and answered with Answer, other dialogs go to OnDialog.
+/// MainForm on a UI thread of its own. Tests act on the form through Ui(), and start device jobs
+/// through Job() or Click(), which return once the job has completed; message boxes are recorded
+/// in Messages and answered with Answer, other dialogs go to OnDialog.
 /// </summary>
 public sealed class App
 {
@@ -24,6 +25,7 @@ public sealed class App
     public readonly List<string> Messages = new List<string>();
     public DialogResult Answer = DialogResult.OK;
     public Func<Form, bool> OnDialog;
+    JobContext jobs;
 
     App()
     {
@@ -38,6 +40,10 @@ public sealed class App
             idle = delegate
             {
                 Application.Idle -= idle;
+                // Mono would put its own context back whenever a control is made.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                jobs = new JobContext(SynchronizationContext.Current);
+                SynchronizationContext.SetSynchronizationContext(jobs);
                 Form = Application.OpenForms.OfType<MainForm>().First();
                 Presenter = Field<MainFormPresenter>(Form, "presenter");
                 Service = (HartMasterService)Presenter.HartMasterService;
@@ -87,10 +93,21 @@ public sealed class App
     public void Ui(Action action) { Form.Invoke(action); }
     public T Ui<T>(Func<T> func) { return (T)Form.Invoke(func); }
 
+    /// <summary>
+    /// Runs the action on the UI thread, then waits until every background job (a BackgroundWorker
+    /// run of the presenter) has run its completion handler, which sets the window after a job.
+    /// Not for use while automatic refresh keeps starting jobs.
+    /// </summary>
+    public void Job(Action action)
+    {
+        Ui(action);
+        jobs.WaitIdle();
+    }
+
     /// <summary>Clicks a menu item, tool strip item or button as a user would, and waits for its job.</summary>
     public void Click(string name)
     {
-        Ui(() =>
+        Job(() =>
         {
             object item = Field<object>(Form, name);
             if (item is ToolStripItem) ((ToolStripItem)item).PerformClick();
@@ -120,7 +137,7 @@ public sealed class App
     public void Guarded(string method, params object[] args)
     {
         MethodInfo m = typeof(MainFormPresenter).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
-        Ui(() => m.Invoke(Presenter, args));
+        Job(() => m.Invoke(Presenter, args));
     }
 
     /// <summary>The text a control or tool strip item of MainForm shows.</summary>
@@ -131,6 +148,43 @@ public sealed class App
             object o = Get<object>(name);
             return o is ToolStripItem ? ((ToolStripItem)o).Text : ((Control)o).Text;
         });
+    }
+
+    /// <summary>
+    /// The UI thread's synchronization context, which a BackgroundWorker posts its progress and
+    /// completion handlers to. It counts the jobs started and the handlers posted but not yet
+    /// returned; a job ends once its completion handler has returned.
+    /// </summary>
+    sealed class JobContext : SynchronizationContext
+    {
+        readonly SynchronizationContext ui;
+        int pending;
+
+        public JobContext(SynchronizationContext ui) { this.ui = ui; }
+
+        public override SynchronizationContext CreateCopy() { return this; }
+        public override void Send(SendOrPostCallback d, object state) { ui.Send(d, state); }
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            Count(1);
+            ui.Post(s => { try { d(s); } finally { Count(-1); } }, state);
+        }
+        public override void OperationStarted() { Count(1); }
+        // Called right after the completion handler is posted: the job counts until both posts have run.
+        public override void OperationCompleted() { Post(s => Count(-1), null); }
+
+        void Count(int change)
+        {
+            lock (this) { pending += change; Monitor.PulseAll(this); }
+        }
+
+        public void WaitIdle()
+        {
+            lock (this)
+                while (pending > 0)
+                    if (!Monitor.Wait(this, 120000))
+                        throw new TimeoutException("a device job did not complete");
+        }
     }
 
     public List<string> TakeMessages()

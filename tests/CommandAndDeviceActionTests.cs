@@ -326,10 +326,10 @@ public class CommandAndDeviceActionTests
             app.Click("command151ToolStripMenuItem");
             Sent(t);
             app.Ui(() => app.Get<ComboBox>("headSyncBankComboBox").SelectedIndex = 2);
-            app.Ui(() => app.Presenter.Command239(app.Form, EventArgs.Empty));
+            app.Job(() => app.Presenter.Command239(app.Form, EventArgs.Empty));
             Assert.Equal(new[] { "Error: Verification error at byte 3!" }, app.TakeMessages());
-            app.Ui(() => app.Presenter.Command241(app.Form, EventArgs.Empty));
-            app.Ui(() => app.Presenter.Command239(app.Form, EventArgs.Empty));
+            app.Job(() => app.Presenter.Command241(app.Form, EventArgs.Empty));
+            app.Job(() => app.Presenter.Command239(app.Form, EventArgs.Empty));
             Assert.Empty(app.TakeMessages());
             Assert.Equal(new[] { "239 [00 00 00 00 00 02]", "241 [00 00 00 00 00 02]", "239 [00 00 00 00 00 02]", "239 [00 00 00 00 00 02]" }, Sent(t));
         });

@@ -238,8 +238,7 @@ public class PortAndLiveJobsTests
                 app.Ui(() => auto.Checked = true);
                 Assert.False(app.Ui(() => app.Get<Button>("btnRefreshPV").Enabled));
                 WaitFor(() => Sent() >= sent + 12, 30);
-                app.Ui(() => auto.Checked = false);
-                Settle();
+                app.Job(() => auto.Checked = false);
                 sent = Sent();
                 Thread.Sleep(1500);
                 Assert.Equal(sent, Sent());
@@ -415,15 +414,7 @@ public class PortAndLiveJobsTests
 
     static void StopAutoRefresh()
     {
-        app.Ui(() => app.Get<CheckBox>("checkBoxRefreshPV").Checked = false);
-        Settle();
-    }
-
-    /// <summary>Waits until the frames-sent counter has not moved for a second.</summary>
-    static void Settle()
-    {
-        for (int last = -1, now; (now = Sent()) != last; last = now)
-            Thread.Sleep(1000);
+        app.Job(() => app.Get<CheckBox>("checkBoxRefreshPV").Checked = false);
     }
 
     static int Sent() { return int.Parse(app.Text("textBoxSendedFramesCounter")); }

@@ -59,7 +59,7 @@ public class TableServiceAndHelpJobsTests
     {
         app.Ui(() => { for (int i = 0; i < nameAndText.Length; i += 2) app.Get<Control>(nameAndText[i]).Text = nameAndText[i + 1]; });
     }
-    static void Handler(Action<object, EventArgs> handler) { app.Ui(() => handler(app.Form, EventArgs.Empty)); }
+    static void Handler(Action<object, EventArgs> handler) { app.Job(() => handler(app.Form, EventArgs.Empty)); }
     static HartCommandArgs Sent(int no)
     {
         object manager = F<object>(app.Presenter, "hartCommandManager");
@@ -451,8 +451,7 @@ public class TableServiceAndHelpJobsTests
             }
             finally
             {
-                app.Ui(() => app.Get<CheckBox>("checkBoxRefreshCmd255").Checked = false);
-                Wait(() => app.Ui(() => !Application.OpenForms.OfType<MPT3Configurator.Progress.ProgressWindow>().Any()));
+                app.Job(() => app.Get<CheckBox>("checkBoxRefreshCmd255").Checked = false);
                 Set("logFileNameTextBox", "");
                 select(true);
             }
