@@ -62,9 +62,9 @@ public class ConfigurationJobsTests
                 app.Ui(() =>
                 {
                     Assert.Equal(new[] { "4660", "121", "5", "1.0", "5" }, new[] { view.DeviceIdNumer, view.ManufacturerDeviceTypeCode, view.SoftwareRevision, view.HardwareRevision, view.NumberOfPreambles });
-                    Assert.Equal(InputRanges._100_mV, view.InputRange);
-                    Assert.Equal(SensorTypes.None, view.SensorType);
-                    Assert.Equal(SensorConnections._2_Wire, view.SensorConnection);
+                    Assert.Equal(InputRanges._400_Ohm, view.InputRange);
+                    Assert.Equal(SensorTypes.PT100_3850, view.SensorType);
+                    Assert.Equal(SensorConnections._3_Wire, view.SensorConnection);
                     Assert.Equal(new[] { 850f, -200f, 100f, 0f }, new[] { view.UpperSensorLimit, view.LowerSensorLimit, view.UpperRangeValue, view.LowerRangeValue });
                     Assert.Equal(UnitsCodes.Celsius, view.RangeValuesUnit);
                     Assert.Equal(TransferFunctionCodes.Linear, view.TransferFunctionCode);
@@ -86,6 +86,28 @@ public class ConfigurationJobsTests
         }
     }
 
+    [Theory]
+    [InlineData("MPT3")]
+    [InlineData("MPT2")]
+    public void ReadConfShowsTheDevicesUnitSoAWriteRightAfterSendsNothing(string type)
+    {
+        using (Transmitter transmitter = new Transmitter("--type " + type))
+        {
+            try
+            {
+                app.Connect(transmitter);
+                app.Click("toolStripBtnReadConfig");
+                Assert.Equal("°C", app.Text("comboBoxPVUnitsCode"));
+                // What was read equals the transmitter, so nothing is written (no unit from an empty Unit box).
+                string sent = app.Text("textBoxSendedFramesCounter");
+                app.Click("toolStripBtnWriteConfig");
+                Assert.Equal(sent, app.Text("textBoxSendedFramesCounter"));
+                Assert.Empty(app.TakeMessages());
+            }
+            finally { app.Disconnect(); }
+        }
+    }
+
     [Fact]
     public void WriteConfWritesTheChangedFieldsAndTheyReadBack()
     {
@@ -98,8 +120,8 @@ public class ConfigurationJobsTests
                 app.Ui(() =>
                 {
                     app.Get<RadioButton>("radioBtnResistance").PerformClick();
-                    app.Get<ComboBox>("comboBoxSensorType").SelectedItem = new EnumItem(SensorTypes.PT100_3850);
-                    app.Get<RadioButton>("radioBtnSensCon2").PerformClick();
+                    app.Get<ComboBox>("comboBoxSensorType").SelectedItem = new EnumItem(SensorTypes.PT100_391);
+                    app.Get<RadioButton>("radioBtnSensCon3").PerformClick();
                     app.Get<ComboBox>("comboBoxPVUnitsCode").SelectedItem = new EnumItem(UnitsCodes.Fahrenheit);
                     view.UpperRangeValue = 150;
                     view.LowerRangeValue = -50;
@@ -132,8 +154,8 @@ public class ConfigurationJobsTests
                 app.Ui(() =>
                 {
                     Assert.Equal(InputRanges._400_Ohm, view.InputRange);
-                    Assert.Equal(SensorTypes.PT100_3850, view.SensorType);
-                    Assert.Equal(SensorConnections._3_Wire, view.SensorConnection);
+                    Assert.Equal(SensorTypes.PT100_391, view.SensorType);
+                    Assert.Equal(SensorConnections._4_Wire, view.SensorConnection);
                     Assert.Equal(UnitsCodes.Fahrenheit, view.PVUnitsCode);
                     Assert.Equal(new[] { 150f, -50f }, new[] { view.UpperRangeValue, view.LowerRangeValue });
                     Assert.Equal(TransferFunctionCodes.Square, view.TransferFunctionCode);

@@ -53,7 +53,10 @@ namespace HartDevice
                 [133] = B(0, 0, 0, 0, 0, 2),
                 [139] = B(0, 0, 0, 3.6f),
                 [143] = B(32, 0f, 32, 0f, 0f, 37, 0f, 0f),
-                [145] = B(0, 0, 0, 0, 0),
+                // A Pt100 (SensorTypes.PT100_3850) on the 400 Ohm range (InputRanges._400_Ohm), 3-wire, measuring SV1:
+                // the sensor whose limits (850/-200 degC) and unit blocks 14, 15 and 153 report. The RJ type is the
+                // one the program writes with a 3-wire connection (RJTypes.WithCJC).
+                [145] = B(0x80, 1, 1, 102, 0),
                 [150] = B(32, -40f, 85f),
                 [151] = B(0),
                 [152] = B(0),
