@@ -18,6 +18,7 @@ public class StartTests
             Assert.DoesNotContain(app.Get<TabPage>("tabPageDebug"), tabs.TabPages.Cast<TabPage>());
             Assert.DoesNotContain(app.Get<TabPage>("tabPageMemoryDump"), tabs.TabPages.Cast<TabPage>());
             Assert.False(app.Get<ToolStripMenuItem>("commandsToolStripMenuItem").Available);
+            Assert.EndsWith(" [Ver. 1.0.0]", app.Form.Text);
             Assert.True(app.Get<RadioButton>("radioBtnVoltage").Checked);
             Assert.NotEmpty(app.Get<ComboBox>("comboBoxSensorType").Items);
             Assert.NotEmpty(app.Get<ComboBox>("comboBoxPVUnitsCode").Items);

@@ -511,7 +511,9 @@ public class TableServiceAndHelpJobsTests
             // Download opens the download page.
             string opened = Record("PATH", "xdg-open", () => shown = CheckForUpdates(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "releases.xml"), "buttonDownload"));
             Assert.Equal("A newer version is available.", shown[0]);
-            Assert.Matches(@"(?s)^1\.0\.0 - \(2000-01-01\).*Stand-in release entry\..*1\.0\.1 - \(2000-01-02\).*Second stand-in", shown[1]);
+            // The list holds the running version (1.0.0) and a newer one; only the newer is shown.
+            Assert.Matches(@"(?s)^1\.0\.1 - \(2000-01-02\).*Second stand-in", shown[1]);
+            Assert.DoesNotContain("1.0.0", shown[1]);
             Assert.Equal("True", shown[2]);
             Assert.Matches(@"^\S+ http://\S+$", opened);
             shown = CheckForUpdates("no-such-list.xml");
@@ -569,7 +571,7 @@ public class TableServiceAndHelpJobsTests
         });
         app.Click("aboutToolStripMenuItem");
         Assert.Equal("MPT3Configurator", shown[0]);
-        Assert.StartsWith("Version ", shown[1]);
+        Assert.Equal("Version 1.0.0", shown[1]);
     }
 
     [Fact]
