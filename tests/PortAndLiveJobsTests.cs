@@ -329,7 +329,8 @@ public class PortAndLiveJobsTests
                 // the three flags on; File > Exit.
                 Run(exe, home, (process, window) =>
                 {
-                    Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Up Return sleep 1.5");
+                    // Types only once the Options dialog is up and has the keyboard.
+                    Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Up Return search --sync --onlyvisible --pid " + process.Id + " --name ^Options$ windowfocus --sync");
                     Sh("xdotool type --delay 20 " + transmitter.Port);
                     Sh("xdotool key Tab space Tab space Tab space Tab space Return");
                 });
