@@ -330,7 +330,7 @@ public class PortAndLiveJobsTests
                 Run(exe, home, (process, window) =>
                 {
                     // Types only once the Options dialog is up and has the keyboard.
-                    Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Up Return search --sync --onlyvisible --pid " + process.Id + " --name ^Options$ windowfocus --sync");
+                    Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Up Return search --sync --onlyvisible --name ^Options$ windowfocus --sync");
                     Sh("xdotool type --delay 20 " + transmitter.Port);
                     Sh("xdotool key Tab space Tab space Tab space Tab space Return");
                 });
@@ -354,6 +354,9 @@ public class PortAndLiveJobsTests
     static void Run(string exe, string home, Action<Process, string> act)
     {
         ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+        // Mono's windows carry no process id, and the shared window of the other tests has the
+        // same title: the program's window is the one that was not there before it started.
+        string[] before = Sh("xdotool search --onlyvisible --name \"^MPT3 Configurator\"").Split('\n');
         info.EnvironmentVariables["XDG_DATA_HOME"] = info.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
         Process process = Process.Start(info);
         process.OutputDataReceived += delegate { };
@@ -362,8 +365,9 @@ public class PortAndLiveJobsTests
         process.BeginErrorReadLine();
         try
         {
-            string window = Sh("xdotool search --sync --onlyvisible --pid " + process.Id + " --name MPT3 | head -1");
-            Sh("xdotool windowraise " + window + " sleep 1");
+            string window = null;
+            WaitFor(() => (window = Sh("xdotool search --onlyvisible --name \"^MPT3 Configurator\"").Split('\n').Except(before).FirstOrDefault()) != null, 60);
+            Sh("xdotool windowraise " + window + " windowfocus --sync " + window + " sleep 1");
             act(process, window);
             // File > Exit
             Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Return");
