@@ -238,7 +238,7 @@ public class PortAndLiveJobsTests
                 app.Ui(() => auto.Checked = true);
                 Assert.False(app.Ui(() => app.Get<Button>("btnRefreshPV").Enabled));
                 WaitFor(() => Sent() >= sent + 12, 30);
-                app.Job(() => auto.Checked = false);
+                StopAutoRefresh();
                 sent = Sent();
                 Thread.Sleep(1500);
                 Assert.Equal(sent, Sent());
