@@ -356,7 +356,8 @@ public class PortAndLiveJobsTests
         ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
         // Mono's windows carry no process id, and the shared window of the other tests has the
         // same title: the program's window is the one that was not there before it started.
-        string[] before = Sh("xdotool search --onlyvisible --name \"^MPT3 Configurator\"").Split('\n');
+        const string windows = "xdotool search --onlyvisible --name \"^MPT3 Configurator\"";
+        string[] before = Sh(windows).Split('\n');
         info.EnvironmentVariables["XDG_DATA_HOME"] = info.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
         Process process = Process.Start(info);
         process.OutputDataReceived += delegate { };
@@ -366,13 +367,16 @@ public class PortAndLiveJobsTests
         try
         {
             string window = null;
-            WaitFor(() => (window = Sh("xdotool search --onlyvisible --name \"^MPT3 Configurator\"").Split('\n').Except(before).FirstOrDefault()) != null, 60);
+            WaitFor(() => (window = Sh(windows).Split('\n').Except(before).FirstOrDefault()) != null, 60);
             Sh("xdotool windowraise " + window + " windowfocus --sync " + window + " sleep 1");
             act(process, window);
             // File > Exit
             Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Return");
             Assert.True(process.WaitForExit(20000), "the program did not end");
             Assert.Equal(0, process.ExitCode);
+            // The X server drops the window a little after the program ends, and a later program
+            // may get the same window id: a next run must not count it as there before.
+            WaitFor(() => !Sh(windows).Split('\n').Contains(window));
         }
         finally
         {
