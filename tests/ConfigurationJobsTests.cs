@@ -120,7 +120,12 @@ public class ConfigurationJobsTests
                 app.Ui(() =>
                 {
                     app.Get<RadioButton>("radioBtnResistance").PerformClick();
+                    app.Get<RadioButton>("radioBtnSensCon4").PerformClick();
+                    app.Get<RadioButton>("radioBtnMeasureType3").PerformClick();
                     app.Get<ComboBox>("comboBoxSensorType").SelectedItem = new EnumItem(SensorTypes.PT100_391);
+                    // The new sensor resets the dual connection, so only measure type 1 is left.
+                    Assert.True(app.Get<RadioButton>("radioBtnMeasureType1").Checked);
+                    Assert.False(app.Get<RadioButton>("radioBtnMeasureType3").Enabled);
                     app.Get<RadioButton>("radioBtnSensCon3").PerformClick();
                     app.Get<ComboBox>("comboBoxPVUnitsCode").SelectedItem = new EnumItem(UnitsCodes.Fahrenheit);
                     view.UpperRangeValue = 150;

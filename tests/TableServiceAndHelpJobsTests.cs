@@ -174,21 +174,23 @@ public class TableServiceAndHelpJobsTests
         {
             InEditor(ed =>
             {
-                ed.Points = Table(3, 30, 1, 10, 2, 20);
+                ed.Points = Table(3, 30, 1, 10, 2.5f, 20);
                 ed.Table.Count = 3;
                 TableDataPair row = F<TableDataPair>(ed, "tableDataPair2");
                 Assert.True(F<TextBox>(row, "yTextBox").Right <= row.ClientSize.Width, "the Y box lies inside its row");
                 F<TextBox>(row, "xTextBox").Focus();
                 F<ToolStripButton>(ed, "toolStripButtonInsert").PerformClick();
-                Assert.Equal("3;30 0;0 1;10 2;20", Rows(ed));
+                Assert.Equal("3;30 0;0 1;10 2.5;20", Rows(ed));
                 F<ToolStripButton>(ed, "toolStripButtonRemove").PerformClick();
                 F<ToolStripButton>(ed, "toolStripButtonSort").PerformClick();
-                Assert.Equal("1;10 2;20 3;30", Rows(ed));
+                Assert.Equal("1;10 2.5;20 3;30", Rows(ed));
                 ChooseFile(ed, "saveToolStripButton", "saveFileDialog", file);
+                // The file's decimal separator is a comma on any system.
+                Assert.Equal("2,5;20", File.ReadAllLines(file)[1]);
                 F<ToolStripButton>(ed, "newToolStripButton").PerformClick();
                 Assert.Equal("0;0 0;0 0;0", Rows(ed));
                 ChooseFile(ed, "openToolStripButton", "openFileDialog", file);
-                Assert.Equal("1;10 2;20 3;30", Rows(ed));
+                Assert.Equal("1;10 2.5;20 3;30", Rows(ed));
             });
             Assert.Empty(app.TakeMessages());
         }

@@ -724,6 +724,7 @@ namespace MPT3Configurator
             SetSensorConnection();
             SetRanges();
             SetParamEnabled();
+            SetMeasureTypeEnabled();
             SetUnitTypes();
             SetValuesWithUnits();
             SetConnectionChart();

@@ -1180,6 +1180,7 @@ namespace MPT3Configurator
 		{
 			AboutBox dlg = new AboutBox();
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 	}
 }

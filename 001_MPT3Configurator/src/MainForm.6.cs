@@ -438,6 +438,7 @@ namespace MPT3Configurator
                 this.AlwaysClearConfigurationChangedFlagAfterWrite = dlg.AlwaysClearConfigurationChangedFlagAfterWrite;
                 this.SetCurrentConfigAsDefaultAfterWrite = dlg.SetCurrentConfigAsDefaultAfterWrite;
 			}
+			dlg.Dispose();
 		}
 
 		#endregion

@@ -1547,6 +1547,9 @@ namespace MPT3Configurator
                 }
             }
         }
+        // The file's decimal separator is a comma, whatever the system's culture.
+        static readonly System.Globalization.NumberFormatInfo FileNumberFormat = new System.Globalization.NumberFormatInfo { NumberDecimalSeparator = "," };
+
         void ImportPoints(StreamReader sr)
         {
             int lineNo = 0;
@@ -1567,11 +1570,8 @@ namespace MPT3Configurator
                 {
                     string s1 = m.Result ("${X}");
                     string s2 = m.Result ("${Y}");
-                    // float.Parse uses the current culture, so a comma decimal separator in a
-                    // matched number parses as intended only where the culture uses comma
-                    // decimals.
-                    float x = (float)float.Parse(s1);
-                    float y = (float)float.Parse(s2);
+                    float x = (float)float.Parse(s1, FileNumberFormat);
+                    float y = (float)float.Parse(s2, FileNumberFormat);
                     // Lines beyond the 60th still have to match the pattern but are otherwise
                     // ignored.
                     if (points < tablePoints.Length) tablePoints[points++] = new MPT2HartCmd2.Point( x,y );
@@ -1595,7 +1595,7 @@ namespace MPT3Configurator
             for (int i = 0; i < Table.Count; i++)
             {
                 // One "X;Y" line a point, the format ImportPoints reads back.
-                sw.WriteLine("{0};{1}", Table[i].X, Table[i].Y);
+                sw.WriteLine(String.Format(FileNumberFormat, "{0};{1}", Table[i].X, Table[i].Y));
             }
         }
         private void openToolStripButton_Click(object sender, EventArgs e)

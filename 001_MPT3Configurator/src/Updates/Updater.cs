@@ -27,9 +27,8 @@ namespace MPT3Configurator.Updates {
         /// </summary>
         public void Check() {
             try {
-                // The reader is never disposed, so the file or stream stays open until collection.
-                XmlReader xmlReader = XmlReader.Create(path);
-                ReadXMLFile(xmlReader);
+                using (XmlReader xmlReader = XmlReader.Create(path))
+                    ReadXMLFile(xmlReader);
 
                 if (onCheckingComplete != null) {
                     onCheckingComplete(new UpdateCompletedArgs(this));
@@ -93,6 +92,7 @@ namespace MPT3Configurator.Updates {
                         if (xmlReader.Name == "revision") {
                             versionStr = xmlReader.GetAttribute("number");
                             dateTimeStr = xmlReader.GetAttribute("date");
+                            changesList = string.Empty;
                         }
                         break;
                     case XmlNodeType.Text:  //The node is text.
@@ -104,8 +104,8 @@ namespace MPT3Configurator.Updates {
                         break;
                     case XmlNodeType.EndElement:
                         if (xmlReader.Name == "revision") {
-                            // Fields are not cleared between revisions, so a revision without text
-                            // reuses the previous change list.
+                            // The change list is cleared at each revision's start, so a revision
+                            // without text has an empty one.
                             UpdateInfoRecord infoRecord = new UpdateInfoRecord(versionStr, dateTimeStr, changesList);
                             infoRecordList.Add(infoRecord);
                         }
