@@ -59,6 +59,13 @@ public class HartFrameTests
         Assert.Equal(3, frame.Preambles);
         Assert.Equal(new byte[] { 0, 0x40 }, frame.Status);
         Assert.Equal(10f, Converters.GetFloat(frame.Data, 1));
+        // A reply read exactly as long as the frame parses too, and the frame builds those bytes again.
+        byte[] exact = new byte[longReply.Length - 8];
+        Array.Copy(longReply, exact, exact.Length);
+        Assert.True(LongReplyFrame.TryParse(exact, out frame));
+        Assert.Equal(exact, frame.Buffer);
+        // A first status byte with the top bit set is a communications error.
+        Assert.True(new ResponseStatus(new byte[] { 0x88, 0 }).IsError);
 
         ShortReplyFrame shortFrame;
         Assert.True(ShortReplyFrame.TryParse(Reply(0x06, new byte[] { 2 }, 0, new byte[] { 0, 0 }, new byte[12]), out shortFrame));

@@ -132,10 +132,9 @@ namespace CommonHartCmd.HartFrames
         {
             get
             {
-                // The status bytes are counted both here and inside ByteCount, so for reply frames
-                // this length includes 2 extra bytes.
+                // The status bytes are counted inside ByteCount.
                 return this.Preambles + 1 + this.address.Length + 1 + 1 +
-                    (this.status == null ? 0 : 2) + this.ByteCount + 1;
+                    this.ByteCount + 1;
             }
         }
 
@@ -250,9 +249,9 @@ namespace CommonHartCmd.HartFrames
             if (bytecount > 27)
                 return false;
 
-            // For example, 5 preambles and a byte count of 6 give 5+11+6=22 bytes, and the
-            // checksum sits at index 21.
-            int msgLength = index + 11 + bytecount;
+            // For example, 5 preambles and a byte count of 6 give 5+9+6=20 bytes, and the
+            // checksum sits at index 19.
+            int msgLength = index + 9 + bytecount;
             if (buffer.Length < msgLength)
                 return false;
 
@@ -361,9 +360,7 @@ namespace CommonHartCmd.HartFrames
             if (bytecount > 25)
                 return false;
 
-            // Here msgLength leaves out the checksum byte, so the checksum is taken at the
-            // position of the last data byte. Compare the long reply frame, where msgLength
-            // includes it.
+            // As in the long reply frame, msgLength includes the checksum byte.
             int msgLength = index + 5 + 2 + bytecount;
             if (buffer.Length < msgLength)
                 return false;

@@ -196,7 +196,7 @@ namespace CommonHartCmd.UniversalCommands
 			"Manufacturer identification code = 183",
 			"Manufacturer identification code = 184",
 			"Manufacturer identification code = 185",
-			"Manufacturer identification code = 177",
+			"Manufacturer identification code = 186",
 			"Manufacturer identification code = 187",
 			"Manufacturer identification code = 188",
 			"Manufacturer identification code = 189",

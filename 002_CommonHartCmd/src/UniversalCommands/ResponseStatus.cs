@@ -147,9 +147,10 @@ namespace CommonHartCmd.UniversalCommands
         {
             get
             {
-                // Ranges that count as errors. Codes 96 and above are not included, so NoError is
-                // true for every warning code.
+                // A communications error and the ranges below count as errors. Codes 96 and above
+                // are not included, so NoError is true for every warning code.
                 return
+                    (this.communicationsError != CommunicationsErrorSummaryFlags.None) ||
                     ((this.commandStatus > 0) && (this.commandStatus <= 7)) ||
                     ((this.commandStatus >= 16) && (this.commandStatus <= 23)) ||
                     ((this.commandStatus >= 32) && (this.commandStatus <= 64)) ||
@@ -222,12 +223,12 @@ namespace CommonHartCmd.UniversalCommands
         /// </summary>
         public override string ToString()
         {
-            // A communications error takes priority. When there is none, only the command response
-            // name is shown and the field device status is not part of the text.
+            // A communications error takes priority. When there is none, the command response
+            // name is followed by the field device status, one line a set bit.
             if (this.communicationsError != CommunicationsErrorSummaryFlags.None)
                 return this.communicationsError.ToString();
             else
-                return string.Format("{0}:", this.CommandStateName());
+                return string.Format("{0}:\r\n{1}", this.CommandStateName(), this.FieldDeviceStateName());
         }
         #endregion
     }
