@@ -136,8 +136,9 @@ namespace SerialInterface {
 					}
 					dcb.BaudRate = 1200;
 					dcb.ByteSize = 8;
-					dcb.StopBits = 1;
-					dcb.Parity = 0;
+					// One stop bit (0) and odd parity (1), the framing HART uses.
+					dcb.StopBits = 0;
+					dcb.Parity = 1;
 					// The two flag words differ only in the RTS control bits, so RTS is driven by
 					// hand only when software flow control is on.
 					if (softwareFlowControl) {
@@ -425,8 +426,8 @@ namespace SerialInterface {
 			internal short XonLimit;
 			internal short XoffLimit;
 			internal byte ByteSize;
-			internal byte StopBits;
 			internal byte Parity;
+			internal byte StopBits;
 			internal byte XonChar;
 			internal byte XoffChar;
 			internal byte ErrorChar;
