@@ -12,8 +12,7 @@ namespace LightUIFramework.Commands
         private string name;
 
         /// <summary>
-        /// Subscribed by CommandsManager.RegisterCommand. Raising it with no subscriber throws
-        /// NullReferenceException.
+        /// Subscribed by CommandsManager.RegisterCommand. With no subscriber a click does nothing.
         /// </summary>
         public event EventHandler<CommandEventArgs> Action;
         
@@ -66,14 +65,15 @@ namespace LightUIFramework.Commands
         }
 
         /// <summary>
-        /// A combo passed here as a plain Control has Click unhooked rather than
-        /// SelectedIndexChanged, and it stays subscribed.
+        /// A combo passed here as a plain Control has SelectedIndexChanged unhooked as well.
         /// </summary>
         public void RemoveInvoker(Control control)
         {
             if (invokers.Contains(control))
             {
                 control.Click -= OnInvokerClick;
+                if (control is ComboBox)
+                    ((ComboBox)control).SelectedIndexChanged -= OnInvokerClick;
                 invokers.Remove(control);
             }
         }
@@ -101,7 +101,8 @@ namespace LightUIFramework.Commands
             // The sender is the invoking control. The original event args travel inside
             // SenderArgs.
             CommandEventArgs ee = new CommandEventArgs(name, args);
-            Action(sender, ee);
+            if (Action != null)
+                Action(sender, ee);
         }
 
         private void ChangeEnabled(bool enable) 
