@@ -333,6 +333,8 @@ public class PortAndLiveJobsTests
                     Sh("xdotool mousemove --window " + window + " 30 14 click 1 sleep 0.5 key Up Up Return search --sync --onlyvisible --name ^Options$ windowfocus --sync");
                     Sh("xdotool type --delay 20 " + transmitter.Port);
                     Sh("xdotool key Tab space Tab space Tab space Tab space Return");
+                    // File > Exit only once the dialog is gone, not while it still holds the program modal.
+                    WaitFor(() => Sh("xdotool search --onlyvisible --name ^Options$") == "");
                 });
                 Dictionary<string, string> saved = Saved(home);
                 Assert.Equal(transmitter.Port, saved["CommunicationPort"]);
