@@ -8,5 +8,5 @@ dotnet build MPT3Configurator.slnx -v q -nologo
 socat PTY,link="$PORT",raw,echo=0 EXEC:"mono $PWD/stubs/HartDevice/bin/Debug/net48/HartDevice.exe ${*:---type MPT3}" &
 trap 'kill $!' EXIT
 sleep 1
-cd 001_MPT3Configurator/bin/Debug/net48
+cd MPT3Configurator/bin/Debug/net48
 mono MPT3Configurator.exe

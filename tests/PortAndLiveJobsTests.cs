@@ -319,7 +319,7 @@ public class PortAndLiveJobsTests
     [Fact]
     public void ExitSavesTheSettingsAndTheNextStartOpensTheSavedPort()
     {
-        string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_MPT3Configurator/bin/Debug/net48/MPT3Configurator.exe"));
+        string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../MPT3Configurator/bin/Debug/net48/MPT3Configurator.exe"));
         string home = Path.Combine(Path.GetTempPath(), "jobsA-settings-" + Guid.NewGuid().ToString("N"));
         using (Transmitter transmitter = new Transmitter())
         {

@@ -1,5 +1,5 @@
 /* Stand-in for Windows' kernel32: the serial-port and timer calls of SerialInterface
- * (SerialPort.cs, Timer.cs) and the drive calls of 001_MPT3Configurator (Registration.cs),
+ * (SerialPort.cs, Timer.cs) and the drive calls of MPT3Configurator (Registration.cs),
  * for running under Mono on Linux. A handle is a file descriptor; errors are errno values. */
 #include <errno.h>
 #include <fcntl.h>
