@@ -14,41 +14,41 @@ namespace SerialInterface {
 		private bool useCarrierDetect;
 		private Timer timer = new Timer ();
 		[DllImport ("kernel32", EntryPoint = "CreateFile")]
-		private static extern IntPtr CreateFile (string p0, uint p1, uint p2, IntPtr p3, uint p4, uint p5, IntPtr p6);
+		private static extern IntPtr CreateFile (string fileName, uint desiredAccess, uint shareMode, IntPtr securityAttributes, uint creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
 		[DllImport ("kernel32", EntryPoint = "ReadFile")]
-		internal static extern unsafe bool ReadFile (IntPtr p0, byte* p1, int p2, out int p3, IntPtr p4);
+		internal static extern unsafe bool ReadFile (IntPtr file, byte* buffer, int bytesToRead, out int bytesRead, IntPtr overlapped);
 		[DllImport ("kernel32", EntryPoint = "WriteFile")]
-		internal static extern unsafe bool WriteFile (IntPtr p0, byte* p1, int p2, out int p3, IntPtr p4);
+		internal static extern unsafe bool WriteFile (IntPtr file, byte* buffer, int bytesToWrite, out int bytesWritten, IntPtr overlapped);
 		[DllImport ("kernel32", EntryPoint = "EscapeCommFunction")]
-		private static extern bool EscapeCommFunction (IntPtr p0, uint p1);
+		private static extern bool EscapeCommFunction (IntPtr file, uint function);
 		[DllImport ("kernel32.dll", EntryPoint = "GetCommState")]
-		private static extern bool GetCommState (IntPtr p0, ref DeviceControlBlock p1);
+		private static extern bool GetCommState (IntPtr file, ref DeviceControlBlock dcb);
 		[DllImport ("kernel32.dll", EntryPoint = "SetCommState")]
-		private static extern bool SetCommState (IntPtr p0, [In] ref DeviceControlBlock p1);
+		private static extern bool SetCommState (IntPtr file, [In] ref DeviceControlBlock dcb);
 		[DllImport ("kernel32.dll", EntryPoint = "GetCommTimeouts")]
-		private static extern bool GetCommTimeouts (IntPtr p0, ref CommTimeouts p1);
+		private static extern bool GetCommTimeouts (IntPtr file, ref CommTimeouts timeouts);
 		[DllImport ("kernel32.dll", EntryPoint = "SetCommTimeouts")]
-		private static extern bool SetCommTimeouts (IntPtr p0, [In] ref CommTimeouts p1);
+		private static extern bool SetCommTimeouts (IntPtr file, [In] ref CommTimeouts timeouts);
 		[DllImport ("kernel32.dll", EntryPoint = "PurgeComm")]
-		internal static extern bool PurgeComm (IntPtr p0, int p1);
+		internal static extern bool PurgeComm (IntPtr file, int flags);
 		[DllImport ("kernel32.dll", EntryPoint = "SetCommMask")]
-		internal static extern bool SetCommMask (IntPtr p0, int p1);
+		internal static extern bool SetCommMask (IntPtr file, int mask);
 		[DllImport ("kernel32.dll", EntryPoint = "WaitCommEvent")]
-		private static extern bool WaitCommEvent (IntPtr p0, out EventMasks p1, IntPtr p2);
+		private static extern bool WaitCommEvent (IntPtr file, out EventMasks mask, IntPtr overlapped);
 		[DllImport ("kernel32.dll", EntryPoint = "CloseHandle")]
-		private static extern bool CloseHandle (IntPtr p0);
+		private static extern bool CloseHandle (IntPtr handle);
 		[DllImport ("kernel32.dll", EntryPoint = "GetCommModemStatus")]
-		private static extern bool GetCommModemStatus (IntPtr p0, out uint p1);
+		private static extern bool GetCommModemStatus (IntPtr file, out uint modemStatus);
 		[DllImport ("kernel32.dll", EntryPoint = "GetLastError")]
 		private static extern uint GetLastError ();
 		[DllImport ("kernel32.dll", EntryPoint = "FormatMessage")]
-		private static extern int FormatMessage (int p0, IntPtr p1, int p2, int p3, StringBuilder p4, int p5, IntPtr[] p6);
+		private static extern int FormatMessage (int flags, IntPtr source, int messageId, int languageId, StringBuilder buffer, int size, IntPtr[] arguments);
 		[DllImport ("kernel32.dll", EntryPoint = "TransmitCommChar")]
-		internal static extern bool TransmitCommChar (IntPtr p0, byte p1);
+		internal static extern bool TransmitCommChar (IntPtr file, byte character);
 		[DllImport ("kernel32.dll", EntryPoint = "SetupComm")]
-		internal static extern bool SetupComm (IntPtr p0, int p1, int p2);
+		internal static extern bool SetupComm (IntPtr file, int inQueue, int outQueue);
 		[DllImport ("kernel32.dll", EntryPoint = "ClearCommError")]
-		private static extern bool ClearCommError (IntPtr p0, out uint p1, ref CommStatus p2);
+		private static extern bool ClearCommError (IntPtr file, out uint errors, ref CommStatus status);
 		public SerialPort () {
 		}
 		public SerialPort (string port) {

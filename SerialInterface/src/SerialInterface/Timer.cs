@@ -6,9 +6,9 @@ namespace SerialInterface {
 		private long stopTime;
 		private long frequency;
 		[DllImport ("Kernel32.dll", EntryPoint = "QueryPerformanceCounter")]
-		private static extern bool QueryPerformanceCounter (out long p0);
+		private static extern bool QueryPerformanceCounter (out long count);
 		[DllImport ("Kernel32.dll", EntryPoint = "QueryPerformanceFrequency")]
-		private static extern bool QueryPerformanceFrequency (out long p0);
+		private static extern bool QueryPerformanceFrequency (out long frequency);
 		public Timer () {
 			if (!QueryPerformanceFrequency (out frequency)) {
 				throw new Exception ();
