@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 namespace SerialInterface {
 	public partial class SerialPort {
-		private nint handle = IntPtr.Zero;
+		private IntPtr handle = IntPtr.Zero;
 		private string portName = StringTable.n (-1682106457);
 		private DeviceControlBlock dcb;
 		private bool isOpen;
@@ -116,12 +116,12 @@ namespace SerialInterface {
 		public void Open () {
 			// Opening is allowed only while the port is closed; a second call throws instead of
 			// leaking the handle.
-			if (((IntPtr)handle).ToInt32 () <= 0 || !isOpen) {
+			if (handle.ToInt32 () <= 0 || !isOpen) {
 				lock (this) {
 					// 3221225472U is generic read plus write, and 3 opens an existing device only;
 					// share mode 0 keeps other processes off the port.
 					handle = CreateFile (StringTable.n (-1682106452) + portName, 3221225472U, 0, IntPtr.Zero, 3, 0, IntPtr.Zero);
-					if (((IntPtr)handle).ToInt32 () <= 0) {
+					if (handle.ToInt32 () <= 0) {
 						throw new SerialPortException (GetLastError ());
 					}
 					// This is set before setup finishes, so a failure in the steps below leaves
@@ -163,7 +163,7 @@ namespace SerialInterface {
 		}
 		public void Close () {
 			// Closing an already closed port throws rather than being ignored.
-			if (((IntPtr)handle).ToInt32 () > 0 && isOpen) {
+			if (handle.ToInt32 () > 0 && isOpen) {
 				lock (this) {
 					if (!CloseHandle (handle)) {
 						throw new SerialPortException (GetLastError ());
@@ -492,7 +492,6 @@ namespace SerialInterface {
 				}
 				Thread.Sleep (10);
 			} while (waitTimer.Duration () < timeout);
-			waitTimer.Duration ();
 			return idle;
 		}
 		/// <summary>
