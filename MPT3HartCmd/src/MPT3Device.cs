@@ -333,8 +333,6 @@ namespace MPT3HartCmd
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
 
                 status = new Command202Status(replyFrame.Status);
-                byte[] data = replyFrame.Data;
-                int n = replyFrame.Data.Length;
                 return true;
             }
 
@@ -361,8 +359,6 @@ namespace MPT3HartCmd
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
 
                 status = new Command203Status(replyFrame.Status);
-                byte[] data = replyFrame.Data;
-                int n = replyFrame.Data.Length;
                 return true;
             }
 
@@ -389,8 +385,6 @@ namespace MPT3HartCmd
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
 
                 status = new Command202Status(replyFrame.Status);
-                byte[] data = replyFrame.Data;
-                int n = replyFrame.Data.Length;
                 return true;
             }
 
@@ -417,8 +411,6 @@ namespace MPT3HartCmd
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
 
                 status = new Command203Status(replyFrame.Status);
-                byte[] data = replyFrame.Data;
-                int n = replyFrame.Data.Length;
                 return true;
             }
 
@@ -520,8 +512,6 @@ namespace MPT3HartCmd
                 if (!LongReplyFrame.TryParse(reply, out replyFrame)) return false;
 
                 status = new ResponseStatus(replyFrame.Status);
-                byte[] data = replyFrame.Data;
-                int n = replyFrame.Data.Length;
                 return true;
             }
 
