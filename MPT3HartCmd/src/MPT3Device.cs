@@ -1,6 +1,5 @@
 using CommonHartCmd;
 using System;
-using System.IO.Ports;
 using System.Text;
 using CommonHartCmd.UniversalCommands;
 using CommonHartCmd.HartFrames;
@@ -54,14 +53,14 @@ namespace MPT3HartCmd
         public bool Command132(IHartModemDriver port, LcdLocalControl localControl, LcdMeterConfiguration conf, LcdMeterDisplayMode dispMode,
             LcdMeterDisplayVariable dispVar, LcdMeterDisplayDecimalPoint decPoint)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 132;
             frame.Data = new byte[6];
             frame.Data[0] = (byte)localControl;
             frame.Data[1] = (byte)conf;
             frame.Data[2] = (byte)dispMode;
-            frame.Data[3] = (byte)0;
+            frame.Data[3] = 0;
             frame.Data[4] = (byte)dispVar;
             frame.Data[5] = (byte)decPoint;
 
@@ -100,7 +99,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command133(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 133;
 
@@ -160,7 +159,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command216(IHartModemDriver port, float[] table)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 216;
             frame.Data = new byte[25];
@@ -205,7 +204,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command217(IHartModemDriver port, float[] table)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 217;
             frame.Data = new byte[25];
@@ -245,7 +244,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command218(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 218;
             frame.Data = new byte[5];
@@ -281,7 +280,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command219(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 219;
             frame.Data = new byte[5];
@@ -317,7 +316,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command220(IHartModemDriver port, UnitsCodes unit, float value)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 220;
             frame.Data = new byte[5];
@@ -344,7 +343,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command221(IHartModemDriver port, UnitsCodes unit, float value)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 221;
             frame.Data = new byte[5];
@@ -370,7 +369,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command222(IHartModemDriver port, UnitsCodes unit, float value)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 222;
             frame.Data = new byte[5];
@@ -396,7 +395,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command223(IHartModemDriver port, UnitsCodes unit, float value)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 223;
             frame.Data = new byte[5];
@@ -424,7 +423,7 @@ namespace MPT3HartCmd
         byte eep_ConfigBank;
         public bool Command152(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 152;
 
@@ -460,7 +459,7 @@ namespace MPT3HartCmd
         {
             if (bank > 5) throw new ArgumentException("Argument is to large!");
 
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 240;
             frame.Data = new byte[6];
@@ -495,7 +494,7 @@ namespace MPT3HartCmd
         {
             if (bank > 7) throw new ArgumentException("Argument is to large!");
             
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 241;
             frame.Data = new byte[6];
@@ -532,7 +531,7 @@ namespace MPT3HartCmd
         {
             if (bank > 7) throw new ArgumentException("Argument is to large!");
         
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 239;
             frame.Data = new byte[6];
@@ -589,7 +588,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command242(IHartModemDriver port, string unit, float shift, float ampl)
         { 
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 242;
             frame.Data = new byte[15];
@@ -632,7 +631,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command243(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 243;
        
@@ -660,7 +659,7 @@ namespace MPT3HartCmd
 
 
 
-        UnitsCodes sensorLimitUnit = (UnitsCodes)32;
+        UnitsCodes sensorLimitUnit = UnitsCodes.Celsius;
         float sensorLimitH = 0.0f;
         public float UpperHeadSensorLimit
         {
@@ -684,7 +683,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command153(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 153;
          
@@ -718,7 +717,7 @@ namespace MPT3HartCmd
         /// </summary>
         public bool Command154(IHartModemDriver port, UnitsCodes unit, float limitH, float limitL)
         {
-            LongFrame frame = new LongFrame((int)NumberOfPreambles);
+            LongFrame frame = new LongFrame(NumberOfPreambles);
             frame.Address = Address;
             frame.Command = 154;
             frame.Data = new byte[9];
