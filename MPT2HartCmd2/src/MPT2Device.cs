@@ -357,7 +357,7 @@ namespace MPT2HartCmd2
         #endregion Command 140 - Write Analog Output Configuration Block
 
         #region Command 143 - Read Biases and External Reference Junction
-        private UnitsCodes externalRJUnit = (UnitsCodes)0x20;
+        private UnitsCodes externalRJUnit = UnitsCodes.Celsius;
         public UnitsCodes ExternalRJUnit
         {
             get { return externalRJUnit; }
@@ -367,7 +367,7 @@ namespace MPT2HartCmd2
         {
             get { return externalRJValue; }
         }
-        private UnitsCodes biasUnit = (UnitsCodes)0x24;
+        private UnitsCodes biasUnit = UnitsCodes.mV;
         public UnitsCodes BiasUnit
         {
             get { return biasUnit; }
@@ -449,7 +449,7 @@ namespace MPT2HartCmd2
             Converters.SetFloat(bias1, writeBiasesAndExternalReferenceJunction.Data, 10);
 
             // WireRes units are Ohm.
-            writeBiasesAndExternalReferenceJunction.Data[14] = 37;
+            writeBiasesAndExternalReferenceJunction.Data[14] = (byte)UnitsCodes.Ohm;
             Converters.SetFloat(wire0, writeBiasesAndExternalReferenceJunction.Data, 15);
             Converters.SetFloat(wire1, writeBiasesAndExternalReferenceJunction.Data, 19);
 
@@ -772,7 +772,7 @@ namespace MPT2HartCmd2
         #endregion Command 149 - Read, Write and Bump Linearization User Table
 
         #region Command 150 - Read Temperature Test Limits
-        private UnitsCodes tempLimitUnit = (UnitsCodes)32;
+        private UnitsCodes tempLimitUnit = UnitsCodes.Celsius;
         public UnitsCodes TempLimitUnit
         {
             get { return tempLimitUnit; }
@@ -835,14 +835,14 @@ namespace MPT2HartCmd2
             AccessKey.CopyTo(writeTemperatureTestLimits.Data, 0);
             // Only unit codes 32–35 are passed through. Any other code is sent as 32, so the
             // device always receives one of these four.
-            if ((units == (UnitsCodes)32) || (units == (UnitsCodes)33) || (units == (UnitsCodes)35) || (units == (UnitsCodes)34))
+            if ((units == UnitsCodes.Celsius) || (units == UnitsCodes.Fahrenheit) || (units == UnitsCodes.Kelvin) || (units == UnitsCodes.Rankine))
             {
                 writeTemperatureTestLimits.Data[5] =
                 (byte)(int)units;
             }
             else
                 writeTemperatureTestLimits.Data[5] =
-                   32;
+                   (byte)UnitsCodes.Celsius;
 
             Converters.SetFloat(lowTempLimit, writeTemperatureTestLimits.Data, 6);
             Converters.SetFloat(highTempLimit, writeTemperatureTestLimits.Data, 10);
