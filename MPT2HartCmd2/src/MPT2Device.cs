@@ -838,7 +838,7 @@ namespace MPT2HartCmd2
             if ((units == UnitsCodes.Celsius) || (units == UnitsCodes.Fahrenheit) || (units == UnitsCodes.Kelvin) || (units == UnitsCodes.Rankine))
             {
                 writeTemperatureTestLimits.Data[5] =
-                (byte)(int)units;
+                (byte)units;
             }
             else
                 writeTemperatureTestLimits.Data[5] =
@@ -1035,7 +1035,7 @@ namespace MPT2HartCmd2
             convert[0] = array[start++];
             convert[3] = 0;
             Int32 tempADCLocal = BitConverter.ToInt32(convert, 0);
-            return (float)(75.0 + (double)(tempADCLocal - 10409375) / 615238.0 * 100.0);
+            return (float)(75.0 + (tempADCLocal - 10409375) / 615238.0 * 100.0);
         }
 
         /// <summary>
@@ -1124,7 +1124,7 @@ namespace MPT2HartCmd2
             StartDACZeroTest.Command = 202;
             StartDACZeroTest.Data = new byte[5];
 
-            StartDACZeroTest.Data[0] = (byte)(int)unit;
+            StartDACZeroTest.Data[0] = (byte)unit;
             Converters.SetFloat(value, StartDACZeroTest.Data, 1);
 
             byte[] receivData = new byte[48];
@@ -1153,7 +1153,7 @@ namespace MPT2HartCmd2
             StartDACSpanTest.Command = 203;
             StartDACSpanTest.Data = new byte[5];
 
-            StartDACSpanTest.Data[0] = (byte)(int)unit;
+            StartDACSpanTest.Data[0] = (byte)unit;
             Converters.SetFloat(value, StartDACSpanTest.Data, 1);
 
             byte[] receivData = new byte[48];
@@ -1190,11 +1190,11 @@ namespace MPT2HartCmd2
             //write security code
             AccessKey.CopyTo(writeMeasurementCustomLinearizationLines.Data, 0);
 
-            Converters.SetFloat((float)table[0], writeMeasurementCustomLinearizationLines.Data, 5);
-            Converters.SetFloat((float)table[1], writeMeasurementCustomLinearizationLines.Data, 9);
-            Converters.SetFloat((float)table[2], writeMeasurementCustomLinearizationLines.Data, 13);
-            Converters.SetFloat((float)table[3], writeMeasurementCustomLinearizationLines.Data, 17);
-            Converters.SetFloat((float)table[4], writeMeasurementCustomLinearizationLines.Data, 21);
+            Converters.SetFloat(table[0], writeMeasurementCustomLinearizationLines.Data, 5);
+            Converters.SetFloat(table[1], writeMeasurementCustomLinearizationLines.Data, 9);
+            Converters.SetFloat(table[2], writeMeasurementCustomLinearizationLines.Data, 13);
+            Converters.SetFloat(table[3], writeMeasurementCustomLinearizationLines.Data, 17);
+            Converters.SetFloat(table[4], writeMeasurementCustomLinearizationLines.Data, 21);
 
             byte[] receivData = new byte[48];
             int receiveLenght = 0;
@@ -1553,12 +1553,11 @@ namespace MPT2HartCmd2
                 status = new ResponseStatus(replay.Status);
                 if (replay.Data.Length >= 25)
                 {
-                    byte[] data = replay.Data;
                     masterRev = Converters.GetInt16(replay.Data, 0);
                     slaveRev = Converters.GetInt16(replay.Data, 2);
                     cpuRev = Converters.GetInt16(replay.Data, 4);
-                    cpuCompileDate = Encoding.ASCII.GetString(data, 6, 12);
-                    cpuRevDescr = Encoding.ASCII.GetString(data, 18, 7);
+                    cpuCompileDate = Encoding.ASCII.GetString(replay.Data, 6, 12);
+                    cpuRevDescr = Encoding.ASCII.GetString(replay.Data, 18, 7);
                 }
                 return true;
             }
