@@ -1609,25 +1609,25 @@ namespace MPT2HartCmd2
         }
         #endregion Command 245 - Read DCO
 
-        #region Command 246 - Enter/Exit Fix Output Current Mode
+        #region Command 246 - Write Customer Security Code
         /// <summary>
         /// Data is the old 4-byte code followed by the new 4-byte code. Each Code array must hold
         /// at least 4 bytes, or Array.Copy throws.
         /// </summary>
         public bool Command246(IHartModemDriver port, CustomerSecurityCode oldCode, CustomerSecurityCode newCode)
         {
-            LongFrame exitFixOutputCurrentMode = new LongFrame(NumberOfPreambles);
-            exitFixOutputCurrentMode.Address = Address;
-            exitFixOutputCurrentMode.Command = 246;
-            exitFixOutputCurrentMode.Data = new byte[4 * 2];
-            Array.Copy(oldCode.Code, exitFixOutputCurrentMode.Data, 4);
-            Array.Copy(newCode.Code, 0, exitFixOutputCurrentMode.Data, 4, 4);
+            LongFrame writeCustomerSecurityCode = new LongFrame(NumberOfPreambles);
+            writeCustomerSecurityCode.Address = Address;
+            writeCustomerSecurityCode.Command = 246;
+            writeCustomerSecurityCode.Data = new byte[4 * 2];
+            Array.Copy(oldCode.Code, writeCustomerSecurityCode.Data, 4);
+            Array.Copy(newCode.Code, 0, writeCustomerSecurityCode.Data, 4, 4);
 
             byte[] receivData = new byte[56];
             int receiveLenght = 0;
 
-            if (port.SendFrame(exitFixOutputCurrentMode.Buffer,
-                exitFixOutputCurrentMode.Length, receivData, out receiveLenght))
+            if (port.SendFrame(writeCustomerSecurityCode.Buffer,
+                writeCustomerSecurityCode.Length, receivData, out receiveLenght))
             {
                 LongReplyFrame replay;
                 if (!LongReplyFrame.TryParse(receivData, out replay))
@@ -1639,7 +1639,7 @@ namespace MPT2HartCmd2
 
             return false;
         }
-        #endregion Command 246 - Enter/Exit Fix Output Current Mode
+        #endregion Command 246 - Write Customer Security Code
 
         #region Command 247 - Read Write Protect
         /// <summary>
