@@ -12,11 +12,11 @@ namespace MPT2HartCmd2
 		/// </summary>
 		public CustomerSecurityCode(string text)
 		{
-			var d = UInt32.Parse(text, System.Globalization.NumberStyles.HexNumber);
+			var value = UInt32.Parse(text, System.Globalization.NumberStyles.HexNumber);
 			// GetBytes follows machine byte order; copying indexes 3 down to 0 stores the code
 			// most significant byte first on a little-endian host, e.g. "12345678" becomes
 			// 12-34-56-78.
-			var buffer = BitConverter.GetBytes(d);
+			var buffer = BitConverter.GetBytes(value);
 			this._code[0] = buffer[3];
 			this._code[1] = buffer[2];
 			this._code[2] = buffer[1];
