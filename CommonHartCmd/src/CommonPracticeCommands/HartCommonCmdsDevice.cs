@@ -25,7 +25,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         {
             // The request uses the device's current preamble count, so a change made with command
             // 59 affects only requests built afterwards.
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 34;
             frame.Data = new byte[4];
@@ -66,7 +66,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command35(IHartModemDriver port, UnitsCodes unitsCode, float upperRangeValue, float lowerRangeValue)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 35;
             // Layout: unit code byte, then the upper range float at offset 1, then the lower range
@@ -103,7 +103,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command36(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 36;
 
@@ -128,7 +128,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command37(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 37;
 
@@ -154,7 +154,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command38(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 38;
 
@@ -182,7 +182,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command40(IHartModemDriver port, float fixedCurrent)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 40;
             frame.Data = new byte[4];
@@ -217,7 +217,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command42(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 42;
 
@@ -242,7 +242,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command43(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 43;
 
@@ -269,7 +269,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command44(IHartModemDriver port, UnitsCodes unitsCodes)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 44;
             frame.Data = new byte[1];
@@ -303,7 +303,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command45(IHartModemDriver port, float measuredCurrent)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 45;
             frame.Data = new byte[4];
@@ -332,7 +332,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command46(IHartModemDriver port, float measuredCurrent)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 46;
             frame.Data = new byte[4];
@@ -362,7 +362,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command47(IHartModemDriver port, TransferFunctionCodes transferFunctionCode)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 47;
             frame.Data = new byte[1];
@@ -394,7 +394,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command48(IHartModemDriver port)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 48;
 
@@ -420,7 +420,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         /// </summary>
         public bool Command49(IHartModemDriver port, int sensorSerialNumber)
         {
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 49;
             // The serial number is sent as 3 bytes, most significant first; the top byte of the
@@ -467,7 +467,7 @@ namespace CommonHartCmd.CommonPracticeCommands
         {
             // The request is framed with the old preamble count; the new count is sent in the data
             // byte.
-            LongFrame frame = new LongFrame((int)this.NumberOfPreambles);
+            LongFrame frame = new LongFrame(this.NumberOfPreambles);
             frame.Address = this.Address;
             frame.Command = 59;
             frame.Data = new byte[1];
