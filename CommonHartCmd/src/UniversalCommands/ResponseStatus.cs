@@ -43,7 +43,7 @@ namespace CommonHartCmd.UniversalCommands
             // command response itself.
             if ((first & 0x80) == 0x80)
             {
-                this.communicationsError = (CommunicationsErrorSummaryFlags)(byte)(first & 0x7F);
+                this.communicationsError = (CommunicationsErrorSummaryFlags)(first & 0x7F);
                 this.commandStatus = 0;
             }
             else
@@ -63,7 +63,7 @@ namespace CommonHartCmd.UniversalCommands
         {
             if ((buffer[index] & 0x80) == 0x80)
             {
-                this.communicationsError = (CommunicationsErrorSummaryFlags)(byte)(buffer[index] & 0x7F);
+                this.communicationsError = (CommunicationsErrorSummaryFlags)(buffer[index] & 0x7F);
                 this.commandStatus = 0;
             }
             else
@@ -82,7 +82,7 @@ namespace CommonHartCmd.UniversalCommands
         {
             if ((buffer[0] & 0x80) == 0x80)
             {
-                this.communicationsError = (CommunicationsErrorSummaryFlags)(byte)(buffer[0] & 0x7F);
+                this.communicationsError = (CommunicationsErrorSummaryFlags)(buffer[0] & 0x7F);
                 this.commandStatus = 0;
             }
             else
