@@ -98,7 +98,7 @@ namespace CommonHartCmd.UniversalCommands
             // For example, index 30 gives j = 6, so the bit is bit 4 of byte 1 + 3 = byte 4.
             int i = octet[j] + (index / 24) * 3;
             byte mask = this.packed[i];
-            mask = (byte)((mask >> k) & ((byte)0x1));
+            mask = (byte)((mask >> k) & 0x1);
             return (mask == 1);
         }
 
@@ -134,7 +134,7 @@ namespace CommonHartCmd.UniversalCommands
             // Only the low 6 bits of each ASCII byte are read, so the top two bits are dropped
             // when packing.
             int i = System.Math.DivRem(index, 6, out shift);
-            byte mask = (byte)((data[i] >> shift) & ((byte)0x1));
+            byte mask = (byte)((data[i] >> shift) & 0x1);
             return (mask == 1);
         }
 
