@@ -139,14 +139,14 @@ namespace CommonHartCmd.HartFrames
         }
 
         /// <summary>
-        /// The loop runs up to the position given by length, so that argument is an end index, not
+        /// The loop runs up to the position given by end, so that argument is an end index, not
         /// a count.
         /// </summary>
-        public static byte CalcCrc(byte[] buffer, int index, int length)
+        public static byte CalcCrc(byte[] buffer, int index, int end)
         {
             byte crc = 0;
 
-            for (int cnt = index; cnt < length; cnt++)
+            for (int cnt = index; cnt < end; cnt++)
                 crc ^= buffer[cnt];
 
             return crc;
