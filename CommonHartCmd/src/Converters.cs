@@ -63,10 +63,9 @@ namespace CommonHartCmd
         /// <param name="buffer">Buffer where to get the value</param>
         /// <param name="index">Index where to start geting the value</param>
         /// <returns>An UInt16 representing the value contained at the buffer</returns>
-        public static ushort GetInt16(byte[] buffer, int index)
+        public static ushort GetUInt16(byte[] buffer, int index)
         {
-            // Reads a big-endian unsigned 16-bit value, for example 01 02 gives 258, despite the
-            // name GetInt16.
+            // Reads a big-endian unsigned 16-bit value, for example 01 02 gives 258.
             byte[] temp = new byte[2];
             temp[1] = buffer[index++];
             temp[0] = buffer[index++];

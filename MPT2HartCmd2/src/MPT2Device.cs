@@ -1553,9 +1553,9 @@ namespace MPT2HartCmd2
                 status = new ResponseStatus(replay.Status);
                 if (replay.Data.Length >= 25)
                 {
-                    masterRev = Converters.GetInt16(replay.Data, 0);
-                    slaveRev = Converters.GetInt16(replay.Data, 2);
-                    cpuRev = Converters.GetInt16(replay.Data, 4);
+                    masterRev = Converters.GetUInt16(replay.Data, 0);
+                    slaveRev = Converters.GetUInt16(replay.Data, 2);
+                    cpuRev = Converters.GetUInt16(replay.Data, 4);
                     cpuCompileDate = Encoding.ASCII.GetString(replay.Data, 6, 12);
                     cpuRevDescr = Encoding.ASCII.GetString(replay.Data, 18, 7);
                 }

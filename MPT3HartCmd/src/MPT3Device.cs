@@ -524,7 +524,7 @@ namespace MPT3HartCmd
         }
         /// <summary>
         /// Bank may be 0 to 7, and the request has the same layout as Command241, including the
-        /// 2500 argument. The first two reply bytes are read with Converters.GetInt16 and stored as
+        /// 2500 argument. The first two reply bytes are read with Converters.GetUInt16 and stored as
         /// the unsigned result. A shorter reply leaves the previous result in place.
         /// </summary>
         public bool Command239(IHartModemDriver port, byte bank)
@@ -549,7 +549,7 @@ namespace MPT3HartCmd
                 byte[] data = replyFrame.Data;
                 if (data.Length >= 2)
                 {
-                    cmd239result = Converters.GetInt16(data, 0);
+                    cmd239result = Converters.GetUInt16(data, 0);
                 }
                 return true;
             }
