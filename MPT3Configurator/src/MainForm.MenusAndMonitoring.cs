@@ -40,7 +40,7 @@ namespace MPT3Configurator
                 }
                 catch (System.ComponentModel.Win32Exception)
                 {
-                    // As for the web site link (MainForm.5.cs): xdg-open where Mono cannot.
+                    // As for the web site link (MainForm.DeviceView.cs): xdg-open where Mono cannot.
                     Process.Start("xdg-open", Properties.Settings.Default.DownloadPath);
                 }
             }
