@@ -446,7 +446,7 @@ namespace MPT3Configurator
                     return radioBtnRange1.Checked ? InputRanges._100_mV : InputRanges._1_V;
                 if (radioBtnZero.Checked)
                     return radioBtnRange1.Checked ? InputRanges._zero_100mV : InputRanges._zero_1V;
-                // When no input group is checked, the getter falls back to Voltage_0_2.
+                // When no input group is checked, the getter falls back to _100_mV.
                 return InputRanges._100_mV;
             }
             set
@@ -472,7 +472,7 @@ namespace MPT3Configurator
 
                 // The range button is set after the Set* calls, which rebuild the range controls
                 // for the selected input group. Range1 stands for the first option of each pair:
-                // 0-2 V, 100 and Custom 1.
+                // _100_mV, _400_Ohm and _zero_100mV.
                 radioBtnRange1.Checked = value == InputRanges._100_mV || value == InputRanges._400_Ohm || value == InputRanges._zero_100mV;
                 radioBtnRange2.Checked = value == InputRanges._1_V || value == InputRanges._2200_Ohm || value == InputRanges._zero_1V;
                 EnableEvents();
@@ -523,7 +523,7 @@ namespace MPT3Configurator
                     return SensorConnections._2x3_Wire;
                 if (radioBtnSensCon6.Checked)
                     return SensorConnections._2x3_Wire;
-                // When no connection button is checked, the result is C3.
+                // When no connection button is checked, the result is _4_Wire.
                 return SensorConnections._4_Wire;
             }
             set
@@ -546,8 +546,8 @@ namespace MPT3Configurator
 
         public RJTypes RJType
         {
-            // Buttons 1 and 4 map to Int2, 2 and 5 to Ext2, and 3 and 6 to Const. When none is
-            // checked the result is Int2.
+            // Buttons 1 and 4 map to NoCJC, 2 and 5 to WithCJC, and 3 and 6 to ExternalCJC. When none
+            // is checked the result is NoCJC.
             get
             {
                 if (radioBtnSensCon1.Checked)
@@ -574,8 +574,8 @@ namespace MPT3Configurator
                     // not run the user-change handlers partway through the update.
                     DisableEvents();
                     // The connection group, 1-3 or 4-6, is read before any button changes and is
-                    // kept. Only the RJ type inside that group changes. For example, a current C4
-                    // with value Ext2 checks radioBtnSensCon5.
+                    // kept. Only the RJ type inside that group changes. For example, a current
+                    // _2x2_Wire with value WithCJC checks radioBtnSensCon5.
                     var con123 = SensorConnection == SensorConnections._2_Wire || SensorConnection == SensorConnections._3_Wire || SensorConnection == SensorConnections._4_Wire;
                     radioBtnSensCon1.Checked = value == RJTypes.NoCJC && con123;
                     radioBtnSensCon2.Checked = value == RJTypes.WithCJC && con123;
@@ -611,7 +611,7 @@ namespace MPT3Configurator
                     return MeasureTypeCodes.Min; //manual SIMU
                 if (radioBtnMeasureType8.Checked)
                     return MeasureTypeCodes.Max; //file SIMU
-                // When no measure type button is checked, the result is CodeMeasure.
+                // When no measure type button is checked, the result is SV1.
                 return MeasureTypeCodes.SV1;
             }
             set

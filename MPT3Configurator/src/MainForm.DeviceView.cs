@@ -88,9 +88,9 @@ namespace MPT3Configurator
 			{
 				checkBoxNamurMode.Checked = ((value & IMode.NAMUR_MODE) == IMode.NAMUR_MODE);
 				radioBtnAlarmCurrentHigh.Checked = ((value & IMode.ALARM_CURRENT_HI) == IMode.ALARM_CURRENT_HI);
-				// Low alarm has no flag of its own. It is checked whenever the HighAlarm bit is
-				// clear, so a value with UserValue or LastValue but not HighAlarm also ticks Low
-				// before those buttons are set.
+				// Low alarm has no flag of its own. It is checked whenever the ALARM_CURRENT_HI bit is
+				// clear, so a value with ALARM_CURRENT_CUSTOM or ALARM_CURRENT_LAST_VALUE but not
+				// ALARM_CURRENT_HI also ticks Low before those buttons are set.
 				radioBtnAlarmCurrentLow.Checked = ((value & IMode.ALARM_CURRENT_HI) == 0);
 				radioBtnAlarmCurrentCustom.Checked = ((value & IMode.ALARM_CURRENT_CUSTOM) == IMode.ALARM_CURRENT_CUSTOM);
 				radioBtnAlarmCurrentLastVal.Checked = ((value & IMode.ALARM_CURRENT_LAST_VALUE) == IMode.ALARM_CURRENT_LAST_VALUE);
@@ -121,8 +121,8 @@ namespace MPT3Configurator
 				checkBoxAlarmMask2.Checked = ((value & SSModFlags.BADCRC_IN_SEGMENT_INFO) == SSModFlags.BADCRC_IN_SEGMENT_INFO);
 				checkBoxAlarmMask3.Checked = ((value & SSModFlags.OSCILLATOR_FAULT) == SSModFlags.OSCILLATOR_FAULT);
 				checkBoxAlarmMask4.Checked = ((value & SSModFlags.HT430_INIT_ERROR) == SSModFlags.HT430_INIT_ERROR);
-				// Alarm5 is tested with != 0 rather than an equality test. These agree only while
-				// Alarm5 is a single bit.
+				// ADC_INTERFACE_MASTER_ERROR is tested with != 0 rather than an equality test. These
+				// agree only while ADC_INTERFACE_MASTER_ERROR is a single bit.
 				checkBoxAlarmMask5.Checked = ((value & SSModFlags.ADC_INTERFACE_MASTER_ERROR) != 0);
 				checkBoxAlarmMask8.Checked = ((value & SSModFlags.SENSOR_FAILURE) == SSModFlags.SENSOR_FAILURE);
 				checkBoxAlarmMask9.Checked = ((value & SSModFlags.SENSOR_NOT_CONNECTED) == SSModFlags.SENSOR_NOT_CONNECTED);
