@@ -111,7 +111,7 @@ namespace MPT3Configurator
             // Raises Initialize as soon as the presenter exists, before any DeviceStateChanged
             // handler is attached, so setup that fills controls during Initialize does not mark
             // the device state as changed.
-            h.Invoke(this, null);
+            initializeHandler.Invoke(this, null);
 
 			// Every editable control below reports to DeviceStateChanged; a new control that
 			// carries a device setting needs its own line here, or edits to it go unnoticed.
@@ -236,15 +236,15 @@ namespace MPT3Configurator
 		/// </summary>
 		public event EventHandler Initialize
 		{
-			// The Initialize event is stored in the h delegate field, which the constructor
-			// invokes directly with a null EventArgs.
+			// The Initialize event is stored in the initializeHandler delegate field, which the
+			// constructor invokes directly with a null EventArgs.
 			add
 			{
-				h += value;
+				initializeHandler += value;
 			}
 			remove
 			{
-				h -= value;
+				initializeHandler -= value;
 			}
 		}
 

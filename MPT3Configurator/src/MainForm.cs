@@ -14,8 +14,8 @@ namespace MPT3Configurator
         /// <summary>
         /// MainForm is a view that implements both IMpt3DeviceView and IView, and it keeps a
         /// MainFormPresenter in presenter. Almost every field below is a control. The only other
-        /// state is presenter, h, primaryVariableOK, currentOK, tableEditor and PVViewWindow, all
-        /// declared at the end.
+        /// state is presenter, initializeHandler, primaryVariableOK, currentOK, tableEditor and
+        /// PVViewWindow, all declared at the end.
         /// </summary>
         private IContainer components;
         private MenuStrip menuStrip1;
@@ -607,7 +607,7 @@ namespace MPT3Configurator
         /// anything is assigned throws NullReferenceException. Using += on it combines handlers
         /// instead of replacing the current one.
         /// </summary>
-        private EventHandler h;
+        private EventHandler initializeHandler;
         /// <summary>
         /// Both flags start as false, because that is the default for a bool field. They read as
         /// false until some code sets them.
