@@ -240,11 +240,10 @@ namespace MPT3Configurator
 		{
 			// Shows max minus min with six decimals, for example 1.5 and 0.25 give 1.250000. If
 			// either box fails to parse, the label keeps its previous text.
-			double a, b;
-			if (Double.TryParse(textBoxCompTestPVMax.Text, out b) && Double.TryParse(textBoxCompTestPVMin.Text, out a))
+			double min, max;
+			if (Double.TryParse(textBoxCompTestPVMax.Text, out max) && Double.TryParse(textBoxCompTestPVMin.Text, out min))
 			{
-				var c = b - a;
-				labelPV_P2P.Text = c.ToString("0.000000");
+				labelPV_P2P.Text = (max - min).ToString("0.000000");
 			}
 		}
 
