@@ -862,20 +862,20 @@ namespace MPT3Configurator
 				// Masks the selector bits shifted two places left; only an exact match with one of
 				// the four selector values changes the second combo, otherwise it keeps its
 				// previous selection.
-				LcdMeterDisplayVariable tmp = value & (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit);
-				if (tmp == 0)
+				LcdMeterDisplayVariable selector = value & (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit);
+				if (selector == 0)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 0;
 				}
-				else if (tmp == LcdMeterDisplayVariable.UserRerange)
+				else if (selector == LcdMeterDisplayVariable.UserRerange)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 1;
 				}
-				else if (tmp == LcdMeterDisplayVariable.DisplayUnit)
+				else if (selector == LcdMeterDisplayVariable.DisplayUnit)
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 2;
 				}
-				else if (tmp == (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit))
+				else if (selector == (LcdMeterDisplayVariable.UserRerange | LcdMeterDisplayVariable.DisplayUnit))
 				{
 					lcd2DisplayVariableComboBox.SelectedIndex = 3;
 				}
