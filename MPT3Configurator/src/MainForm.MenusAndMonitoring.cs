@@ -286,13 +286,13 @@ namespace MPT3Configurator
             set 
             {
                 // Parses the sent count from the text box; it throws if that text is not a number.
-                int fsc = int.Parse(this.textBoxSendedFramesCounter.Text);
+                int sentFrames = int.Parse(this.textBoxSendedFramesCounter.Text);
                 // Double division, so a sent count of zero gives NaN or Infinity, not an
                 // exception. Example: 3 errors of 200 frames gives 1.50%.
-                double prc = ((double)value / (double)fsc) * 100.0;
+                double percent = ((double)value / sentFrames) * 100.0;
 
                 this.textBoxReceiveingErrorsCounter.Text = value.ToString();
-                this.labelReceivingErrorsPercent.Text = prc.ToString("0.00") + "%";
+                this.labelReceivingErrorsPercent.Text = percent.ToString("0.00") + "%";
             }
         }
 
@@ -300,13 +300,13 @@ namespace MPT3Configurator
         {
             set 
             {
-                int fsc = int.Parse(this.textBoxSendedFramesCounter.Text);
+                int sentFrames = int.Parse(this.textBoxSendedFramesCounter.Text);
                 // Same calculation as the receiving-error percentage, e.g. 1 of 400 frames gives
                 // 0.25%.
-                double prc = ((double)value / (double)fsc) * 100.0;
+                double percent = ((double)value / sentFrames) * 100.0;
 
                 this.textBoxSendingErrorsCounter.Text = value.ToString();
-                this.labelSendingErrorsPercent.Text = prc.ToString("0.00") + "%";
+                this.labelSendingErrorsPercent.Text = percent.ToString("0.00") + "%";
             }
         }
 
