@@ -445,7 +445,7 @@ namespace MPT3Configurator
         public byte ActiveConfigBank
         {
             get { return (byte)activeConfigBankComboBox.SelectedIndex; }
-            set { activeConfigBankComboBox.SelectedIndex = (int)value; }
+            set { activeConfigBankComboBox.SelectedIndex = value; }
         }
         #endregion
 
