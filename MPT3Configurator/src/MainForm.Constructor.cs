@@ -61,7 +61,7 @@ namespace MPT3Configurator
 		/// <summary>
 		/// Temperature units: kelvin, Celsius, Fahrenheit and Rankine.
 		/// </summary>
-		private EnumItem[] UnitsSet1 =
+		private EnumItem[] TemperatureUnits =
 		{
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Kelvin), 
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Celsius),
@@ -72,7 +72,7 @@ namespace MPT3Configurator
 		/// <summary>
 		/// Units for raw resistance measurement.
 		/// </summary>
-		private EnumItem[] UnitsSet2 =
+		private EnumItem[] ResistanceUnits =
 		{
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Ohm),
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.kOhm)
@@ -81,7 +81,7 @@ namespace MPT3Configurator
 		/// <summary>
 		/// Units for raw voltage measurement.
 		/// </summary>
-		private EnumItem[] UnitsSet3 =
+		private EnumItem[] VoltageUnits =
 		{
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.mV),
 			new EnumItem(CommonHartCmd.UniversalCommands.UnitsCodes.Volt)

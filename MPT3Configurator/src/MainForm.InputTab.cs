@@ -199,32 +199,32 @@ namespace MPT3Configurator
         private void SetUnitTypes()
         {
             // Index 0 falls through to the raw input units: ohms or millivolts. Index 1 offers
-            // every unit set. Index 2 and above offer only the UnitsSet1 units, starting at
+            // every unit set. Index 2 and above offer only the TemperatureUnits, starting at
             // degrees C.
             if (comboBoxSensorType.SelectedIndex >= 2)
             {
                 comboBoxPVUnitsCode.Items.Clear();
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet1);
+                comboBoxPVUnitsCode.Items.AddRange(TemperatureUnits);
                 comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Celsius);
             }
             else if (comboBoxSensorType.SelectedIndex == 1)
             {
                 comboBoxPVUnitsCode.Items.Clear();
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet1);
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet2);
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet3);
+                comboBoxPVUnitsCode.Items.AddRange(TemperatureUnits);
+                comboBoxPVUnitsCode.Items.AddRange(ResistanceUnits);
+                comboBoxPVUnitsCode.Items.AddRange(VoltageUnits);
                 comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Celsius);
             }
             else if (radioBtnResistance.Checked)
             {
                 comboBoxPVUnitsCode.Items.Clear();
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet2);
+                comboBoxPVUnitsCode.Items.AddRange(ResistanceUnits);
                 comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.Ohm);
             }
             else if (radioBtnVoltage.Checked || radioBtnZero.Checked)
             {
                 comboBoxPVUnitsCode.Items.Clear();
-                comboBoxPVUnitsCode.Items.AddRange(UnitsSet3);
+                comboBoxPVUnitsCode.Items.AddRange(VoltageUnits);
                 comboBoxPVUnitsCode.SelectedItem = new EnumItem(UnitsCodes.mV);
             }
         }
