@@ -384,10 +384,10 @@ namespace MPT3Configurator
                         CommandsManager.Commands["Change device"].AddInvoker(itemTS);
                         toolStripDropDownButton1.DropDownItems.Add(itemTS);
 
-                        var itemTB = new ToolStripMenuItem(address);
-                        itemTB.Tag = i;
-                        CommandsManager.Commands["Change device"].AddInvoker(itemTB);
-                        deviceListToolStripMenuItem.DropDownItems.Add(itemTB);
+                        var itemMenu = new ToolStripMenuItem(address);
+                        itemMenu.Tag = i;
+                        CommandsManager.Commands["Change device"].AddInvoker(itemMenu);
+                        deviceListToolStripMenuItem.DropDownItems.Add(itemMenu);
 
                         i++;
                     }
