@@ -838,7 +838,7 @@ namespace MPT3Configurator
 			set
 			{
 				// The enum value is used directly as the combo index, so the combo item order must
-				// match the enum order. The getter falls back to one variable when nothing is
+				// match the enum order. The getter falls back to IntegralLCD when nothing is
 				// selected.
 				lcdMeterInformationConfigComboBox.SelectedIndex = (int)value;
 			}
@@ -916,8 +916,8 @@ namespace MPT3Configurator
 					case 3: return LcdMeterDisplayDecimalPoint.XXXdotXX;
 					case 4: return LcdMeterDisplayDecimalPoint.XXXXdotX;
 					case 5: return LcdMeterDisplayDecimalPoint.XXXXXdot;
-					// Any index outside 0..5, including -1 for no selection, reads back as five
-					// decimal points, so an unselected combo does not round-trip.
+					// Any index outside 0..5, including -1 for no selection, reads back as
+					// XXXXdotX, so an unselected combo does not round-trip.
 					default: return LcdMeterDisplayDecimalPoint.XXXXdotX;
 				}
 			}

@@ -376,7 +376,7 @@ namespace MPT3Configurator
             ValueWithUnit upper = new ValueWithUnit();
             ValueWithUnit lower = new ValueWithUnit();
             // With no sensor, the limits are those of the raw input range, with a margin. For
-            // example, the 10 mV range gives -10 to 110 mV, and the 400 Ohm range gives -1 to 450
+            // example, the 100 mV range gives -10 to 110 mV, and the 400 Ohm range gives -1 to 450
             // Ohm.
             if (senseType == SensorTypes.None)
             {
