@@ -1135,9 +1135,9 @@ namespace MPT3Configurator
 		{
 			get
 			{
-				if (radioBtnRetToFactory0.Checked) return 0x00;
-				else if (radioBtnRetToFactory1.Checked) return 0x01;
-				else if (radioBtnRetToFactory2.Checked) return 0x02;
+				if (radioBtnRetToFactory0.Checked) return (byte)MPT2Device.UndoType.UndoAll;
+				else if (radioBtnRetToFactory1.Checked) return (byte)MPT2Device.UndoType.UndoSensorTrim;
+				else if (radioBtnRetToFactory2.Checked) return (byte)MPT2Device.UndoType.UndoAnalogOutputTrim;
 				else return 0xFF;
 			}
 		}
