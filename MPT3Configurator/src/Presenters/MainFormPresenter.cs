@@ -1061,7 +1061,7 @@ namespace MPT3Configurator.Presenters {
                 	// the file instead of showing this dialog again.
                 	if(saveDlg.FileName != string.Empty) {
                 	    configFileName = saveDlg.FileName;
-                    	SaveConfigFile((object)sender, args);
+                    	SaveConfigFile(sender, args);
                 	}
                 }
 			} catch(Exception exc) {
@@ -2000,7 +2000,7 @@ namespace MPT3Configurator.Presenters {
             cmds = new HartCommand[info.NoOfRecords];
             for(int i = 0; i < cmds.Length; i++) {
                 HartMasterService.UserTablesCommandsArgs tableArgs = new HartMasterService.UserTablesCommandsArgs();
-                tableArgs.SubCmd = (byte)1;
+                tableArgs.SubCmd = 1;
                 tableArgs.Entry = (byte)i;
                 cmds[i] = new HartCommand(148, new CommandInvoker(HartMasterService.Command148));
                 cmds[i].Description = string.Format("Read User Output Linearyzation Table point {0} of {1}", i + 1, cmds.Length);
@@ -2049,8 +2049,8 @@ namespace MPT3Configurator.Presenters {
             }
 
             HartMasterService.UserTablesCommandsArgs userTableResetArgs = new HartMasterService.UserTablesCommandsArgs();
-            userTableResetArgs.SubCmd = (byte)5;
-            userTableResetArgs.Entry = (byte)0;
+            userTableResetArgs.SubCmd = 5;
+            userTableResetArgs.Entry = 0;
             HartCommand resetUserTableCmd = new HartCommand(148, new CommandInvoker(HartMasterService.Command148));
             resetUserTableCmd.CommandArgs = userTableResetArgs;
             resetUserTableCmd.Description = string.Format("Reset user output table");
@@ -2058,7 +2058,7 @@ namespace MPT3Configurator.Presenters {
 
             for(int i = 0; i < noOfPoints; i++) {
                 HartMasterService.UserTablesCommandsArgs uargs = new HartMasterService.UserTablesCommandsArgs();
-                uargs.SubCmd = (byte)3;
+                uargs.SubCmd = 3;
                 uargs.Entry = (byte)i;
                 uargs.X = points[i].X;
                 uargs.Y = points[i].Y;
@@ -2165,7 +2165,7 @@ namespace MPT3Configurator.Presenters {
             cmds = new HartCommand[info.NoOfRecords];
             for(int i = 0; i < cmds.Length; i++) {
                 HartMasterService.UserTablesCommandsArgs tableArgs = new HartMasterService.UserTablesCommandsArgs();
-                tableArgs.SubCmd = (byte)1;
+                tableArgs.SubCmd = 1;
                 tableArgs.Entry = (byte)i;
                 cmds[i] = new HartCommand(149, new CommandInvoker(HartMasterService.Command149));
                 cmds[i].Description = string.Format("Read user sensor linearyzation table point {0} of {1}", i + 1, cmds.Length);
@@ -2216,8 +2216,8 @@ namespace MPT3Configurator.Presenters {
             }
 
             HartMasterService.UserTablesCommandsArgs userTableResetArgs = new HartMasterService.UserTablesCommandsArgs();
-            userTableResetArgs.SubCmd = (byte)5;
-            userTableResetArgs.Entry = (byte)0;
+            userTableResetArgs.SubCmd = 5;
+            userTableResetArgs.Entry = 0;
             HartCommand resetUserTableCmd = new HartCommand(149, new CommandInvoker(HartMasterService.Command149));
             resetUserTableCmd.CommandArgs = userTableResetArgs;
             resetUserTableCmd.Description = string.Format("Reset user sensor linearyzation table");
@@ -2225,7 +2225,7 @@ namespace MPT3Configurator.Presenters {
 
             for(int i = 0; i < noOfPoints; i++) {
                 HartMasterService.UserTablesCommandsArgs uargs = new HartMasterService.UserTablesCommandsArgs();
-                uargs.SubCmd = (byte)3;
+                uargs.SubCmd = 3;
                 uargs.Entry = (byte)i;
                 uargs.X = points[i].X;
                 uargs.Y = points[i].Y;
@@ -2275,7 +2275,7 @@ namespace MPT3Configurator.Presenters {
                 bool tableExtensionsEnabled = HartMasterService.Device.ManufacturerDeviceTypeCode == 121 && Registration.TheInstance.Registered;
 
                 if(tableExtensionsEnabled) {
-                    if((HartMasterService.Device as MPT2HartCmd2.MPT2Device).ModPrzetwornika != 1) {
+                    if(HartMasterService.Device.ModPrzetwornika != 1) {
                         (hartCommandManager.Commands[1981].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = 1;
                         query.Insert(0, hartCommandManager.Commands[1981]);
                     }
@@ -2836,7 +2836,7 @@ namespace MPT3Configurator.Presenters {
         /// bytes make 3 frames of 16, 16 and 8 bytes. A size of 0 makes no frames.
         /// </summary>
         private void MakeCmd200ListForRead(bool eeprom, ushort address, int dataSize, out HartCommand[] cmds) {
-            int totalNob = dataSize / (short)16;
+            int totalNob = dataSize / 16;
             if(dataSize % 16 != 0)
                 totalNob++;
             cmds = new HartCommand[totalNob];
