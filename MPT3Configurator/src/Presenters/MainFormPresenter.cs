@@ -908,7 +908,6 @@ namespace MPT3Configurator.Presenters {
 			bool result = false;
 			try {
 				MPT3HartCmd.MPT3Device device = new MPT3HartCmd.MPT3Device();
-				new HartCommandArgs();
 
 				HartMasterService.DeviceList.Clear();
 
@@ -961,7 +960,6 @@ namespace MPT3Configurator.Presenters {
 									return;
 							}
 						} catch(Exception exc) {
-							Exception innerException = exc.InnerException;
 							if(progressWindow.IsAborting)
 								return;
 							DialogResult dlgResult = view.DisplayMessageBox(exc.Message, "Exception", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error, MessageBoxDefaultButton.Button2);
@@ -1314,7 +1312,6 @@ namespace MPT3Configurator.Presenters {
                             break;
                         }
                     } catch(Exception exc) {
-                        Exception innerException = exc.InnerException;
                         cmd.Readed = false;
                         sendingErrorsCounter++;
                         if(progressWindow.IsAborting)
@@ -2749,7 +2746,6 @@ namespace MPT3Configurator.Presenters {
             // bytes come back.
             ushort value1 = (ushort)String2Int(view.TBCCR3Value);
             byte[] value = BitConverter.GetBytes(value1);
-            MPT2Device device = HartMasterService.Device;
 
             HartMasterService.HartCommand200Args args1 = new HartMasterService.HartCommand200Args();
 
