@@ -2545,9 +2545,9 @@ namespace MPT3Configurator.Presenters {
             if(DoCommands(commands.ToArray())) {
                 // A result of 0x0100 is treated as success. Any other value is shown to the user
                 // as the byte where verification failed.
-                ushort unique_tag = HartMasterService.Device.Command239Result;
-                if(unique_tag != 0x0100) {
-                    string message = string.Format("Verification error at byte {0}!", unique_tag);
+                ushort verificationResult = HartMasterService.Device.Command239Result;
+                if(verificationResult != 0x0100) {
+                    string message = string.Format("Verification error at byte {0}!", verificationResult);
                     view.DisplayMessageBox(message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }
             }
@@ -2570,9 +2570,9 @@ namespace MPT3Configurator.Presenters {
             }
 
             if(DoCommands(commands.ToArray())) {
-                ushort unique_tag = HartMasterService.Device.Command239Result;
-                if(unique_tag != 0x0100) {
-                    string message = string.Format("Verification error at byte {0}!", unique_tag);
+                ushort verificationResult = HartMasterService.Device.Command239Result;
+                if(verificationResult != 0x0100) {
+                    string message = string.Format("Verification error at byte {0}!", verificationResult);
                     view.DisplayMessageBox(message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }
             }
