@@ -2744,14 +2744,14 @@ namespace MPT3Configurator.Presenters {
             // The value is cut to 16 bits and sent as the two bytes BitConverter gives, in the
             // machine's byte order, to RAM address 408. The view is updated only when exactly 2
             // bytes come back.
-            ushort value1 = (ushort)String2Int(view.TBCCR3Value);
-            byte[] value = BitConverter.GetBytes(value1);
+            ushort tbccr3 = (ushort)String2Int(view.TBCCR3Value);
+            byte[] tbccr3Bytes = BitConverter.GetBytes(tbccr3);
 
             HartMasterService.HartCommand200Args args1 = new HartMasterService.HartCommand200Args();
 
             args1.SubCmd = 1;    //RAM command
             args1.Address = 408;
-            args1.Data = value;
+            args1.Data = tbccr3Bytes;
             args1.Nob = 2;
             args1.ReplyData = new byte[16];
 
@@ -2759,8 +2759,8 @@ namespace MPT3Configurator.Presenters {
             command.Description = "Write PWM";
             command.CommandArgs = args1;
             if(DoCommands(command) && args1.ReplyNob == 2) {
-                value1 = BitConverter.ToUInt16(args1.ReplyData, 0);
-                view.TBCCR3Value = value1.ToString();
+                tbccr3 = BitConverter.ToUInt16(args1.ReplyData, 0);
+                view.TBCCR3Value = tbccr3.ToString();
             }
         }
         private enum MemoryType { RAM = 0, Flash = 1, EEPROM = 2 };
@@ -2874,19 +2874,19 @@ namespace MPT3Configurator.Presenters {
         /// short reply fills only part of its slot.
         /// </summary>
         private void BuildMemory(HartCommand[] cmds, ushort address, byte[] buffer) {
-            int temp;
+            int offset;
             for(int i = 0; i < cmds.Length; i++) {
                 if(cmds[i].No == 200) {
                     HartMasterService.HartCommand200Args args = (cmds[i].CommandArgs as HartMasterService.HartCommand200Args);
-                    temp = args.Address - address;
+                    offset = args.Address - address;
                     // A reply that would land before the buffer start or run past its end stops
                     // the whole rebuild. Chunks already copied stay in the buffer, and later
                     // chunks are left as zeros.
-                    if(temp < 0 || (temp + args.ReplyNob) > buffer.Length) {
+                    if(offset < 0 || (offset + args.ReplyNob) > buffer.Length) {
                         view.ShowException("Data out of range", "Memory read");
                         return;
                     }
-                    Array.Copy(args.ReplyData, 0, buffer, temp, args.ReplyNob);
+                    Array.Copy(args.ReplyData, 0, buffer, offset, args.ReplyNob);
                 }
             }
         }
@@ -2900,13 +2900,13 @@ namespace MPT3Configurator.Presenters {
             // and 151 then reads the mode back. 198 runs last and writes back the value cached in
             // Device at the time this list is built.
             if(view.EEPROM) {
-                List<HartCommand> query2 = new List<HartCommand>(memoryReadCmds);
+                List<HartCommand> query = new List<HartCommand>(memoryReadCmds);
                 (hartCommandManager.Commands[1982].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = 254;
-                query2.Insert(0, hartCommandManager.Commands[1982]);
-                query2.Insert(1, hartCommandManager.Commands[151]);
+                query.Insert(0, hartCommandManager.Commands[1982]);
+                query.Insert(1, hartCommandManager.Commands[151]);
                 (hartCommandManager.Commands[198].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = HartMasterService.Device.ModPrzetwornika;
-                query2.Add(hartCommandManager.Commands[198]);
-                memoryReadCmds = query2.ToArray();
+                query.Add(hartCommandManager.Commands[198]);
+                memoryReadCmds = query.ToArray();
             }
             DoCommands(memoryReadCmds);
             // The buffer is filled even if DoCommands reports a failure. Frames that got no reply
@@ -2943,13 +2943,13 @@ namespace MPT3Configurator.Presenters {
             // do the writes, then restore the cached ModPrzetwornika with 198. RAM and Flash
             // writes are sent without this frame.
             if(view.EEPROM) {
-                List<HartCommand> query2 = new List<HartCommand>(memoryWriteCmds);
+                List<HartCommand> query = new List<HartCommand>(memoryWriteCmds);
                 (hartCommandManager.Commands[1982].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = 254;
-                query2.Insert(0, hartCommandManager.Commands[1982]);
-                query2.Insert(1, hartCommandManager.Commands[151]);
+                query.Insert(0, hartCommandManager.Commands[1982]);
+                query.Insert(1, hartCommandManager.Commands[151]);
                 (hartCommandManager.Commands[198].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = HartMasterService.Device.ModPrzetwornika;
-                query2.Add(hartCommandManager.Commands[198]);
-                memoryWriteCmds = query2.ToArray();
+                query.Add(hartCommandManager.Commands[198]);
+                memoryWriteCmds = query.ToArray();
             }
             DoCommands(memoryWriteCmds);
         }
