@@ -2281,12 +2281,12 @@ namespace MPT3Configurator.Presenters {
                     query.Add(hartCommandManager.Commands[1982]);
                     query.Add(hartCommandManager.Commands[-1]);
 
-                    HartMasterService.HartCommand241Args args1 = (hartCommandManager.Commands[241].CommandArgs as HartMasterService.HartCommand241Args);
-                    args1.Bank = 7;
+                    HartMasterService.HartCommand241Args headSyncArgs = (hartCommandManager.Commands[241].CommandArgs as HartMasterService.HartCommand241Args);
+                    headSyncArgs.Bank = 7;
                     query.Add(hartCommandManager.Commands[241]);
 
-                    HartMasterService.HartCommand239Args args2 = (hartCommandManager.Commands[239].CommandArgs as HartMasterService.HartCommand239Args);
-                    args2.Bank = 7;
+                    HartMasterService.HartCommand239Args verifyArgs = (hartCommandManager.Commands[239].CommandArgs as HartMasterService.HartCommand239Args);
+                    verifyArgs.Bank = 7;
                     query.Add(hartCommandManager.Commands[239]);
 
                     (hartCommandManager.Commands[198].CommandArgs as HartMasterService.HartCommand198Args).ModPrzetwornika = HartMasterService.Device.ModPrzetwornika;
@@ -2326,13 +2326,13 @@ namespace MPT3Configurator.Presenters {
         [CommandHandler("Compensation start")]
         public void CompensationStart(object sender, EventArgs args) {
             if(MessageBox.Show("Are you sure?", "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                HartMasterService.HartCommand201Args args1 = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
+                HartMasterService.HartCommand201Args startArgs = hartCommandManager.Commands[201].CommandArgs as HartMasterService.HartCommand201Args;
                 // double.Parse throws on invalid text before any command is sent. Subcommand 0 on
                 // 201 is followed by a status read with subcommand 2 on 2012 in the same run.
-                args1.Delta = double.Parse(view.CompensationGrowth);
-                args1.SubCmd = 0x00;
-                HartMasterService.HartCommand201Args args2 = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
-                args2.SubCmd = 0x02;
+                startArgs.Delta = double.Parse(view.CompensationGrowth);
+                startArgs.SubCmd = 0x00;
+                HartMasterService.HartCommand201Args statusArgs = hartCommandManager.Commands[2012].CommandArgs as HartMasterService.HartCommand201Args;
+                statusArgs.SubCmd = 0x02;
                 if(DoCommands(201, 2012))
                     SetView201();
             }
@@ -2522,12 +2522,12 @@ namespace MPT3Configurator.Presenters {
         public void Command241(object sender, EventArgs args) {
             List<int> commands = new List<int>();
 
-            HartMasterService.HartCommand241Args args1 = (hartCommandManager.Commands[241].CommandArgs as HartMasterService.HartCommand241Args);
-            args1.Bank = view.HeadSyncBank;
+            HartMasterService.HartCommand241Args headSyncArgs = (hartCommandManager.Commands[241].CommandArgs as HartMasterService.HartCommand241Args);
+            headSyncArgs.Bank = view.HeadSyncBank;
             commands.Add(241);
 
-            HartMasterService.HartCommand239Args args2 = (hartCommandManager.Commands[239].CommandArgs as HartMasterService.HartCommand239Args);
-            args2.Bank = view.HeadSyncBank;
+            HartMasterService.HartCommand239Args verifyArgs = (hartCommandManager.Commands[239].CommandArgs as HartMasterService.HartCommand239Args);
+            verifyArgs.Bank = view.HeadSyncBank;
             commands.Add(239);
 
             // Head sync and its check run with ModPrzetwornika 254. When the device is in another
