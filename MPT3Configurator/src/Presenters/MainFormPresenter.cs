@@ -1710,8 +1710,7 @@ namespace MPT3Configurator.Presenters {
         }
         [CommandHandler("Command0")]
         public void Command0(object sender, EventArgs args) {
-            int[] commands = { 0 };
-            if(DoCommands(commands))
+            if(DoCommands(0))
                 SetView0();
         }
         [CommandHandler("Command1")]
