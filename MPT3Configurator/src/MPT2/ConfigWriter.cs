@@ -131,10 +131,9 @@ namespace MPT3Configurator.MPT2 {
         void WriteParam(string name, float[] table) {
             StringBuilder tableString = new StringBuilder();
             foreach (var num in table) {
-                float n = (float)num;
                 // Formatted with the current culture; where ',' is the decimal separator the text
                 // differs, and it must be read back under the same culture.
-                tableString.AppendFormat("{0};", n);
+                tableString.AppendFormat("{0};", num);
             }
             WriteParam(name, tableString.ToString());
         }
