@@ -121,8 +121,7 @@ namespace MPT3Configurator.Updates {
                 object[] customAttr = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
                 if (customAttr.Length > 0) {
                      AssemblyFileVersionAttribute attr = (AssemblyFileVersionAttribute)customAttr[0];
-                     Version versionUpdate = new Version(attr.Version);
-                     return versionUpdate;
+                     return new Version(attr.Version);
                 }
                 // Without a file version attribute this is 0.0, so every listed release counts as
                 // newer.
