@@ -1333,7 +1333,7 @@ namespace MPT3Configurator
                 if (c is TableDataPair)
                 {
                     TableDataPair t = c as TableDataPair;
-                    t.Enabled = ((decimal)t.Index <= numericUpDown2.Value);
+                    t.Enabled = (t.Index <= numericUpDown2.Value);
                 }
             }
         }
@@ -1570,8 +1570,8 @@ namespace MPT3Configurator
                 {
                     string s1 = m.Result ("${X}");
                     string s2 = m.Result ("${Y}");
-                    float x = (float)float.Parse(s1, FileNumberFormat);
-                    float y = (float)float.Parse(s2, FileNumberFormat);
+                    float x = float.Parse(s1, FileNumberFormat);
+                    float y = float.Parse(s2, FileNumberFormat);
                     // Lines beyond the 60th still have to match the pattern but are otherwise
                     // ignored.
                     if (points < tablePoints.Length) tablePoints[points++] = new MPT2HartCmd2.Point( x,y );
