@@ -1568,10 +1568,10 @@ namespace MPT3Configurator
                 Match m = rx.Match (l);
                 if (m.Success)
                 {
-                    string s1 = m.Result ("${X}");
-                    string s2 = m.Result ("${Y}");
-                    float x = float.Parse(s1, FileNumberFormat);
-                    float y = float.Parse(s2, FileNumberFormat);
+                    string xText = m.Result ("${X}");
+                    string yText = m.Result ("${Y}");
+                    float x = float.Parse(xText, FileNumberFormat);
+                    float y = float.Parse(yText, FileNumberFormat);
                     // Lines beyond the 60th still have to match the pattern but are otherwise
                     // ignored.
                     if (points < tablePoints.Length) tablePoints[points++] = new MPT2HartCmd2.Point( x,y );
