@@ -2831,11 +2831,11 @@ namespace MPT3Configurator.Presenters {
         /// bytes make 3 frames of 16, 16 and 8 bytes. A size of 0 makes no frames.
         /// </summary>
         private void MakeCmd200ListForRead(bool eeprom, ushort address, int dataSize, out HartCommand[] cmds) {
-            int totalNob = dataSize / 16;
+            int noOfCmds = dataSize / 16;
             if(dataSize % 16 != 0)
-                totalNob++;
-            cmds = new HartCommand[totalNob];
-            for(int i = 0; i < totalNob; i++) {
+                noOfCmds++;
+            cmds = new HartCommand[noOfCmds];
+            for(int i = 0; i < noOfCmds; i++) {
                 int offset = i * 16;
                 byte nob = (byte)Math.Min(16, dataSize - offset);
 
