@@ -1857,8 +1857,8 @@ namespace MPT3Configurator.Presenters {
         }
         [CommandHandler("Command138 - Undo")]
         public void Command138(object sender, EventArgs args) {
-            HartMasterService.HartCommand138Args command = hartCommandManager.Commands[138].CommandArgs as HartMasterService.HartCommand138Args;
-            command.Undo = (MPT2Device.UndoType)view.ReturnToFactoryType;
+            HartMasterService.HartCommand138Args undoArgs = hartCommandManager.Commands[138].CommandArgs as HartMasterService.HartCommand138Args;
+            undoArgs.Undo = (MPT2Device.UndoType)view.ReturnToFactoryType;
             DoCommands(138);
         }
         [CommandHandler("Command139 - Read Imode")]
