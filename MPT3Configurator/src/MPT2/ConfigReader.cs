@@ -117,8 +117,8 @@ namespace MPT3Configurator.MPT2 {
 
         float ReadFloat(string name, float defaultVal) {
             float retVal;
-            string tag = ReadParam(name);
-            if (float.TryParse(tag, out retVal)) {
+            string valueText = ReadParam(name);
+            if (float.TryParse(valueText, out retVal)) {
                 return retVal;
             }
             return defaultVal;
@@ -127,8 +127,8 @@ namespace MPT3Configurator.MPT2 {
         
         int ReadInteger(string name, int defaultVal) {
             int retVal;
-            string tag = ReadParam(name);
-            if (int.TryParse(tag, out retVal)) {
+            string valueText = ReadParam(name);
+            if (int.TryParse(valueText, out retVal)) {
                 return retVal;
             }
             return defaultVal;
