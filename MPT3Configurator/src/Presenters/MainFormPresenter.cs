@@ -2030,7 +2030,7 @@ namespace MPT3Configurator.Presenters {
 
             // When neither 15 nor 47 has been read, the current transfer function is unknown, so
             // the switch and restore are always added. Otherwise they are added only when the
-            // device is currently LinearProgrammable.
+            // device is currently Special.
             bool changeTransferFun = true;
             if(hartCommandManager.Commands[15].Readed || hartCommandManager.Commands[47].Readed)
                 changeTransferFun = device.TransferFunctionCode == TransferFunctionCodes.Special;
@@ -2182,8 +2182,8 @@ namespace MPT3Configurator.Presenters {
         }
 
         /// <summary>
-        /// Same layout as the output table: optionally switch the sensor type from Millivolt to
-        /// RTD, reset the table, write each point, then write the sensor type from the view. The
+        /// Same layout as the output table: optionally switch the sensor type from UserTable to
+        /// None, reset the table, write each point, then write the sensor type from the view. The
         /// array is sized noOfPoints + 3.
         /// </summary>
         private void GetCommandsToWriteLinearyzationTable(MPT2HartCmd2.Point[] points, int noOfPoints, out HartCommand[] commands, out int noOfCmds) {
